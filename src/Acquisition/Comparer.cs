@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+
+namespace Ethos.Acquisition
+{
+    /// <summary>
+    /// Compares track metadata between catalogs.
+    /// </summary>
+    public class Comparer
+    {
+        /// <summary>
+        /// Metadata fields that, together, form a track's matching key.
+        /// </summary>
+        public static long[] TRACK_ID_BASE = new long[] { 512L, 32768L };
+        
+        public class Diff
+        {
+            public String objectKey = "";
+            public String objectField = "";
+            public String diff = "";
+        }
+
+        /// <summary>
+        /// Pairs tracks of cat1 with tracks of cat2 by key and lists each field that differs. When
+        /// keys are repeated in cat2, only the first track with that key is used. Tracks whose key
+        /// is only in one catalog give no diff.
+        /// </summary>
+        public static IList<Comparer.Diff> CompareCatalogs(ref Catalog cat1, ref Catalog cat2)
+        {
+            IList<Diff> results = new List<Diff>();
+
+            // Map cat2 keys/tracks
+            IDictionary<String, Track> cat1Dix = new Dictionary<String, Track>();
+            String key;
+            foreach (Album a in cat2)
+            {
+                foreach (Track t in a)
+                {
+                    key = Ethos.Meta.GetMetaIdentifier(t, TRACK_ID_BASE);
+                    if (!cat1Dix.ContainsKey(key)) cat1Dix.Add(key, t);
+                }
+            }
+
+            // Compare cat1 with cat2
+            foreach (Album a in cat1)
+            {
+                foreach (Track t in a)
+                {
+                    key = Ethos.Meta.GetMetaIdentifier(t, TRACK_ID_BASE);
+                    if (cat1Dix.ContainsKey(key))
+                    {
+                        Track t2 = cat1Dix[key];
+                        if (t2 != null)
+                        {
+                            foreach (Diff diff in GetTrackDiff(t, t2, TRACK_ID_BASE)) results.Add(diff);
+                        }
+                    }
+                }
+            }
+            cat1Dix.Clear();
+            cat1Dix = null;
+
+            return results;
+        }
+
+        public static IList<Diff> GetTrackDiff(Track t1, Track t2, long[] trackIdBase)
+        {
+            IList<Diff> results = new List<Diff>();
+
+            // Enumerates the metadata field ids of Ethos.Meta.
+            foreach (long l in Ethos.Meta)
+            {
+                // These three field ids are never compared.
+                if (131072L != l && 1024L != l && 2048L != l)
+                {
+                    String value1 = Ethos.Meta.GetStringFromMeta(l, t1);
+                    String value2 = Ethos.Meta.GetStringFromMeta(l, t2);
+
+                    if (value1 != value2)
+                    {
+                        Diff diff = new Diff();
+                        diff.objectKey = t1.Path;
+                        diff.objectField = Ethos.Meta.GetLabel(l);
+                        // Written as "old=>new", with t1's value first.
+                        diff.diff = value1 + "=>" + value2;
+                        results.Add(diff);
+                    }
+                }
+            }
+            return results;
+        }
+    }
+}

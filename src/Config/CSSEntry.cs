@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+
+namespace Ethos.Config
+{
+    /// <summary>
+    /// Settings entry holding CSSData. Its saved form is the signature "3" followed by the current
+    /// and the default data.
+    /// </summary>
+    public class CSSEntry : Entry
+    {
+        private CSSData Val;
+        private CSSData DefaultVal;
+
+        public override object GetVal()
+        {
+            return Val;
+        }
+
+        public override void SetVal(Object o)
+        {
+            if (o is CSSData) Val = (CSSData)o;
+        }
+
+        public override object GetDefaultVal()
+        {
+            return DefaultVal;
+        }
+
+        public override void SetDefaultVal(Object o)
+        {
+            if (o is CSSData) DefaultVal = (CSSData)o;
+        }
+
+        /// <summary>
+        /// A null argument gives fresh CSSData objects. Otherwise Val and DefaultVal refer to the
+        /// same instance, so changes to one show in the other.
+        /// </summary>
+        public CSSEntry(CSSData o)
+        {
+            if (o != null)
+            {
+                Val = o;
+                DefaultVal = o;
+            }
+            else
+            {
+                Val = new CSSData();
+                DefaultVal = new CSSData();
+            }
+        }
+
+        /// <summary>
+        /// Reset shares the default instance rather than copying it. Any later change to Val
+        /// through that reference also changes DefaultVal.
+        /// </summary>
+        public override void Reset()
+        {
+            Val = DefaultVal;
+        }
+
+        /// <summary>
+        /// The signature has already been read by SettingsManager, so loading starts directly at
+        /// the data.
+        /// </summary>
+        public override bool LoadFromStream(BinaryReader r)
+        {
+            Val.LoadFromStream(r);
+            DefaultVal.LoadFromStream(r);
+            return true;
+        }
+
+        public override bool SaveToStream(BinaryWriter w)
+        {
+            w.Write("3");
+            Val.SaveToStream(w);
+            DefaultVal.SaveToStream(w);
+            return true;
+        }
+    }
+}

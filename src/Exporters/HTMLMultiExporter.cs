@@ -1,0 +1,277 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using System.Drawing.Imaging;
+using SharpCompress.Common;
+using SharpCompress.Reader;
+using System.IO;
+using Ethos.Commons.iTunesComponents;
+using Commons;
+
+namespace Ethos.Exporters
+{
+	/// <summary>
+	/// This Exporter is intended to create a multi-part HTML-based catalog/website
+	/// </summary>
+	public class HTMLMultiExporter : Exporter
+	{
+		private string mainFileName;
+
+		#region Common things to all HTML-based exporters
+		private HTMLCommon commonCmds;
+		#endregion
+
+		public HTMLMultiExporter(string iFileName)
+		{
+			mainFileName = iFileName;
+			commonCmds = new HTMLCommon(4);
+		}
+
+		public override string MainFile()
+		{
+			DateTime date = DateTime.Today;
+			return Utils.SanitizeFileName(Ethos.TheCatalog.Name) + " " + date.ToString("MM dd yyyy") + ".html";
+		}
+
+		private void exportTrack(StreamWriter w, Track track)
+		{
+			string currentLine = "";
+			currentLine = Ethos.Meta.BuildMetaDataString(4, "<TD>#6516516a¡ìe98</TD>", track);
+			w.Write(currentLine);
+		}
+
+		/// <summary>The alphabet counter used to distribute the alphabetically sorted album among the subpages</summary>
+		private int alphaCounter;
+		private string charCounter = "";
+
+		/// <summary>
+		/// Writes a row to the master exported file for the iAlbum observed, and creates
+		/// a subpage for that album as well.
+		/// </summary>
+		/// <param name="w">the stream writer to which records to the master are made</param>
+		/// <param name="album">the album to be exported</param>
+		public void exportAlbum(StreamWriter w, Album album, ref ArrayList askedTracks, bool considerTracks)
+		{	//must generate the file name:
+			string prefixLabel;
+			string suffixLabel;
+			string currentLine;
+
+			FileStream mainStreaThumbnailm = null;
+			StreamWriter sw = null;
+
+			string fileName = "";
+
+			// A nameless album gets no letter or counter, so its subpage is just ".html" and every
+			// such album overwrites the same file.
+			if (album.Name.Length > 0)
+			{
+				char x = album.Name[0];
+				// The raw first character is compared with the stored, HTML-ized and upper-cased
+				// letter, so a lowercase or escaped initial restarts the counter even when the
+				// letter has not changed; only a change of letter is meant to reset it.
+				if(x.ToString() != charCounter)
+				{
+					charCounter = char.ToUpper(Utils.HTMLizeChar(album.Name[0])).ToString();
+					alphaCounter = 1;
+				}
+				// Names follow the sorted order, letter plus a one-based counter: the first three
+				// albums starting with B give B1.html, B2.html and B3.html.
+				fileName += charCounter;
+				fileName += alphaCounter;
+				alphaCounter++;
+			}
+
+			fileName += ".html";
+
+			string mustShowTheCategories;
+			// Bit 32 of the album attributes setting turns category styling on; an album with
+			// category -1 is always styled NOCAT.
+			if (-1 == album.Category || 0 == (Settings.GetLong("export|meta|albumsAttributes") & 32L))
+				mustShowTheCategories = "NOCAT";
+			else
+				mustShowTheCategories = "CAT" + album.Category;
+
+			prefixLabel = "<TD VALIGN=\"middle\"><A CLASS=\"" + mustShowTheCategories + "\" HREF=\"" + fileName + "\">";
+			suffixLabel = "</A></TD>";
+			//Create the link in the main file
+			currentLine = "";
+			currentLine = "<TR CLASS=\"" + mustShowTheCategories + "\">";
+			w.Write(currentLine);
+
+			currentLine = "";
+			currentLine += Ethos.Meta.BuildMetaDataString(4, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album);
+			w.WriteLine(currentLine);
+			w.WriteLine ("</TR>");
+
+			//create subpage
+			try
+			{
+				//first create the file for that current album
+				mainStreaThumbnailm = new FileStream(Path.GetDirectoryName(mainFileName) + Path.DirectorySeparatorChar + fileName, FileMode.Create);
+				sw = new StreamWriter(mainStreaThumbnailm);
+
+				commonCmds.WriteDocumentHead(sw, Path.GetDirectoryName(mainFileName), Settings.GetInt32("export|innerData") == 1);
+
+				if (!Settings.GetBool("export|htmlMulti|headerOnMainOnly"))
+				{
+					commonCmds.WriteHeader(sw);
+				}
+				else
+				{
+					sw.WriteLine("<DIV CLASS=\"MAINBODY\">");
+				}
+
+				sw.WriteLine("<CENTER>");
+				sw.WriteLine("<BR/>");
+
+				prefixLabel = "<TR CLASS=\"ALBUMDATA\"><TD CLASS=\"ALBUMLABEL\">#1516h¡ìr49849 :</TD><TD VALIGN=\"middle\">";
+				suffixLabel = "</TD></TR>";
+
+				sw.WriteLine("<TABLE CELLPADDING=0 CELLSPACING=0 CLASS=\"ALBUMDATA\">");
+				// The cover cell spans 99 rows so it stays beside every album detail row that
+				// follows it.
+				if (Settings.GetBool("export|htmlMulti|albumPics") && album.HasPicture())
+				{
+					sw.Write("<TR CLASS=\"ALBUMDATA\"><TD></TD><TD></TD><TD VALIGN=\"middle\" ROWSPAN=\"99\">");
+					// The extension must come from the same format setting used when the
+					// thumbnails are published, otherwise the link points to a missing file.
+					sw.Write("<IMG CLASS=\"COVER\" SRC=\"thumbs/" + album.ID + "." + ImageFormatHelper.GetExtensionFromID(Settings.GetInt32("export|htmlMulti|albumPicFormat")) + "\">");
+					sw.WriteLine("</TD></TR>");
+				}
+				sw.WriteLine(Ethos.Meta.BuildMetaDataString(4, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album));
+				sw.WriteLine("</TABLE><br/><br/>");
+
+				sw.WriteLine("<TABLE CELLSPACING=\"0\" CELLPADDING=\"0\" CLASS=\"TRACKLISTCONTAINER\">");
+
+				// header
+				sw.Write(Ethos.Meta.BuildHeader(4, "<TH>#6516516a¡ìe98</TH>", "", 2));
+
+				int c = 0;
+				foreach (Track track in album)
+				{
+					// When considerTracks is false every track is listed; otherwise only tracks
+					// found in askedTracks.
+					if(considerTracks == false || (considerTracks == true && askedTracks.Contains(track)))
+					{
+						c++;
+						// Rows alternate TRACKLIST0 and TRACKLIST1, counting only the tracks
+						// written, so filtered tracks do not break the striping.
+						sw.WriteLine("<TR CLASS=\"TRACKLIST" + ((c - 1)%2) + "\">");
+						exportTrack(sw, track);
+						sw.WriteLine("</TR>");
+					}
+				}
+
+				sw.WriteLine("</TABLE>");
+				sw.WriteLine("<BR/>");
+				sw.WriteLine("<a href=\"" + Path.GetFileName(mainFileName) + "\" class=\"back2main\">Back to Main</a>");
+				sw.WriteLine("</CENTER>");
+				// Write the footer
+				if (!Settings.GetBool("export|htmlMulti|footerOnMainOnly"))
+				{
+					commonCmds.WriteFooter(sw);
+				}
+				else
+				{
+					sw.WriteLine("</DIV>");
+				}
+
+				commonCmds.WriteDocumentFoot(sw);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine(e.StackTrace);
+				Ethos.Log.Error(e.Message);
+			}
+
+			// The writer is closed before its stream so buffered text is flushed; closing it also
+			// closes the stream.
+			if (sw != null)
+			{
+				sw.Close();
+			}
+			if (mainStreaThumbnailm != null)
+			{
+				mainStreaThumbnailm.Close();
+			}
+		}
+
+		/// <summary>
+		/// Exports the catalog to the file specified in the file attribute
+		/// </summary>
+		/// <param name="iProgressBar">the progress bar to be updated after each album export</param>
+		public override bool Export(ref ProgressBar iProgressBar, ref ArrayList askedAlbums, ref ArrayList askedTracks, bool considerTracks)
+		{
+			string exportWorkDir = Path.GetDirectoryName(mainFileName);
+
+			FileStream mainStreaThumbnailm = null;
+			StreamWriter sw = null;
+
+			bool exportTerminated = true;
+			try
+			{
+				mainStreaThumbnailm = new FileStream(mainFileName, FileMode.Create);
+				sw = new StreamWriter(mainStreaThumbnailm);
+
+				// Pictures and backgrounds are published before the list is written, so subpages
+				// referring to thumbs/ find their images.
+				commonCmds.WriteDocumentHead(sw, exportWorkDir, Settings.GetInt32("export|innerData") == 1);
+
+				/* generate "pics" subdirectory and generate the pictures there */
+				if (!Settings.GetBool("export|htmlMulti|withoutPics"))
+				{
+					commonCmds.PublishPics(exportWorkDir);
+
+					/* generate picture for each album */
+					if (Settings.GetBool("export|htmlMulti|albumPics"))
+					// if we want to add albums' pictures.
+					{
+						commonCmds.PublishAlbumThumbnails(askedAlbums, exportWorkDir);
+					}
+				}
+
+				if (CSS.MainBGPic != "")
+				{
+					commonCmds.PublishMainBG(exportWorkDir);
+				}
+
+				if (CSS.HeaderBGPic != "")
+				{
+					commonCmds.PublishHeaderBG(exportWorkDir);
+				}
+
+				commonCmds.WriteHeader(sw);
+
+				commonCmds.WriteUpperIndexMarks(sw, askedAlbums);
+				commonCmds.WriteCategoriesIndex(sw);
+
+				// exportAlbum is called once per album, writing the main page row and creating its
+				// subpage.
+				commonCmds.WriteList(sw, ref askedAlbums, ref askedTracks, considerTracks, exportAlbum, ref iProgressBar);
+
+				commonCmds.WriteFooter(sw);
+				commonCmds.WriteDocumentFoot(sw);
+			}
+			catch (Exception e)
+			{
+				iProgressBar.Visible = false;
+				Console.WriteLine(e.StackTrace);
+				Ethos.Log.Error("An error has occured during export : " + e.Message);
+				exportTerminated = false;
+			}
+
+			if (sw != null)
+			{
+				sw.Close();
+			}
+			if (mainStreaThumbnailm != null)
+			{
+				mainStreaThumbnailm.Close();
+			}
+			iProgressBar.Visible = false;
+
+			return exportTerminated;
+
+		} //EOF Export
+	} //EOF HTMLMultiExporter
+}//EOF Exporters namespace

@@ -1,0 +1,201 @@
+using System;
+using System.IO;
+using System.Collections;
+using System.Windows.Forms;
+
+using Commons;
+
+
+namespace Ethos
+{
+namespace Exporters
+{
+/// <summary>
+/// Writes the catalogue as plain text: optional header, one block per chosen album, optional
+/// footer.
+/// </summary>
+public class TextExporter : Exporter
+{
+	private string mainFileName;
+
+
+	//  *****
+	//  Construction
+	
+	public TextExporter(string iFileName)
+	{
+		mainFileName = iFileName;
+	}
+	
+	
+	public override string MainFile()
+	{
+		return Utils.SanitizeFileName(TheCatalog.Name) + " " + DateTime.Today.ToString("MM dd yyyy") + ".txt";
+	}
+
+	
+	private void exportTrack(Track track, StreamWriter w)
+	{
+		string s = "";
+		
+		s = Meta.BuildTrimmedMetaDataString(1, " #6516516a¡ìe98", track);
+		
+		w.WriteLine(s);
+	}
+	
+	
+	private void exportAlbum(Album album, StreamWriter w, ref System.Collections.ArrayList askedTracks, bool considerTracks)
+	{
+		if (Settings.GetBool("export|exportTracks"))
+		{
+			int maxlen = 0, i;
+			
+			//	Header
+			string banner = Settings.GetString("export|txt|albumBanner");
+			banner = Meta.TransformMetas1(banner, album);
+			
+			string tmprest = banner;
+			// Finds the widest banner line so every row can be padded to the same width. This loop
+			// and the next assume each line, including the last, ends with '\n'.
+			while (tmprest.Length > 0)
+			{
+				int j = tmprest.IndexOf('\n');
+				maxlen = Math.Max(tmprest.Substring(0, j).Length, maxlen);
+				tmprest = tmprest.Remove(0, j + 1);
+			}
+			char c = 'x';
+			bool border = false;
+			while (banner.Length > 0)
+			{
+				bool outputed = false;
+				int j = banner.IndexOf('\n');
+				string tmp = banner.Substring(0, j);
+
+				i = tmp.IndexOf("%BORDER ");
+				if (i != -1)
+				{
+					outputed = true;
+					border = true;
+					// The border character is the one right after the "%BORDER " marker; border
+					// framing applies only to lines that come after it.
+					c = tmp[i + 8];
+				}
+
+				i = tmp.IndexOf("%HORZ_BAR ");
+				if (i != -1)
+				{
+					outputed = true;
+					char ch = tmp[i + 10];
+					// A bar spans the widest line plus four columns when bordered, matching "c "
+					// before and " c" after each padded row. Width 10 with a border gives 14
+					// characters.
+					for (i = 0; i < maxlen + (border ? 4 : 0); i++)
+						w.Write(ch);
+					w.WriteLine("");
+				}
+				
+				if (!outputed)
+				{
+					if (border)
+						w.Write(c + " ");
+					w.Write(tmp.PadRight(maxlen));
+					if (border)
+						w.WriteLine(" " + c);
+					else
+						w.WriteLine("");
+				}
+				
+				banner = banner.Remove(0, j + 1);
+			}
+			w.WriteLine("");
+			w.WriteLine(Meta.BuildPaddedHeader(1, "#6516516a¡ìe98", "-", 2));
+			// With considerTracks false every track of the album is written; otherwise only tracks
+			// also present in askedTracks.
+			foreach (Track t in album)
+				if (!considerTracks || (considerTracks && askedTracks.Contains(t)))
+					exportTrack(t, w);
+		}
+		else
+		{
+			string s = "";
+			s = Meta.BuildTrimmedMetaDataString(1, " #6516516a¡ìe98", album);
+			w.WriteLine(s);
+		}
+		w.WriteLine("");
+		w.WriteLine("");
+	}
+	
+	
+	/// <summary>
+	/// Returns false if anything throws; the partial file is left on disk and the progress bar is
+	/// hidden either way.
+	/// </summary>
+	public override bool Export(ref ProgressBar iProgressBar, ref ArrayList askedAlbums, ref ArrayList askedTracks, bool considerTracks)
+	{
+		bool exitStatus = true;
+		
+		FileStream f = null;
+		StreamWriter w = null;
+		
+		try
+		{
+			f = new FileStream(mainFileName, FileMode.Create);
+			w = new StreamWriter(f);
+
+			if (TheCatalog.Header.Count > 0)
+			{
+				foreach (String line in TheCatalog.Header)
+					w.WriteLine(Meta.TransformMetasHF(line));
+
+				w.WriteLine("--------------------------------------------------------------------------------------");
+				w.WriteLine("");
+				w.WriteLine("");
+			}
+			
+			iProgressBar.Maximum = askedAlbums.Count;
+			iProgressBar.Value = 0;
+			iProgressBar.Visible = true;
+			
+			if (!Settings.GetBool("export|exportTracks"))
+			{
+				String s;
+				s = "";
+				s = Meta.BuildPaddedHeader(1, "#6516516a¡ìe98", "=", 1);
+				w.WriteLine(s);
+				w.WriteLine("");
+			}
+
+			foreach (Album album in askedAlbums)
+			{
+				// The step comes before the album is written, so the bar already counts an album
+				// whose export then fails.
+				iProgressBar.PerformStep();
+				exportAlbum(album, w, ref askedTracks, considerTracks);
+			}
+		
+			if (TheCatalog.Footer.Count > 0)
+			{
+				w.WriteLine("");
+				w.WriteLine("");
+				w.WriteLine("--------------------------------------------------------------------------------------");
+				foreach (String line in TheCatalog.Footer)
+					w.WriteLine(Meta.TransformMetasHF(line));
+			}
+		}
+		catch (Exception e)
+		{
+			System.Console.WriteLine(e.StackTrace);
+			Log.Error("An error has occured during export : " + e.Message);
+			exitStatus = false;
+		}
+
+		iProgressBar.Visible = false;
+		
+		if (w != null)
+			w.Close();
+
+		return exitStatus;
+	}
+}
+}
+}
