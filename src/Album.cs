@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
+using static Ethos.Ethos;
 
 namespace Ethos {
 	public class Album : Folder {
@@ -155,6 +156,9 @@ namespace Ethos {
 			years = new ArrayList();
 			genres = new ArrayList();
 
+			this.Bitrate = 0;
+			this.TotalDuration = 0;
+
 			// The bound shrinks as tracks are removed, and i is not advanced after a removal so
 			// the shifted-in track is checked next.
 			while (i < iInitialCount - deletedCount) {
@@ -171,7 +175,7 @@ namespace Ethos {
 				this.TotalDuration += t.Duration;
 
 				// evaluate each track's attributes (sampling)
-				if (1 == Settings.GetInt32("scan|albumNaming") && t.Title != "") {
+				if (1 == Settings.GetInt32("scan|albumNaming") && t.Album != "") {
 					// Sample albums for weighted tallies
 					wObj = null;
 					// A matched entry is removed and re-added with Weight + 1, which moves it to

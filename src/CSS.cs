@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Commons;
 using System.Drawing;
+using static Ethos.Ethos;
 
 namespace Ethos
 {

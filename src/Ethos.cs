@@ -9,6 +9,11 @@ using ATL.Logging;
 using Commons;
 using Ethos;
 using Ethos.Acquisition;
+using ATL.AudioReaders;
+using System.Text.RegularExpressions;
+using Ethos.ArchiveReaders;
+using Ethos.Config;
+using Ethos.GUI;
 
 
 
@@ -384,9 +389,9 @@ namespace Ethos
                     // Archive is tested before Album, so an Archive (which the loader builds as a
                     // separate type) is tagged as an archive rather than an album. The int tag
                     // written here must match the switch in Load.
-                    if ((a is Archive)) w.Write((int)FolderType.FOLDER_ARCHIVE);
-                    else if ((a is Album)) w.Write((int)FolderType.FOLDER_ALBUM);
-                    else w.Write((int)FolderType.FOLDER_STANDARD);
+                    if ((a is Archive)) w.Write(Archive.ARCHIVE_HEADER);
+                    else if ((a is Album)) w.Write(Album.ALBUM_HEADER);
+                    else w.Write(Folder.FOLDER_HEADER);
 
                     // Each folder writes its own payload after its type tag; Load reads the tag
                     // first to choose the class, so tag and payload must stay in this order.
@@ -494,9 +499,9 @@ namespace Ethos
 					int typeFlag = r.ReadInt32();
 					switch (typeFlag)
 					{
-						case (int)FolderType.FOLDER_ALBUM : newFolder = new Album(); break;
-                        case (int)FolderType.FOLDER_ARCHIVE : newFolder = new Archive(); break;
-                        case (int)FolderType.FOLDER_STANDARD : newFolder = new Folder(); break;
+						case Album.ALBUM_HEADER : newFolder = new Album(); break;
+                        case Archive.ARCHIVE_HEADER : newFolder = new Archive(); break;
+                        case Folder.FOLDER_HEADER : newFolder = new Folder(); break;
 					}
 
 					// An unknown type tag yields no folder, and its payload is not skipped, so
@@ -661,6 +666,290 @@ namespace Ethos
 			this.TrimLength = iTrimLength;
 			this.Label = iLabel;
 			this.DataType = iDataType;
+		}
+	}
+
+	/// <summary>
+	/// Export type codes, one bit each; ExportModes and ExportTypes are other names for them
+	/// </summary>
+	public static class ExportManager
+	{
+		public const int TYPE_TEXT = 1;
+		public const int TYPE_HTMLMONO = 2;
+		public const int TYPE_HTMLMULTI = 4;
+		public const int TYPE_PHP = 8;
+		public const int TYPE_XML = 16;
+		public const int TYPE_CSV = 32;
+	}
+
+	public static class ExportModes
+	{
+		public const int TEXT = ExportManager.TYPE_TEXT, HMTLMONO = ExportManager.TYPE_HTMLMONO, HTMLMULTI = ExportManager.TYPE_HTMLMULTI;
+		public const int SQLPHP = ExportManager.TYPE_PHP, XML = ExportManager.TYPE_XML, CSV = ExportManager.TYPE_CSV;
+	}
+
+	public static class ExportTypes
+	{
+		public const int txt = ExportManager.TYPE_TEXT, htmlMono = ExportManager.TYPE_HTMLMONO, htmlMulti = ExportManager.TYPE_HTMLMULTI;
+		public const int php = ExportManager.TYPE_PHP, xml = ExportManager.TYPE_XML, csv = ExportManager.TYPE_CSV;
+	}
+
+	public enum PHPSQLMode { Replace = 0, Append = 1 }
+
+	public static class SettingsSections
+	{
+		public const int ArticleBuster = SettingsForm.TI_ACQUISITION;
+	}
+
+	/// <summary>
+	/// The application : global services, formats and entry point
+	/// </summary>
+	public static class Ethos
+	{
+		public const int OPTION_NEW_ALBUMS = 1;
+		public const int OPTION_MISSING_ALBUMS = 2;
+		public const int OPTION_UPDATED_ALBUMS = 4;
+		public const int OPTION_NEW_TRACKS = 8;
+		public const int OPTION_MISSING_TRACKS = 16;
+		public const int OPTION_UPDATED_TRACKS = 32;
+
+		public const int ACQUISITION_NONE = FolderAcquisitionInfo.ACQ_NONE;
+		public const int ACQUISITION_SIMPLE = FolderAcquisitionInfo.ACQ_SIMPLE;
+		public const int ACQUISITION_RECUR = FolderAcquisitionInfo.ACQ_RECUR;
+
+		public static string VersionString = "2.0";
+		public static int EthFileVersion = 11;
+
+		public static SettingsManager Settings;
+		public static Catalog TheCatalog;
+		public static MetaDataManager Meta;
+		public static CSSManager CSS;
+		public static Log Log;
+		public static Article Articles;
+		public static string CurrentFile = "";
+		public static Album PreviewAlbum;
+
+		public static Dictionary<int, Format> audioFormats = new Dictionary<int, Format>();
+		public static List<Format> archiveFormats = new List<Format>();
+		public static List<Format> playlistFormats = new List<Format>();
+		private static Format catalogDataFormat;
+		private static Format imageFormat;
+		private static Dictionary<string, int> audioExtensions = new Dictionary<string, int>();
+
+		private static MainForm mainForm;
+
+		public static string SettingsPath
+		{
+			get { return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Ethos"), "settings.dat"); }
+		}
+
+		[STAThread]
+		public static void Main()
+		{
+			Init();
+			mainForm = new MainForm();
+			Application.Run(mainForm);
+		}
+
+		/// <summary>
+		/// Creates the global services, the formats and the current catalog
+		/// </summary>
+		public static void Init()
+		{
+			Log = new Log();
+			LogDelegator.SetLog(Log);
+
+			Settings = new SettingsManager();
+			if (File.Exists(SettingsPath))
+			{
+				using (BinaryReader r = new BinaryReader(File.OpenRead(SettingsPath))) Settings.LoadFromStream(r);
+			}
+			registerDefaults();
+
+			Meta = new MetaDataManager();
+			CSS = new CSSManager();
+			CSS.RetrieveConfig(ExportModes.HMTLMONO);
+			Articles = new Article(Settings.GetStringsList("scan|articles"));
+
+			audioFormats.Clear();
+			foreach (Format f in Settings.GetFormatsList("formats|audio")) audioFormats.Add(f.ID, f);
+			archiveFormats.Clear();
+			archiveFormats.AddRange(Settings.GetFormatsList("formats|archive"));
+			playlistFormats.Clear();
+			playlistFormats.Add(newFormat("Playlist M3U", 0, ".m3u", ".m3u8"));
+			playlistFormats.Add(newFormat("Playlist PLS", 1, ".pls"));
+			catalogDataFormat = newFormat("CUE sheet", 0, ".cue");
+			imageFormat = newFormat("Picture", 0, ".jpg", ".jpeg", ".png", ".gif", ".bmp");
+			BuildAudioExtensionsCache();
+
+			IList<string> priorities = Settings.GetStringsList("scan|taggingPriorities");
+			for (int i = 0; i < priorities.Count; i++) MetaReaderFactory.GetInstance().SetTagPriority(int.Parse(priorities[i]), i);
+			MetaReaderFactory.GetInstance().CrossReading = Settings.GetBool("scan|crossReading");
+
+			TheCatalog = new Catalog();
+			PreviewAlbum = buildPreviewAlbum();
+		}
+
+		private static Format newFormat(string name, int id, params string[] extensions)
+		{
+			Format f = new Format(name);
+			f.ID = id;
+			f.Readable = true;
+			foreach (string ext in extensions) f.AddExtension(ext);
+			return f;
+		}
+
+		/// <summary>
+		/// The 21 built-in audio formats (IDs 0 to 20)
+		/// </summary>
+		private static List<Format> defaultAudioFormats()
+		{
+			string[][] table = new string[][] {
+				new string[] { "MPEG Audio Layer III", ".mp3" }, new string[] { "MPEG Audio Layer I/II", ".mp1", ".mp2" },
+				new string[] { "Ogg Vorbis", ".ogg" }, new string[] { "Free Lossless Audio Codec", ".flac" },
+				new string[] { "Windows Media Audio", ".wma" }, new string[] { "Advanced Audio Coding", ".aac", ".m4a", ".mp4" },
+				new string[] { "Monkey's Audio", ".ape" }, new string[] { "Musepack", ".mpc", ".mp+", ".mpp" },
+				new string[] { "WavPack", ".wv" }, new string[] { "OptimFROG", ".ofr", ".ofs" },
+				new string[] { "Waveform Audio", ".wav" }, new string[] { "Audio Interchange File Format", ".aif", ".aiff", ".aifc" },
+				new string[] { "Opus", ".opus" }, new string[] { "Speex", ".spx" },
+				new string[] { "True Audio", ".tta" }, new string[] { "Dolby Digital", ".ac3" },
+				new string[] { "Digital Theater System", ".dts" }, new string[] { "Musical Instruments Digital Interface", ".mid", ".midi" },
+				new string[] { "Module", ".mod", ".s3m", ".xm", ".it" }, new string[] { "Real Audio", ".ra", ".rm" },
+				new string[] { "Direct Stream Digital", ".dsf", ".dff" } };
+			// TagLib# reads tags and properties of all but the last four
+			List<Format> result = new List<Format>();
+			for (int i = 0; i < table.Length; i++)
+			{
+				Format f = newFormat(table[i][0], i);
+				for (int j = 1; j < table[i].Length; j++) f.AddExtension(table[i][j]);
+				f.Readable = (i < 17) && (i != 15);
+				f.Scan = true;
+				result.Add(f);
+			}
+			return result;
+		}
+
+		private static Album buildPreviewAlbum()
+		{
+			Album result = new Album("Sample Album", Path.Combine(Path.GetTempPath(), "Sample Album"));
+			result.Artist = "Sample Artist";
+			result.Year = "2000";
+			result.Genre = "Rock";
+			result.Comment = "Sample album";
+			string[] titles = { "First Song", "Second Song", "Third Song" };
+			for (int i = 0; i < titles.Length; i++)
+			{
+				Track t = new Track();
+				t.ID = i;
+				t.Parent = result;
+				t.Path = Path.Combine(result.Path, (i + 1) + ".mp3");
+				t.Title = titles[i];
+				t.Artist = result.Artist;
+				t.Album = result.Name;
+				t.Genre = result.Genre;
+				t.Comment = "";
+				t.Composer = "";
+				t.Year = 2000;
+				t.TrackNumber = i + 1;
+				t.DiscNumber = 1;
+				t.Duration = 180 + 30 * i;
+				t.Bitrate = 192;
+				t.Size = t.Duration * 24000;
+				result.AddTrack(t);
+			}
+			return result;
+		}
+
+		public static void SaveSettings()
+		{
+			Settings.SetParameter("formats|audio", new List<Format>(audioFormats.Values));
+			Settings.SetParameter("formats|archive", new List<Format>(archiveFormats));
+			Directory.CreateDirectory(Path.GetDirectoryName(SettingsPath));
+			using (BinaryWriter w = new BinaryWriter(File.Create(SettingsPath))) Settings.SaveToStream(w);
+		}
+
+		public static void Refresh(object sender)
+		{
+			if (mainForm != null) mainForm.DoRefresh(sender);
+		}
+
+		public static void ShowSettings(int section)
+		{
+			mainForm.ShowSettings(section);
+		}
+
+		public static void Quit()
+		{
+			mainForm.SaveLayoutInfo();
+			SaveSettings();
+			Application.Exit();
+		}
+
+		public static void BuildAudioExtensionsCache()
+		{
+			audioExtensions.Clear();
+			foreach (Format f in audioFormats.Values)
+				foreach (string ext in f) audioExtensions[ext.ToLower()] = f.ID;
+		}
+
+		public static int GetAudioIdFromPath(string path)
+		{
+			int result;
+			if (audioExtensions.TryGetValue(Path.GetExtension(path).ToLower(), out result)) return result;
+			return -1;
+		}
+
+		public static int GetNewAudioId()
+		{
+			int result = 0;
+			foreach (int id in audioFormats.Keys) result = Math.Max(result, id + 1);
+			return result;
+		}
+
+		public static bool IsAudio(string extension)
+		{
+			int id;
+			return audioExtensions.TryGetValue(extension.ToLower(), out id) && audioFormats[id].Scan;
+		}
+
+		public static bool IsArchive(string extension)
+		{
+			foreach (Format f in archiveFormats) if (f.Scan && f.IsValidExtension(extension)) return true;
+			return false;
+		}
+
+		public static bool IsArchiveSupported(string extension)
+		{
+			foreach (Format f in archiveFormats) if (f.Readable && f.IsValidExtension(extension)) return true;
+			return false;
+		}
+
+		public static bool IsPlaylistSupported(string extension)
+		{
+			foreach (Format f in playlistFormats) if (f.IsValidExtension(extension)) return true;
+			return false;
+		}
+
+		public static bool IsCatalogDataSupported(string extension)
+		{
+			return catalogDataFormat.IsValidExtension(extension);
+		}
+
+		public static bool IsImageSupported(string extension)
+		{
+			return imageFormat.IsValidExtension(extension);
+		}
+
+		public static bool IsCover(string path)
+		{
+			string name = Path.GetFileName(path);
+			foreach (string pattern in Settings.GetStringsList("scan|detectPicsFileNames"))
+				if (Regex.IsMatch(name, Utils.GetNETRegexpFromDOSRegexp(pattern), RegexOptions.IgnoreCase)) return true;
+			return false;
+		}
+
+		private static void registerDefaults()
+		{
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Collections;
+using static Ethos.Ethos;
 
 
 namespace Ethos {

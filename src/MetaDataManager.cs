@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using ATL.AudioReaders;
+using static Ethos.Ethos;
 
 namespace Ethos
 {
@@ -193,44 +194,44 @@ namespace Ethos
             tags.Add(ID_TITLE, new MetaInfo(ID_TITLE, "%TITLE", 60, "Title", MetaInfo.DT_STRING));
 			tags.Add(ID_ALBUM, new MetaInfo(ID_ALBUM, "%ALBUM", 30, "Album", MetaInfo.DT_STRING));
 			tags.Add(ID_ARTIST, new MetaInfo(ID_ARTIST, "%ARTIST", 30, "Artist", MetaInfo.DT_STRING));
-            tags.Add(ID_YEAR, new MetaInfo(ID_YEAR, "%YEAR", 4, "Year", MetaInfo.DT_LONG));
+            tags.Add(ID_YEAR, new MetaInfo(ID_YEAR, "%YEAR", 4, "Year", MetaInfo.DT_NUMERIC));
 			tags.Add(ID_GENRE, new MetaInfo(ID_GENRE, "%GENRE", 20, "Genre", MetaInfo.DT_STRING));
-			tags.Add(ID_CAT, new MetaInfo(ID_CAT, "%CATEGORY", 16, "Category", MetaInfo.DT_SPECIAL));
+			tags.Add(ID_CAT, new MetaInfo(ID_CAT, "%CATEGORY", 16, "Category", MetaInfo.DT_CATEGORY));
 			tags.Add(ID_COMMENT, new MetaInfo(ID_COMMENT, "%COMMENT", 60, "Comment", MetaInfo.DT_STRING));
-			tags.Add(ID_BITRATE, new MetaInfo(ID_BITRATE, "%BITRATE", 14, "Bitrate", MetaInfo.DT_LONG));
-			tags.Add(ID_DURATION, new MetaInfo(ID_DURATION, "%DURATION", 8, "Duration", MetaInfo.DT_LONG));
-            tags.Add(ID_B_SIZE, new MetaInfo(ID_B_SIZE, "%B_SIZE", 9, "Size_B", MetaInfo.DT_LONG));
-			tags.Add(ID_KB_SIZE, new MetaInfo(ID_KB_SIZE, "%KB_SIZE", 9, "Size_KB", MetaInfo.DT_LONG));
-			tags.Add(ID_MB_SIZE, new MetaInfo(ID_MB_SIZE, "%MB_SIZE", 9, "Size_MB", MetaInfo.DT_LONG));
-			tags.Add(ID_TRACK, new MetaInfo(ID_TRACK, "%TRACK", 5, "Track", MetaInfo.DT_LONG));
+			tags.Add(ID_BITRATE, new MetaInfo(ID_BITRATE, "%BITRATE", 14, "Bitrate", MetaInfo.DT_NUMERIC));
+			tags.Add(ID_DURATION, new MetaInfo(ID_DURATION, "%DURATION", 8, "Duration", MetaInfo.DT_NUMERIC));
+            tags.Add(ID_B_SIZE, new MetaInfo(ID_B_SIZE, "%B_SIZE", 9, "Size_B", MetaInfo.DT_NUMERIC));
+			tags.Add(ID_KB_SIZE, new MetaInfo(ID_KB_SIZE, "%KB_SIZE", 9, "Size_KB", MetaInfo.DT_NUMERIC));
+			tags.Add(ID_MB_SIZE, new MetaInfo(ID_MB_SIZE, "%MB_SIZE", 9, "Size_MB", MetaInfo.DT_NUMERIC));
+			tags.Add(ID_TRACK, new MetaInfo(ID_TRACK, "%TRACK", 5, "Track", MetaInfo.DT_NUMERIC));
 			tags.Add(ID_CATALOG, new MetaInfo(ID_CATALOG, "%CATALOG", 12, "Catalog_ID", MetaInfo.DT_STRING));
-			tags.Add(ID_NUM_CDS, new MetaInfo(ID_NUM_CDS, "%NUM_CDS", 3, "CDs", MetaInfo.DT_LONG));
+			tags.Add(ID_NUM_CDS, new MetaInfo(ID_NUM_CDS, "%NUM_CDS", 3, "CDs", MetaInfo.DT_NUMERIC));
 			tags.Add(ID_FILENAME, new MetaInfo(ID_FILENAME, "%FILENAME", 80, "Filename", MetaInfo.DT_STRING));
-			tags.Add(ID_RATING, new MetaInfo(ID_RATING, "%RATING", 5, "Rating", MetaInfo.DT_SPECIAL));
-			tags.Add(ID_ID, new MetaInfo(ID_ID, "%ID", 5, "ID", MetaInfo.DT_LONG));
-            tags.Add(ID_CODEC, new MetaInfo(ID_CODEC, "%AUDIOCODEC", 8, "Codec", MetaInfo.DT_SPECIAL));
-            tags.Add(ID_CODEC_FAMILY, new MetaInfo(ID_CODEC_FAMILY, "%CODECFAMILY", 20, "Codec family", MetaInfo.DT_SPECIAL));
+			tags.Add(ID_RATING, new MetaInfo(ID_RATING, "%RATING", 5, "Rating", MetaInfo.DT_CATEGORY));
+			tags.Add(ID_ID, new MetaInfo(ID_ID, "%ID", 5, "ID", MetaInfo.DT_NUMERIC));
+            tags.Add(ID_CODEC, new MetaInfo(ID_CODEC, "%AUDIOCODEC", 8, "Codec", MetaInfo.DT_CATEGORY));
+            tags.Add(ID_CODEC_FAMILY, new MetaInfo(ID_CODEC_FAMILY, "%CODECFAMILY", 20, "Codec family", MetaInfo.DT_CATEGORY));
             tags.Add(ID_COMPOSER, new MetaInfo(ID_COMPOSER, "%COMPOSER", 30, "Composer", MetaInfo.DT_STRING));
             // The width of 1 pads disc numbers to a single character unless settings give a wider
             // trim.
-            tags.Add(ID_DISC, new MetaInfo(ID_DISC, "%DISC", 1, "Disc", MetaInfo.DT_LONG));
+            tags.Add(ID_DISC, new MetaInfo(ID_DISC, "%DISC", 1, "Disc", MetaInfo.DT_NUMERIC));
 
             // Current config metas
 			// --------------------
             hfTags.Clear();
 
-			hfTags.Add(HF_TRACKS, new MetaInfo(HF_TRACKS , "%TOTAL_TRACKS", 7, "Total Tracks", MetaInfo.DT_LONG));
-            hfTags.Add(HF_ALBUMS, new MetaInfo(HF_ALBUMS, "%TOTAL_ALBUMS", 7, "Total Albums", MetaInfo.DT_LONG));
-			hfTags.Add(HF_DURATION, new MetaInfo(HF_DURATION, "%TOTAL_DURATION", 6, "Total Playing Time", MetaInfo.DT_LONG));
-			hfTags.Add(HF_MB_SIZE, new MetaInfo(HF_MB_SIZE, "%TOTAL_MB_SIZE", 7, "Total Size (MB)", MetaInfo.DT_LONG));
-			hfTags.Add(HF_GB_SIZE, new MetaInfo(HF_GB_SIZE, "%TOTAL_GB_SIZE", 6, "Total Size (GB)", MetaInfo.DT_LONG));
-            hfTags.Add(HF_TB_SIZE, new MetaInfo(HF_TB_SIZE, "%TOTAL_TB_SIZE", 6, "Total Size (TB)", MetaInfo.DT_LONG));
-			hfTags.Add(HF_EXP_TRACKS, new MetaInfo(HF_EXP_TRACKS, "%EXPORTED_TRACKS", 7, "Exported Tracks", MetaInfo.DT_LONG));
-			hfTags.Add(HF_EXP_ALBUMS, new MetaInfo(HF_EXP_ALBUMS, "%EXPORTED_ALBUMS", 7, "Exported Albums", MetaInfo.DT_LONG));
-            hfTags.Add(HF_EXP_DURATION, new MetaInfo(HF_EXP_DURATION, "%EXPORTED_DURATION", 6, "Exported Playing Time", MetaInfo.DT_LONG));
-            hfTags.Add(HF_EXP_MB_SIZE, new MetaInfo(HF_EXP_MB_SIZE, "%EXPORTED_MB_SIZE", 7, "Exported Size (MB)", MetaInfo.DT_LONG));
-            hfTags.Add(HF_EXP_GB_SIZE, new MetaInfo(HF_EXP_GB_SIZE, "%EXPORTED_GB_SIZE", 6, "Exported Size (GB)", MetaInfo.DT_LONG));
-            hfTags.Add(HF_EXP_TB_SIZE, new MetaInfo(HF_EXP_TB_SIZE, "%EXPORTED_TB_SIZE", 6, "Exported Size (TB)", MetaInfo.DT_LONG));
+			hfTags.Add(HF_TRACKS, new MetaInfo(HF_TRACKS , "%TOTAL_TRACKS", 7, "Total Tracks", MetaInfo.DT_NUMERIC));
+            hfTags.Add(HF_ALBUMS, new MetaInfo(HF_ALBUMS, "%TOTAL_ALBUMS", 7, "Total Albums", MetaInfo.DT_NUMERIC));
+			hfTags.Add(HF_DURATION, new MetaInfo(HF_DURATION, "%TOTAL_DURATION", 6, "Total Playing Time", MetaInfo.DT_NUMERIC));
+			hfTags.Add(HF_MB_SIZE, new MetaInfo(HF_MB_SIZE, "%TOTAL_MB_SIZE", 7, "Total Size (MB)", MetaInfo.DT_NUMERIC));
+			hfTags.Add(HF_GB_SIZE, new MetaInfo(HF_GB_SIZE, "%TOTAL_GB_SIZE", 6, "Total Size (GB)", MetaInfo.DT_NUMERIC));
+            hfTags.Add(HF_TB_SIZE, new MetaInfo(HF_TB_SIZE, "%TOTAL_TB_SIZE", 6, "Total Size (TB)", MetaInfo.DT_NUMERIC));
+			hfTags.Add(HF_EXP_TRACKS, new MetaInfo(HF_EXP_TRACKS, "%EXPORTED_TRACKS", 7, "Exported Tracks", MetaInfo.DT_NUMERIC));
+			hfTags.Add(HF_EXP_ALBUMS, new MetaInfo(HF_EXP_ALBUMS, "%EXPORTED_ALBUMS", 7, "Exported Albums", MetaInfo.DT_NUMERIC));
+            hfTags.Add(HF_EXP_DURATION, new MetaInfo(HF_EXP_DURATION, "%EXPORTED_DURATION", 6, "Exported Playing Time", MetaInfo.DT_NUMERIC));
+            hfTags.Add(HF_EXP_MB_SIZE, new MetaInfo(HF_EXP_MB_SIZE, "%EXPORTED_MB_SIZE", 7, "Exported Size (MB)", MetaInfo.DT_NUMERIC));
+            hfTags.Add(HF_EXP_GB_SIZE, new MetaInfo(HF_EXP_GB_SIZE, "%EXPORTED_GB_SIZE", 6, "Exported Size (GB)", MetaInfo.DT_NUMERIC));
+            hfTags.Add(HF_EXP_TB_SIZE, new MetaInfo(HF_EXP_TB_SIZE, "%EXPORTED_TB_SIZE", 6, "Exported Size (TB)", MetaInfo.DT_NUMERIC));
 		}
 
 
@@ -727,7 +728,7 @@ namespace Ethos
 							// instead of throwing.
 							if (Ethos.audioFormats.ContainsKey(zcid))
 							{
-								result = ((AudioFormat)Ethos.audioFormats[zcid]).Name;
+								result = Ethos.audioFormats[zcid].Name;
 							}
 							else result = "Unknown";
 						}
@@ -739,7 +740,7 @@ namespace Ethos
 		}
 
 		/// <summary>
-		/// Only DT_STRING fields compare as text. DT_LONG and DT_SPECIAL fields (category, rating,
+		/// Only DT_STRING fields compare as text. DT_NUMERIC and DT_CATEGORY fields (category, rating,
 		/// codec) compare by their numeric value from GetLongFromMeta.
 		/// </summary>
 		public IComparable GetContentFromMeta(long ID, Object entity)

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Windows.Forms;
 
 using Commons;
+using static Ethos.Ethos;
 
 
 namespace Ethos

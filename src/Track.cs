@@ -5,9 +5,9 @@ using System.Collections;
 using System.IO;
 using ATL;
 using ATL.AudioReaders;
-using ATL.StreamUtils;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using static Ethos.Ethos;
 
 #endregion
 
@@ -66,12 +66,12 @@ namespace Ethos
 
         /// <summary>
         /// Parent's name overrides the album tag read from the file, so a track always shows under
-        /// its parent album.
+        /// its parent album, unless albums are named from that tag.
         /// </summary>
         public new void Update()
         {
             base.Update(null);
-            if (null != Parent) this.Album = Parent.Name;
+            if (null != Parent && 1 != Settings.GetInt32("scan|albumNaming")) this.Album = Parent.Name;
         }
 
         /// <summary>

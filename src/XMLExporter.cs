@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 using Commons;
+using static Ethos.Ethos;
 
 
 namespace Ethos

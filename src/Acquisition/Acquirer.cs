@@ -7,8 +7,6 @@ using System.ComponentModel;
 using ATL.CatalogDataReaders;
 using Ethos.ArchiveReaders;
 using Ethos;
-using SharpCompress.Archive;
-using SharpCompress.Reader;
 
 namespace Ethos.Acquisition
 {

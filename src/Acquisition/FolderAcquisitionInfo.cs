@@ -15,6 +15,11 @@ namespace Ethos.Acquisition
         public const int ACQ_NONE = 0;
         public const int ACQ_SIMPLE = 1;
         public const int ACQ_RECUR = 2;
+        /// <summary>
+        /// Values for AlbumDefMode, and indexes into modeCaptions.
+        /// </summary>
+        public const int FOLDER_MODE = 0;
+        public const int TAGS_MODE = 1;
 
         public string Path;
         public Int32 AcquisitionType;

@@ -67,7 +67,7 @@ namespace Ethos.Acquisition
             // Add parent path if necessary
             int tempPos = lastPos - 1;
             int nbParentOK = 0;
-            while (nbParentOK < level)
+            while (nbParentOK <= level)
             {
                 // Walks left from the separator before the name, prepending chars. Each separator
                 // met counts one parent, and " - " goes between names but not before the outermost
@@ -75,7 +75,7 @@ namespace Ethos.Acquisition
                 if (System.IO.Path.DirectorySeparatorChar == fullPath[tempPos])
                 {
                     nbParentOK++;
-                    if (nbParentOK < level)
+                    if (nbParentOK <= level)
                     {
                         name = " - " + name;
                     }

@@ -2,8 +2,7 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using SharpCompress.Common;
-using SharpCompress.Reader;
+using SharpCompress.Readers;
 
 namespace Ethos.ArchiveReaders
 {
@@ -35,7 +34,7 @@ namespace Ethos.ArchiveReaders
                     {
                         if (!reader.Entry.IsDirectory)
                         {
-                            result.Add(new ArchiveContent(reader.Entry.FilePath,reader.Entry.Size));
+                            result.Add(new ArchiveContent(reader.Entry.Key,reader.Entry.Size));
                         }
                     }
                 }
@@ -65,7 +64,7 @@ namespace Ethos.ArchiveReaders
                             // Resolving the full path folds ".." and rooted entry names. Entries
                             // that resolve outside the destination are skipped rather than
                             // written.
-                            string target = Path.GetFullPath(Path.Combine(destinationDir, reader.Entry.FilePath));
+                            string target = Path.GetFullPath(Path.Combine(destinationDir, reader.Entry.Key));
                             if (!target.StartsWith(destinationRoot, StringComparison.OrdinalIgnoreCase)) continue;
 
                             Directory.CreateDirectory(Path.GetDirectoryName(target));

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Windows.Forms;
+using static Ethos.Ethos;
 
 namespace Ethos.Exporters
 {

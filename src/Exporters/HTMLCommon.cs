@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Commons;
+using static Ethos.Ethos;
 
 namespace Ethos.Exporters
 {

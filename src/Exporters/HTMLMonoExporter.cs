@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using Commons;
+using static Ethos.Ethos;
 
 namespace Ethos.Exporters
 {

@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using SharpCompress.Common;
-using SharpCompress.Reader;
 using System.IO;
-using Ethos.Commons.iTunesComponents;
 using Commons;
+using static Ethos.Ethos;
 
 namespace Ethos.Exporters
 {

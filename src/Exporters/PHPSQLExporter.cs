@@ -6,7 +6,7 @@ using System.Diagnostics;
 
 using Ethos;
 using Commons;
-using SharpCompress;
+using static Ethos.Ethos;
 
 namespace Ethos.Exporters
 {
@@ -104,7 +104,7 @@ namespace Ethos.Exporters
             long albumAttributes  = Settings.GetLong( "export|meta|albumsAttributes" ) ;
             // Attributes are bit flags. The ID column is always included because it is the primary
             // key, and the sort columns are added so the PHP ORDER BY clauses always find them.
-            albumAttributes      |= Meta.META_ID ;
+            albumAttributes      |= MetaDataManager.ID_ID ;
             albumAttributes      |= Settings.GetLong( "export|meta|albumsSortBy1" ) ;
             if( -1 != Settings.GetLong( "export|meta|albumsSortBy2" ) )
                 albumAttributes |= Settings.GetLong( "export|meta|albumsSortBy2" ) ;
@@ -119,7 +119,7 @@ namespace Ethos.Exporters
             foreach( long metaId in Meta )
                 if( (metaId & albumAttributes) > 0 )
                     w.WriteLine( getSQLDefinition( metaId ) + ", " ) ;
-            w.WriteLine( "PRIMARY KEY(" + Meta.GetLabel( Meta.META_ID ) + ")" ) ;
+            w.WriteLine( "PRIMARY KEY(" + Meta.GetLabel( MetaDataManager.ID_ID ) + ")" ) ;
 
             w.WriteLine( ") TYPE=MyISAM;" ) ;
             w.WriteLine( "" ) ;
@@ -153,7 +153,7 @@ namespace Ethos.Exporters
             w.WriteLine( "CREATE TABLE IF NOT EXISTS eth_tracks (" ) ;
 
             long trackAttributes  = Settings.GetLong( "export|meta|tracksAttributes" ) ;
-            trackAttributes      |= Meta.META_ID ;
+            trackAttributes      |= MetaDataManager.ID_ID ;
             trackAttributes      |= Settings.GetLong( "export|meta|tracksSortBy1" ) ;
             if( -1 != Settings.GetLong( "export|meta|tracksSortBy2" ) )
                 trackAttributes |= Settings.GetLong( "export|meta|tracksSortBy2" ) ;
@@ -168,7 +168,7 @@ namespace Ethos.Exporters
             // ALBUM_ID is declared after every meta column, which matches line 169 appending the
             // album ID last in each row.
             w.WriteLine( "ALBUM_ID int(10) unsigned NOT NULL default '0'," ) ;
-            w.WriteLine( "PRIMARY KEY(" + Meta.GetLabel( Meta.META_ID ) + ")" ) ;
+            w.WriteLine( "PRIMARY KEY(" + Meta.GetLabel( MetaDataManager.ID_ID ) + ")" ) ;
 
             w.WriteLine( ") TYPE=MyISAM;" ) ;
             w.WriteLine( "" ) ;
@@ -319,10 +319,10 @@ namespace Ethos.Exporters
             // The first string uses "$album->" references and the second bare labels. They fill
             // %ALBUM_ATTRIBUTES and %ALBUM_FIELDS respectively.
             string albumCat = Meta.BuildMetaMetaDataString( 8,
-                "$sepFirst " + Meta.META_ALL + " $sepLast ", target_, true, "$album->" ) ;
+                "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, true, "$album->" ) ;
             string albumData    = Meta.BuildMetaMetaDataString( 8,
-                "$sepFirst " + Meta.META_ALL + " $sepLast ", target_, false, "" ) ;
-            string timeMeta = "$album->" + Meta.GetLabel( Meta.META_TIME ) ;
+                "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, false, "" ) ;
+            string timeMeta = "$album->" + Meta.GetLabel( MetaDataManager.ID_DURATION ) ;
             // The template is a PHP double-quoted string, so the time column is cut out of it and
             // concatenated through formatTime. For example, if the time label is TIME,
             // "$album->TIME" becomes "".formatTime($album->TIME)."".
@@ -367,19 +367,19 @@ namespace Ethos.Exporters
             // The triple backslashes yield \" in the generated text, so the quotes stay escaped
             // inside the PHP double-quoted string the template builds.
             string albCat = Meta.BuildMetaMetaDataString( 8,
-                "<TR CLASS=\\\"ALBUMDATA\\\"><TD CLASS=\\\"ALBUMLABEL\\\">" + Meta.META_ALL +" :</TD><TD VALIGN=\\\"middle\\\">$album->" + Meta.META_ALL + "</TD></TR>", headerAlbum, false, "" ) ;
+                "<TR CLASS=\\\"ALBUMDATA\\\"><TD CLASS=\\\"ALBUMLABEL\\\">" + MetaDataManager.LABEL_WILDCARD +" :</TD><TD VALIGN=\\\"middle\\\">$album->" + MetaDataManager.LABEL_WILDCARD + "</TD></TR>", headerAlbum, false, "" ) ;
 
             Track target_       = new Track() ;
             string trackCat     = Meta.BuildMetaMetaDataString( 8,
-                "<TD> " + Meta.META_ALL + " </TD>", target_, true, "$track->" ) ;
+                "<TD> " + MetaDataManager.LABEL_WILDCARD + " </TD>", target_, true, "$track->" ) ;
             string trackData    = Meta.BuildMetaMetaDataString( 8,
-                "$sepFirst " + Meta.META_ALL + " $sepLast ", target_, false, "" ) ;
+                "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, false, "" ) ;
 
             // Album and track strings use different prefixes, so each needs its own formatTime
             // replacement.
-            string timeMeta = "$album->" + Meta.GetLabel( Meta.META_TIME ) ;
+            string timeMeta = "$album->" + Meta.GetLabel( MetaDataManager.ID_DURATION ) ;
             albCat      = albCat.Replace( timeMeta, "\"." + FORMAT_TIME_FUNC_NAME + "(" + timeMeta + ").\"" ) ;
-            timeMeta    = "$track->" + Meta.GetLabel( Meta.META_TIME ) ;
+            timeMeta    = "$track->" + Meta.GetLabel( MetaDataManager.ID_DURATION ) ;
             trackCat    = trackCat.Replace( timeMeta, "\"." + FORMAT_TIME_FUNC_NAME + "(" + timeMeta + ").\"" ) ;
 
             int pos					= Application.ExecutablePath.LastIndexOf( Path.DirectorySeparatorChar  ) ;
@@ -437,18 +437,18 @@ namespace Ethos.Exporters
 
             Album target_       = new Album() ;
             string albCat       = Meta.BuildMetaMetaDataString( 8,
-                "$sepFirst " + Meta.META_ALL + " $sepLast ", target_, true, "$entity->" ) ;
+                "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, true, "$entity->" ) ;
             string albData      = Meta.BuildMetaMetaDataString( 8,
-                "$sepFirst " + Meta.META_ALL + " $sepLast ", target_, false, "" ) ;
+                "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, false, "" ) ;
             Track trgtTrck      = new Track() ;
             string tracCat      = Meta.BuildMetaMetaDataString( 8,
-                "<TD> " + Meta.META_ALL + " </TD>", trgtTrck, true, "$entity->" ) ;
+                "<TD> " + MetaDataManager.LABEL_WILDCARD + " </TD>", trgtTrck, true, "$entity->" ) ;
             string tracData     = Meta.BuildMetaMetaDataString( 8,
-                "$sepFirst " + Meta.META_ALL + " $sepLast ", trgtTrck, false, "" ) ;
+                "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", trgtTrck, false, "" ) ;
 
             // Albums and tracks are both referenced as "$entity->" here, so one prefix serves both
             // replacements.
-            string timeMeta     = "$entity->" + Meta.GetLabel( Meta.META_TIME ) ;
+            string timeMeta     = "$entity->" + Meta.GetLabel( MetaDataManager.ID_DURATION ) ;
             albCat              = albCat.Replace( timeMeta, "\"." + FORMAT_TIME_FUNC_NAME + "(" + timeMeta + ").\"" ) ;
             tracCat             = tracCat.Replace( timeMeta, "\"." + FORMAT_TIME_FUNC_NAME + "(" + timeMeta + ").\"" ) ;
 
@@ -521,7 +521,7 @@ namespace Ethos.Exporters
 
                 // Categories are used only when the category bit is among the album attributes.
                 // The value is written into the template as bool text, "True" or "False".
-                bool useCat         = ((Settings.GetLong( "export|meta|albumsAttributes" ) & Meta.META_CATEGORY) != 0 ) ;
+                bool useCat         = ((Settings.GetLong( "export|meta|albumsAttributes" ) & MetaDataManager.ID_CAT) != 0 ) ;
 
                 while( line != null )
                 {

@@ -12,8 +12,8 @@ namespace Ethos.GUI
 	using ATL.PlaylistReaders;
 	using ATL.CatalogDataReaders;
 	using Commons;
-	using Ethos.Acquisition;
-	using Ethos.ArchiveReaders;
+	using global::Ethos.Acquisition;
+	using global::Ethos.ArchiveReaders;
 
 	public class AcquisitionForm : System.Windows.Forms.Form
 	{
@@ -716,10 +716,6 @@ namespace Ethos.GUI
 			// 
 			this.DetectedElementsIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("DetectedElementsIcons.ImageStream")));
 			this.DetectedElementsIcons.TransparentColor = System.Drawing.Color.Transparent;
-			this.DetectedElementsIcons.Images.SetKeyName(0, "");
-			this.DetectedElementsIcons.Images.SetKeyName(1, "");
-			this.DetectedElementsIcons.Images.SetKeyName(2, "");
-			this.DetectedElementsIcons.Images.SetKeyName(3, "");
 			// 
 			// SaveBtn
 			// 
@@ -748,21 +744,6 @@ namespace Ethos.GUI
 			// 
 			this.TreeViewIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("TreeViewIcons.ImageStream")));
 			this.TreeViewIcons.TransparentColor = System.Drawing.Color.Transparent;
-			this.TreeViewIcons.Images.SetKeyName(0, "");
-			this.TreeViewIcons.Images.SetKeyName(1, "");
-			this.TreeViewIcons.Images.SetKeyName(2, "");
-			this.TreeViewIcons.Images.SetKeyName(3, "");
-			this.TreeViewIcons.Images.SetKeyName(4, "");
-			this.TreeViewIcons.Images.SetKeyName(5, "");
-			this.TreeViewIcons.Images.SetKeyName(6, "");
-			this.TreeViewIcons.Images.SetKeyName(7, "");
-			this.TreeViewIcons.Images.SetKeyName(8, "drive_win7.gif");
-			this.TreeViewIcons.Images.SetKeyName(9, "drive_tux.gif");
-			this.TreeViewIcons.Images.SetKeyName(10, "drive_data.gif");
-			this.TreeViewIcons.Images.SetKeyName(11, "desktop.gif");
-			this.TreeViewIcons.Images.SetKeyName(12, "folder_personal.gif");
-			this.TreeViewIcons.Images.SetKeyName(13, "folder_myDocs.gif");
-			this.TreeViewIcons.Images.SetKeyName(14, "folder_myMusic.gif");
 			// 
 			// contextMenu1
 			// 

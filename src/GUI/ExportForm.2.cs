@@ -6,14 +6,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 
-using SharpCompress.Compressor;
-using SharpCompress.Compressor.Deflate;
-using SharpCompress.Support.Zip;
 
-using Ethos.Utils;
-using Ethos.Kernel;
-using Ethos.DataBaseLayer;
-using Ethos.Manager;
 
 using ZTreeView;
 
@@ -268,11 +261,6 @@ namespace Ethos.GUI {
 			// 
 			this.menuIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("menuIcons.ImageStream")));
 			this.menuIcons.TransparentColor = System.Drawing.Color.Transparent;
-			this.menuIcons.Images.SetKeyName(0, "");
-			this.menuIcons.Images.SetKeyName(1, "");
-			this.menuIcons.Images.SetKeyName(2, "");
-			this.menuIcons.Images.SetKeyName(3, "");
-			this.menuIcons.Images.SetKeyName(4, "");
 			// 
 			// panel1
 			// 

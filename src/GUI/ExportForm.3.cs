@@ -11,8 +11,6 @@ using System.Resources;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using SharpCompress.Archive;
-using Ethos.Commons;
 using ZTreeView;
 
 #endregion

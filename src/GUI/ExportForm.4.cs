@@ -6,8 +6,7 @@ using System.Drawing.Imaging;
 using System.Collections.Generic;
 using Ethos;
 using Ethos.Config;
-using Ethos.GUI.EditorControls;
-using Ethos.GUI.ExportPluginControllers;
+using static Ethos.Ethos;
 
 namespace Ethos.GUI
 {

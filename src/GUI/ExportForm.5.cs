@@ -4,12 +4,9 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Ethos.Export;
-using Ethos.Tools;
 using Ethos.GUI.Dialogs;
-using Ethos.GUI.Config;
 using Microsoft.Win32;
-using CommonsUtils = Ethos.Commons.Utils;
+using CommonsUtils = Commons.Utils;
 
 namespace Ethos.GUI
 {

@@ -31,7 +31,7 @@ public class FolderEnumerator : IEnumerator {
       if(j.Tag != null) {
         // Every tag is cast to FolderAcquisitionInfo, so a tag of any other type throws
         // InvalidCastException.
-        if(((FolderAcquisitionInfo)(j.Tag)).AcquisitionType != EthosXML.AcquisitionType.NO_ACQ) {
+        if(((FolderAcquisitionInfo)(j.Tag)).AcquisitionType != FolderAcquisitionInfo.ACQ_NONE) {
           dirs.Add(((FolderAcquisitionInfo)(j.Tag)));
         }
         if(j.Nodes.Count > 0) { scanTreeNodes(j.Nodes, ref dirs); } //Recurse

@@ -9,6 +9,7 @@ using ATL.Logging;
 
 namespace Ethos.GUI
 {
+	using static global::Ethos.Ethos;
 	/// <summary>
 	/// Small window showing the Log and offering options about what to log is Ethos
 	/// Ethos 1.0 to Ethos 1.1 modifications : show() got a x and y parameters
@@ -140,10 +141,6 @@ namespace Ethos.GUI
 			// 
 			this.StateImgs.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("StateImgs.ImageStream")));
 			this.StateImgs.TransparentColor = System.Drawing.Color.Transparent;
-			this.StateImgs.Images.SetKeyName(0, "");
-			this.StateImgs.Images.SetKeyName(1, "");
-			this.StateImgs.Images.SetKeyName(2, "");
-			this.StateImgs.Images.SetKeyName(3, "");
 			// 
 			// LogToolBar
 			// 

@@ -6,7 +6,7 @@ using Ethos.Acquisition;
 using System.IO;
 using System.Text;
 using System.Threading;
-using Commons.Utils;
+using static Commons.Utils;
 
 namespace Ethos.GUI {
 
@@ -424,19 +424,6 @@ namespace Ethos.GUI {
 			// 
 			this.IconList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("IconList.ImageStream")));
 			this.IconList.TransparentColor = System.Drawing.Color.Transparent;
-			this.IconList.Images.SetKeyName(0, "");
-			this.IconList.Images.SetKeyName(1, "");
-			this.IconList.Images.SetKeyName(2, "");
-			this.IconList.Images.SetKeyName(3, "");
-			this.IconList.Images.SetKeyName(4, "");
-			this.IconList.Images.SetKeyName(5, "");
-			this.IconList.Images.SetKeyName(6, "");
-			this.IconList.Images.SetKeyName(7, "");
-			this.IconList.Images.SetKeyName(8, "");
-			this.IconList.Images.SetKeyName(9, "");
-			this.IconList.Images.SetKeyName(10, "");
-			this.IconList.Images.SetKeyName(11, "");
-			this.IconList.Images.SetKeyName(12, "");
 			// 
 			// LoadDLG
 			// 

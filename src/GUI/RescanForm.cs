@@ -6,8 +6,7 @@ namespace Ethos.GUI {
     using System.Windows.Forms;
     using System.ComponentModel;
 
-    using Ethos;
-    using Ethos.Acquisition;
+    using global::Ethos.Acquisition;
 
     /// <summary>
     /// Two-phase dialog that shares one BackgroundWorker: "detect" builds an Updater and lists the
@@ -289,8 +288,6 @@ namespace Ethos.GUI {
             // 
             this.DirIconList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("DirIconList.ImageStream")));
             this.DirIconList.TransparentColor = System.Drawing.Color.Transparent;
-            this.DirIconList.Images.SetKeyName(0, "");
-            this.DirIconList.Images.SetKeyName(1, "");
             // 
             // DetectBtn
             // 
@@ -343,12 +340,6 @@ namespace Ethos.GUI {
             // 
             this.ButtonsList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("ButtonsList.ImageStream")));
             this.ButtonsList.TransparentColor = System.Drawing.Color.Transparent;
-            this.ButtonsList.Images.SetKeyName(0, "");
-            this.ButtonsList.Images.SetKeyName(1, "");
-            this.ButtonsList.Images.SetKeyName(2, "");
-            this.ButtonsList.Images.SetKeyName(3, "");
-            this.ButtonsList.Images.SetKeyName(4, "");
-            this.ButtonsList.Images.SetKeyName(5, "");
             // 
             // ScanBtn
             // 
@@ -508,11 +499,11 @@ namespace Ethos.GUI {
                 lvi.Checked = fsi.IsUsed;
                 lvi.Tag = fsi;
                 // Any other acquisition type keeps the default colour and image.
-                if (FolderAcquisitionInfo.NON_RECURSIVE == fsi.AcquisitionType) {
+                if (FolderAcquisitionInfo.ACQ_SIMPLE == fsi.AcquisitionType) {
                     lvi.ForeColor = AcquisitionForm.COL_ACQ_SIMPLE;
                     lvi.ImageIndex = RescanForm.ICON_SIMPLE;
                 }
-                if (FolderAcquisitionInfo.RECURSIVE == fsi.AcquisitionType) {
+                if (FolderAcquisitionInfo.ACQ_RECUR == fsi.AcquisitionType) {
                     lvi.ForeColor = AcquisitionForm.COL_ACQ_RECUR;
                     lvi.ImageIndex = RescanForm.ICON_RECUR;
                 }
@@ -652,8 +643,8 @@ namespace Ethos.GUI {
             detectMI.Enabled = FoldersView.SelectedItems.Count > 0;
 
             if (FoldersView.SelectedItems.Count > 0) {
-                scanDirectMI.Checked = (((FolderAcquisitionInfo)FoldersView.SelectedItems[0].Tag).AcquisitionType == FolderAcquisitionInfo.NON_RECURSIVE);
-                scanRecurMI.Checked = (((FolderAcquisitionInfo)FoldersView.SelectedItems[0].Tag).AcquisitionType == FolderAcquisitionInfo.RECURSIVE);
+                scanDirectMI.Checked = (((FolderAcquisitionInfo)FoldersView.SelectedItems[0].Tag).AcquisitionType == FolderAcquisitionInfo.ACQ_SIMPLE);
+                scanRecurMI.Checked = (((FolderAcquisitionInfo)FoldersView.SelectedItems[0].Tag).AcquisitionType == FolderAcquisitionInfo.ACQ_RECUR);
                 detectFoldersMI.Checked = (((FolderAcquisitionInfo)FoldersView.SelectedItems[0].Tag).AlbumDefMode == FolderAcquisitionInfo.FOLDER_MODE);
                 detectTagsMI.Checked = (((FolderAcquisitionInfo)FoldersView.SelectedItems[0].Tag).AlbumDefMode == FolderAcquisitionInfo.TAGS_MODE);
             }
@@ -666,14 +657,14 @@ namespace Ethos.GUI {
             // The change goes to the catalog by path, then the list is rebuilt from it. Rebuilding
             // replaces the Tag objects and resets each check box to the stored IsUsed value.
             Ethos.TheCatalog.SetAcquisitionType(((FolderAcquisitionInfo)FoldersView.SelectedItems[0].Tag).Path
-                                            , FolderAcquisitionInfo.NON_RECURSIVE);
+                                            , FolderAcquisitionInfo.ACQ_SIMPLE);
             this.updateFoldersView();
         }
 
         // context menu: recursive scan
         private void scanRecurMI_Click(object sender, System.EventArgs e) {
             Ethos.TheCatalog.SetAcquisitionType(((FolderAcquisitionInfo)FoldersView.SelectedItems[0].Tag).Path
-                                            , FolderAcquisitionInfo.RECURSIVE);
+                                            , FolderAcquisitionInfo.ACQ_RECUR);
             this.updateFoldersView();
         }
 
@@ -717,7 +708,7 @@ namespace Ethos.GUI {
                     // Detection happens inside the Updater constructor. The instance is kept for
                     // the counts in displayDetectResults and for the later scan, so Scan must not
                     // run before a completed detect.
-                    theUpdater = new Ethos.Acquisition.Updater(foldersToScan, worker);
+                    theUpdater = new global::Ethos.Acquisition.Updater(foldersToScan, worker);
                     break;
                 case MODE_SCAN:
                     // Cancellation is checked before each entry, so an update already started

@@ -6,11 +6,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using Ethos.Database;
 using Ethos.Properties;
-using Ethos.Utils;
 using ATL;
 using ATL.AudioReaders;
+using static Ethos.Ethos;
 
 namespace Ethos.GUI
 {
@@ -83,7 +82,7 @@ namespace Ethos.GUI
 		private System.Windows.Forms.Button AddArchiveFmtBtn;
 		private System.Windows.Forms.Button ToggleArchiveFormatBtn;
 		private System.Windows.Forms.ListView ArchiveFmtView;
-		private Ethos.GUI.Dialogs.NewFormatDialog theFormatDialog;
+		private global::Ethos.GUI.Dialogs.NewFormatDialog theFormatDialog;
 		private System.Windows.Forms.Label label23;
 		private System.Windows.Forms.NumericUpDown RecentUd;
 		private System.Windows.Forms.GroupBox groupBox2;
@@ -154,15 +153,15 @@ namespace Ethos.GUI
 		/// the controls hold.
 		/// </summary>
 		private bool[] sectionVisited = new bool[3];
-		private Ethos.GUI.Dialogs.NewStringDialog theStringDialog;
+		private global::Ethos.GUI.Dialogs.NewStringDialog theStringDialog;
 		#endregion
 
 		public SettingsForm()
 		{
 			this.InitializeComponent();
 
-			theFormatDialog = new Ethos.GUI.Dialogs.NewFormatDialog();
-			theStringDialog = new Ethos.GUI.Dialogs.NewStringDialog();
+			theFormatDialog = new global::Ethos.GUI.Dialogs.NewFormatDialog();
+			theStringDialog = new global::Ethos.GUI.Dialogs.NewStringDialog();
 		}
 
 

@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Ethos;
+using static Ethos.Ethos;
 
 namespace Ethos.GUI
 {

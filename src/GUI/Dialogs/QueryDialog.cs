@@ -1,6 +1,5 @@
 namespace Ethos.GUI.Dialogs
 {
-	using Ethos.GUI;
 	using System;
 	using System.Collections;
 	using System.ComponentModel;
@@ -8,7 +7,7 @@ namespace Ethos.GUI.Dialogs
 	using System.Windows.Forms;
 	using System.Runtime;
 	using Entities.Query;
-	using X2;
+	using static global::Ethos.Ethos;
 
 	public class QueryDialog : System.Windows.Forms.Form
 	{
@@ -25,11 +24,11 @@ namespace Ethos.GUI.Dialogs
 														  4L,
 														  8L,
 														  16L,
-														  Meta.META_CATEGORY,
+														  MetaDataManager.ID_CAT,
 														  64L,
 														  128L,
 														  256L,
-														  Meta.META_RATING,
+														  MetaDataManager.ID_RATING,
 														  512L,
 														  1024L,
 														  2048L,
@@ -45,12 +44,12 @@ namespace Ethos.GUI.Dialogs
 														  64L,
 														  128L,
 														  256L,
-														  Meta.META_RATING,
+														  MetaDataManager.ID_RATING,
 														  512L,
 														  1024L,
 														  2048L,
-														  Meta.META_CODEC,
-														  Meta.META_AUDIOFORMAT,
+														  MetaDataManager.ID_CODEC_FAMILY,
+														  MetaDataManager.ID_CODEC,
 													  };
 
 		private System.Windows.Forms.Button CancelBtn;
@@ -542,34 +541,34 @@ namespace Ethos.GUI.Dialogs
 
 			switch(type)
 			{
-				case Operator.DATATYPE_ALPHA:
-					currentOperators.Add(Operator.OP_EQUAL);
-					currentOperators.Add(Operator.OP_DIFF);
+				case MetaInfo.DT_STRING:
+					currentOperators.Add(Operator.OP_EQUALS);
+					currentOperators.Add(Operator.OP_NOT_EQUALS);
 					AlphaEdit.Text=iText;
 					// This runs after any TextChanged raised by the assignment above, so Add stays
 					// disabled until the text is edited.
 					AddBtn.Enabled=false;
 					break;
 
-				case Operator.DATATYPE_NUMERIC:
-					currentOperators.Add(Operator.OP_EQUAL);
-					currentOperators.Add(Operator.OP_DIFF);
-					currentOperators.Add(Operator.OP_BIGGER);
-					currentOperators.Add(Operator.OP_SMALLER);
+				case MetaInfo.DT_NUMERIC:
+					currentOperators.Add(Operator.OP_EQUALS);
+					currentOperators.Add(Operator.OP_NOT_EQUALS);
+					currentOperators.Add(Operator.OP_AFTER);
+					currentOperators.Add(Operator.OP_BEFORE);
 					NumUd.Value=int.Parse(iValue.ToString());
 					AddBtn.Enabled=true;
 					break;
 
-				case Operator.DATATYPE_CATEGORY:
+				case MetaInfo.DT_CATEGORY:
 					CatCb.Items.Clear();
 
-					currentOperators.Add(Operator.OP_EQUAL);
-					currentOperators.Add(Operator.OP_DIFF);
+					currentOperators.Add(Operator.OP_EQUALS);
+					currentOperators.Add(Operator.OP_NOT_EQUALS);
 
 					switch(iMeta)
 					{
 						// album/track genre
-						case Meta.META_CATEGORY:
+						case MetaDataManager.ID_CAT:
 							foreach(Category cat in Ethos.TheCatalog.Categories)
 								CatCb.Items.Add(cat.Name);
 
@@ -586,23 +585,23 @@ namespace Ethos.GUI.Dialogs
 
 							break;
 
-						case Meta.META_RATING:
-							currentOperators.Add(Operator.OP_BIGGER);
-							currentOperators.Add(Operator.OP_SMALLER);
+						case MetaDataManager.ID_RATING:
+							currentOperators.Add(Operator.OP_AFTER);
+							currentOperators.Add(Operator.OP_BEFORE);
 							for (int i=0;i<5;i++)
 								CatCb.Items.Add(MetaDataManager.BuildRatingString(i+1));
 							AddBtn.Enabled=true;
 							CatCb.Enabled=true;
 							break;
 
-						case Meta.META_CODEC:
+						case MetaDataManager.ID_CODEC_FAMILY:
 							for (int i=0;i<4;i++)
 								CatCb.Items.Add(Meta.GetCodecFamilyNameFromID(i));
 							AddBtn.Enabled=true;
 							CatCb.Enabled=true;
 							break;
 
-						case Meta.META_AUDIOFORMAT:
+						case MetaDataManager.ID_CODEC:
 							for(int i=0;i<21;i++)
 								CatCb.Items.Add(Ethos.audioFormats[i].Name);
 							AddBtn.Enabled=true;
@@ -612,7 +611,7 @@ namespace Ethos.GUI.Dialogs
 					// Ratings are stored 1..5 but listed from index 0, so a stored 3 selects index
 					// 2. A fresh value of 0 stays at index 0.
 					int selectedIndex=int.Parse(iValue.ToString());
-					if(iMeta==Meta.META_RATING && selectedIndex>0)
+					if(iMeta==MetaDataManager.ID_RATING && selectedIndex>0)
 						selectedIndex--;
 					CatCb.SelectedIndex=selectedIndex;
 					break;
@@ -626,9 +625,9 @@ namespace Ethos.GUI.Dialogs
 				currentOperator=0;
 			}
 
-			AlphaPanel.Visible=(type==Operator.DATATYPE_ALPHA);
-			NumPanel.Visible=(type==Operator.DATATYPE_NUMERIC);
-			CatPanel.Visible=(type==Operator.DATATYPE_CATEGORY);
+			AlphaPanel.Visible=(type==MetaInfo.DT_STRING);
+			NumPanel.Visible=(type==MetaInfo.DT_NUMERIC);
+			CatPanel.Visible=(type==MetaInfo.DT_CATEGORY);
 
 			OperatorCb.Items.Clear();
 			for(int i=0;i<currentOperators.Count;i++)
@@ -663,21 +662,21 @@ namespace Ethos.GUI.Dialogs
 			int localDatatype=Meta.GetDataType(localMeta);
 			switch(localDatatype)
 			{
-				case Operator.DATATYPE_ALPHA:
+				case MetaInfo.DT_STRING:
 					localValue=AlphaEdit.Text;
 					localText=AlphaEdit.Text;
 					break;
 
-				case Operator.DATATYPE_NUMERIC:
+				case MetaInfo.DT_NUMERIC:
 					localValue=(long)NumUd.Value;
 					localText=NumUd.Value.ToString();
 					break;
 
-				case Operator.DATATYPE_CATEGORY:
+				case MetaInfo.DT_CATEGORY:
 					localText=CatCb.Text;					
 					// Stored 1-based to match the rating scale: index 0 is stored as 1. ViewItem
 					// undoes this.
-					if(localMeta==Meta.META_RATING)
+					if(localMeta==MetaDataManager.ID_RATING)
 						localValue=(long)(CatCb.SelectedIndex+1);
 					else
 						localValue=(long)(CatCb.SelectedIndex);
@@ -891,19 +890,19 @@ namespace Ethos.GUI.Dialogs
 			int localDatatype=Meta.GetDataType(localMeta);
 			switch(localDatatype)
 			{
-				case Operator.DATATYPE_ALPHA:
+				case MetaInfo.DT_STRING:
 					localValue=AlphaEdit.Text;
 					localText=AlphaEdit.Text;
 					break;
 
-				case Operator.DATATYPE_NUMERIC:
+				case MetaInfo.DT_NUMERIC:
 					localValue=(long)NumUd.Value;
 					localText=NumUd.Value.ToString();
 					break;
 
-				case Operator.DATATYPE_CATEGORY:
+				case MetaInfo.DT_CATEGORY:
 					localText=CatCb.Text;					
-					if(localMeta==Meta.META_RATING)
+					if(localMeta==MetaDataManager.ID_RATING)
 						localValue=(long)(CatCb.SelectedIndex+1);
 					else
 						localValue=(long)(CatCb.SelectedIndex);
