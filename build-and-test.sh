@@ -3,5 +3,5 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build tests/Ethos.Tests/Ethos.Tests.csproj -c Release
-xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+XDG_CONFIG_HOME="$(mktemp -d)" xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
 	tests/Ethos.Tests/bin/Release/net48/Ethos.Tests.dll -parallel none

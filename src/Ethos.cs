@@ -748,6 +748,7 @@ namespace Ethos
 		{
 			Init();
 			mainForm = new MainForm();
+			Refresh(TheCatalog);
 			Application.Run(mainForm);
 		}
 
@@ -950,6 +951,167 @@ namespace Ethos
 
 		private static void registerDefaults()
 		{
+			Settings.AddCategory("general");
+			Settings.AddCategory("dirs");
+			Settings.AddCategory("layout");
+			Settings.AddCategory("scan");
+			Settings.AddCategory("export");
+			Settings.AddCategory("export|meta");
+			Settings.AddCategory("export|txt");
+			Settings.AddCategory("export|htmlMono");
+			Settings.AddCategory("export|htmlMulti");
+			Settings.AddCategory("export|php");
+			Settings.AddCategory("export|xml");
+			Settings.AddCategory("export|csv");
+			Settings.AddCategory("formats");
+
+			// general: logLevel is a mask (8 debug, 4 info, 2 warning, 1 error); updateOptions ORs the OPTION_* bits
+			Settings.CheckParameter("general|numberRecentFiles", "5");
+			Settings.CheckParameter("general|helpActivated", "1");
+			Settings.CheckParameter("general|logLevel", "7");
+			Settings.CheckParameter("general|updateOptions", "63");
+
+			// dirs: initial folders of the file dialogs, "" = system default
+			Settings.CheckParameter("dirs|ethFiles", "");
+			Settings.CheckParameter("dirs|exportTemplates", "");
+			Settings.CheckParameter("dirs|logFiles", "");
+			Settings.CheckParameter("dirs|lastTXTExport", "");
+			Settings.CheckParameter("dirs|lastHTMLMonoExport", "");
+			Settings.CheckParameter("dirs|lastHTMLMultiExport", "");
+			Settings.CheckParameter("dirs|lastPHPExport", "");
+			Settings.CheckParameter("dirs|lastXMLExport", "");
+			Settings.CheckParameter("dirs|lastCSVExport", "");
+			Settings.CheckParameter("dirs|lastLoadedEthFiles", new List<string>());
+
+			// layout: explorer windows, Left/Top relative to the main window's bottom-left corner
+			Settings.CheckParameter("layout|albumsExplorerLeft", "0");
+			Settings.CheckParameter("layout|albumsExplorerTop", "0");
+			Settings.CheckParameter("layout|albumsExplorerWidth", "400");
+			Settings.CheckParameter("layout|albumsExplorerHeight", "450");
+			Settings.CheckParameter("layout|titlesExplorerLeft", "400");
+			Settings.CheckParameter("layout|titlesExplorerTop", "0");
+			Settings.CheckParameter("layout|titlesExplorerWidth", "600");
+			Settings.CheckParameter("layout|titlesExplorerHeight", "450");
+			Settings.CheckParameter("layout|catColorMethod", "0");
+			Settings.CheckParameter("layout|shownTracksAttributes", new List<long>(new long[] { MetaDataManager.ID_TRACK, MetaDataManager.ID_TITLE, MetaDataManager.ID_ARTIST, MetaDataManager.ID_DURATION }));
+
+			// scan: combo indexes of SettingsForm; thresholds are percents (5..100); tagging ids 0 ID3v1, 1 ID3v2, 2 APE
+			Settings.CheckParameter("scan|albumCreation", "0");
+			Settings.CheckParameter("scan|playlist", "1");
+			Settings.CheckParameter("scan|catalogData", "1");
+			Settings.CheckParameter("scan|detectPics", "True");
+			Settings.CheckParameter("scan|detectPicsFileNames", new List<string>(new string[] { "cover.*", "folder.*", "front.*" }));
+			Settings.CheckParameter("scan|albumNaming", "0");
+			Settings.CheckParameter("scan|albumArtistMethod", "0");
+			Settings.CheckParameter("scan|albumArtistThreshold", "50");
+			Settings.CheckParameter("scan|albumArtistLabel", "Various Artists");
+			Settings.CheckParameter("scan|albumComposerMethod", "0");
+			Settings.CheckParameter("scan|albumComposerThreshold", "50");
+			Settings.CheckParameter("scan|albumComposerLabel", "Various Composers");
+			Settings.CheckParameter("scan|taggingPriorities", new List<string>(new string[] { "1", "2", "0" }));
+			Settings.CheckParameter("scan|crossReading", "False");
+			Settings.CheckParameter("scan|articles", new List<string>(new string[] { "The", "A", "An", "Le", "La", "Les" }));
+
+			// export, common: type is 1 txt, 2 htmlMono, 4 htmlMulti, 8 php, 16 xml, 32 csv
+			Settings.CheckParameter("export|type", "1");
+			Settings.CheckParameter("export|exportTracks", "True");
+			Settings.CheckParameter("export|innerData", "0");
+			Settings.CheckParameter("export|albumPicsPriority", "0");
+
+			// export|meta: sort keys are ID_* values offered by ExportForm (-1 = none); attributes OR the ids of the default field lists below
+			Settings.CheckParameter("export|meta|albumsSortBy1", "4");
+			Settings.CheckParameter("export|meta|albumsSortBy2", "2");
+			Settings.CheckParameter("export|meta|albumsInverse1", "False");
+			Settings.CheckParameter("export|meta|albumsInverse2", "False");
+			Settings.CheckParameter("export|meta|tracksSortBy1", "2097152");
+			Settings.CheckParameter("export|meta|tracksSortBy2", "4096");
+			Settings.CheckParameter("export|meta|tracksInverse1", "False");
+			Settings.CheckParameter("export|meta|tracksInverse2", "False");
+			Settings.CheckParameter("export|meta|tracksNumLeadingZeroes", "True");
+			Settings.CheckParameter("export|meta|useArticleBuster", "False");
+			Settings.CheckParameter("export|meta|albumsAttributes", "30");
+			Settings.CheckParameter("export|meta|tracksAttributes", "4353");
+			Settings.CheckParameter("export|meta|trims", new List<string>(new string[] { "%TITLE60", "%ALBUM30", "%ARTIST30", "%YEAR4", "%GENRE20", "%CATEGORY16", "%COMMENT60", "%BITRATE14", "%DURATION8", "%B_SIZE9", "%KB_SIZE9", "%MB_SIZE9", "%TRACK5", "%CATALOG12", "%NUM_CDS3", "%FILENAME80", "%RATING5", "%ID5", "%AUDIOCODEC8", "%CODECFAMILY20", "%COMPOSER30", "%DISC1" }));
+
+			// field lists, one pair per export type name
+			Settings.CheckParameter("export|txt|albumMeta", new List<string>(new string[] { "%ARTIST", "%ALBUM", "%YEAR", "%GENRE" }));
+			Settings.CheckParameter("export|txt|trackMeta", new List<string>(new string[] { "%TRACK", "%TITLE", "%DURATION" }));
+			Settings.CheckParameter("export|htmlMono|albumMeta", new List<string>(new string[] { "%ARTIST", "%ALBUM", "%YEAR", "%GENRE" }));
+			Settings.CheckParameter("export|htmlMono|trackMeta", new List<string>(new string[] { "%TRACK", "%TITLE", "%DURATION" }));
+			Settings.CheckParameter("export|htmlMulti|albumMeta", new List<string>(new string[] { "%ARTIST", "%ALBUM", "%YEAR", "%GENRE" }));
+			Settings.CheckParameter("export|htmlMulti|trackMeta", new List<string>(new string[] { "%TRACK", "%TITLE", "%DURATION" }));
+			Settings.CheckParameter("export|php|albumMeta", new List<string>(new string[] { "%ARTIST", "%ALBUM", "%YEAR", "%GENRE" }));
+			Settings.CheckParameter("export|php|trackMeta", new List<string>(new string[] { "%TRACK", "%TITLE", "%DURATION" }));
+			Settings.CheckParameter("export|xml|albumMeta", new List<string>(new string[] { "%ARTIST", "%ALBUM", "%YEAR", "%GENRE" }));
+			Settings.CheckParameter("export|xml|trackMeta", new List<string>(new string[] { "%TRACK", "%TITLE", "%DURATION" }));
+			Settings.CheckParameter("export|csv|albumMeta", new List<string>(new string[] { "%ARTIST", "%ALBUM", "%YEAR", "%GENRE" }));
+			Settings.CheckParameter("export|csv|trackMeta", new List<string>(new string[] { "%TRACK", "%TITLE", "%DURATION" }));
+
+			// txt banner: every line ends with '\n'; "%HORZ_BAR c" draws a bar of c
+			Settings.CheckParameter("export|txt|albumBanner", "%ARTIST - %ALBUM (%YEAR)\n%HORZ_BAR =\n");
+
+			// csv
+			Settings.CheckParameter("export|csv|fieldSeparator", ";");
+			Settings.CheckParameter("export|csv|fieldDelimiter", "\"");
+
+			// htmlMono: picture sizes 0..120, picture format 0 jpg, 1 png, 2 gif, 3 bmp
+			Settings.CheckParameter("export|htmlMono|indexMarks", "True");
+			Settings.CheckParameter("export|htmlMono|displayCatNames", "True");
+			Settings.CheckParameter("export|htmlMono|withoutPics", "False");
+			Settings.CheckParameter("export|htmlMono|albumPics", "False");
+			Settings.CheckParameter("export|htmlMono|albumPicWidth", "100");
+			Settings.CheckParameter("export|htmlMono|albumPicHeight", "100");
+			Settings.CheckParameter("export|htmlMono|albumPicFormat", "0");
+			Settings.CheckParameter("export|htmlMono|picsBorder", "False");
+
+			// htmlMulti
+			Settings.CheckParameter("export|htmlMulti|indexMarks", "True");
+			Settings.CheckParameter("export|htmlMulti|displayCatNames", "True");
+			Settings.CheckParameter("export|htmlMulti|headerOnMainOnly", "False");
+			Settings.CheckParameter("export|htmlMulti|footerOnMainOnly", "False");
+			Settings.CheckParameter("export|htmlMulti|withoutPics", "False");
+			Settings.CheckParameter("export|htmlMulti|albumPics", "False");
+			Settings.CheckParameter("export|htmlMulti|albumPicWidth", "100");
+			Settings.CheckParameter("export|htmlMulti|albumPicHeight", "100");
+			Settings.CheckParameter("export|htmlMulti|albumPicFormat", "0");
+			Settings.CheckParameter("export|htmlMulti|picsBorder", "False");
+
+			// php: dbms is an index of dbmsCb (0 = mySQL), sqlMode 0 replace / 1 append
+			Settings.CheckParameter("export|php|dbHost", "localhost");
+			Settings.CheckParameter("export|php|dbLogin", "");
+			Settings.CheckParameter("export|php|dbPassword", "");
+			Settings.CheckParameter("export|php|dbName", "ethos");
+			Settings.CheckParameter("export|php|dbms", "0");
+			Settings.CheckParameter("export|php|sqlMode", "0");
+			Settings.CheckParameter("export|php|doSearchBar", "False");
+			Settings.CheckParameter("export|php|indexMarks", "True");
+			Settings.CheckParameter("export|php|displayCatNames", "True");
+			Settings.CheckParameter("export|php|headerOnMainOnly", "False");
+			Settings.CheckParameter("export|php|footerOnMainOnly", "False");
+			Settings.CheckParameter("export|php|withoutPics", "False");
+			Settings.CheckParameter("export|php|albumPics", "False");
+			Settings.CheckParameter("export|php|albumPicWidth", "100");
+			Settings.CheckParameter("export|php|albumPicHeight", "100");
+			Settings.CheckParameter("export|php|albumPicFormat", "0");
+			Settings.CheckParameter("export|php|picsBorder", "False");
+
+			// css: CSSManager.RetrieveConfig reads the entry with no fallback; one instance per key (CSSEntry keeps the reference)
+			Func<CSSData> css = () => new CSSData {
+				bodyColor = Color.White, indexBGColor = Color.LightSteelBlue, headerBGColor = Color.SteelBlue, footerBGColor = Color.SteelBlue,
+				tracksBGColor = Color.White, tracksAlternateBGColor = Color.WhiteSmoke, albumsBGColor = Color.Gainsboro,
+				mainFont = new Font("Arial", 10f), indexFont = new Font("Arial", 10f, FontStyle.Bold), headerFont = new Font("Arial", 14f, FontStyle.Bold),
+				footerFont = new Font("Arial", 8f), tracksFont = new Font("Arial", 9f), albumsFont = new Font("Arial", 10f),
+				mainColor = Color.Black, indexColor = Color.Black, headerColor = Color.White, footerColor = Color.White, tracksColor = Color.Black, albumsColor = Color.Black,
+				mainBGPic = "", headerBGPic = "", picBorderWidth = 1, picBorderColor = Color.Black };
+			Settings.CheckParameter("export|htmlMono|css", css());
+			Settings.CheckParameter("export|htmlMulti|css", css());
+			Settings.CheckParameter("export|php|css", css());
+
+			// formats: the 21 audio formats and the archive formats the readers know
+			Settings.CheckParameter("formats|audio", defaultAudioFormats());
+			List<Format> archives = new List<Format>();
+			foreach (ATL.Format f in ArchiveContentReaderFactory.GetInstance().getFormats()) archives.Add(new Format(f));
+			Settings.CheckParameter("formats|archive", archives);
 		}
 	}
 }

@@ -41,8 +41,7 @@ namespace Ethos.Config
         public static Entry GetEntry(object obj)
         {
             Entry result = null;
-            // An empty list fails both list checks and ends up as a StringEntry of the list's
-            // ToString(). A null obj throws on the ToString call.
+            // An empty list gets the entry of its element type. A null obj throws on the ToString call.
             if (obj is ArrayList && ((ArrayList)obj).Count > 0)
             {
                 // String list
@@ -76,6 +75,9 @@ namespace Ethos.Config
                 // Long list
                 if (((IList)obj)[0] is long) result = new LongArrayEntry((IList<Int64>)obj);
             }
+            else if (obj is IList<string>) result = new StringArrayEntry((IList<string>)obj);
+            else if (obj is IList<Format>) result = new FormatArrayEntry((IList<Format>)obj);
+            else if (obj is IList<long>) result = new LongArrayEntry((IList<long>)obj);
             else if (obj is CSSData) result = new CSSEntry((CSSData)obj);
             else result = new StringEntry(obj.ToString());
 
