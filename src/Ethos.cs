@@ -810,21 +810,20 @@ namespace Ethos
 				new string[] { "Ogg Vorbis", ".ogg" }, new string[] { "Free Lossless Audio Codec", ".flac" },
 				new string[] { "Windows Media Audio", ".wma" }, new string[] { "Advanced Audio Coding", ".aac", ".m4a", ".mp4" },
 				new string[] { "Monkey's Audio", ".ape" }, new string[] { "Musepack", ".mpc", ".mp+", ".mpp" },
-				new string[] { "WavPack", ".wv" }, new string[] { "OptimFROG", ".ofr", ".ofs" },
-				new string[] { "Waveform Audio", ".wav" }, new string[] { "Audio Interchange File Format", ".aif", ".aiff", ".aifc" },
-				new string[] { "Opus", ".opus" }, new string[] { "Speex", ".spx" },
-				new string[] { "True Audio", ".tta" }, new string[] { "Dolby Digital", ".ac3" },
-				new string[] { "Digital Theater System", ".dts" }, new string[] { "Musical Instruments Digital Interface", ".mid", ".midi" },
-				new string[] { "Module", ".mod", ".s3m", ".xm", ".it" }, new string[] { "Real Audio", ".ra", ".rm" },
-				new string[] { "Direct Stream Digital", ".dsf", ".dff" } };
-			// TagLib# reads tags and properties of all but the last four
+				new string[] { "WavPack", ".wv" }, new string[] { "Waveform Audio", ".wav" },
+				new string[] { "Audio Interchange File Format", ".aif", ".aiff" }, new string[] { "Opus", ".opus" },
+				new string[] { "Direct Stream Digital", ".dsf" }, new string[] { "OptimFROG", ".ofr", ".ofs" },
+				new string[] { "Speex", ".spx" }, new string[] { "True Audio", ".tta" },
+				new string[] { "Dolby Digital", ".ac3" }, new string[] { "Digital Theater System", ".dts" },
+				new string[] { "Musical Instruments Digital Interface", ".mid", ".midi" }, new string[] { "Module", ".mod", ".s3m", ".xm", ".it" },
+				new string[] { "Real Audio", ".ra", ".rm" } };
+			// TagLib# reads the first 13 of them
 			List<Format> result = new List<Format>();
 			for (int i = 0; i < table.Length; i++)
 			{
 				Format f = newFormat(table[i][0], i);
 				for (int j = 1; j < table[i].Length; j++) f.AddExtension(table[i][j]);
-				f.Readable = (i < 17) && (i != 15);
-				f.Scan = true;
+				f.Readable = i < 13;
 				result.Add(f);
 			}
 			return result;
