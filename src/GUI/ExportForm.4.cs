@@ -178,6 +178,8 @@ namespace Ethos.GUI
 
       Ethos.Settings.SetParameter("export|htmlMulti|headerOnMainOnly", IndexHeaderChk.Checked);
       Ethos.Settings.SetParameter("export|htmlMulti|footerOnMainOnly", IndexFooterChk.Checked);
+      Ethos.Settings.SetParameter("export|php|headerOnMainOnly", IndexHeaderChk.Checked);
+      Ethos.Settings.SetParameter("export|php|footerOnMainOnly", IndexFooterChk.Checked);
       Ethos.Settings.SetParameter("export|php|doSearchBar", SearchBarChk.Checked);
 
       // albumPics is true only when both PicsChk and withPicsChk are checked.
