@@ -14,21 +14,11 @@ namespace Ethos.Tests
 	{
 		/// <summary>
 		/// Exports a two-album catalog the way the Export window's export does: the window's settings are
-		/// stored on closing, then the exporter is taken from ExporterFactory. The exporter reads its
-		/// templates beside the running executable, here the test runner, so they are copied there first.
+		/// stored on closing, then the exporter is taken from ExporterFactory.
 		/// </summary>
 		private static string Export(bool onMainOnly, out ArrayList albums)
 		{
 			TestEnv.Start();
-			string exeDir = Path.GetDirectoryName(Application.ExecutablePath);
-			string from = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-			foreach (string data in new[] { "php", "dTree", "SamplePic.bmp", "TransparentPic.bmp" })
-				foreach (string f in Directory.Exists(Path.Combine(from, data)) ? Directory.GetFiles(Path.Combine(from, data), "*", SearchOption.AllDirectories) : new[] { Path.Combine(from, data) })
-				{
-					string to = Path.Combine(exeDir, f.Substring(from.Length + 1));
-					Directory.CreateDirectory(Path.GetDirectoryName(to));
-					File.Copy(f, to, true);
-				}
 			string folder = TestEnv.NewFolder();
 			TestEnv.MakeTrack(Path.Combine(folder, "Blue", "1.mp3"), "So What", "Miles", "Kind of Blue", 1);
 			TestEnv.MakeTrack(Path.Combine(folder, "Blue", "2.mp3"), "Freddie", "Miles", "Kind of Blue", 2);
