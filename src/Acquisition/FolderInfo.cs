@@ -67,7 +67,7 @@ namespace Ethos.Acquisition
             // Add parent path if necessary
             int tempPos = lastPos - 1;
             int nbParentOK = 0;
-            while (nbParentOK <= level)
+            while (nbParentOK <= level && tempPos >= 0)
             {
                 // Walks left from the separator before the name, prepending chars. Each separator
                 // met counts one parent, and " - " goes between names but not before the outermost

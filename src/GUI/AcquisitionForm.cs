@@ -486,7 +486,7 @@ namespace Ethos.GUI
 
 		#endregion
 
-		private void addElement(object element)
+		private bool addElement(object element)
 		{
 
 			FileInfo elementFile;
@@ -553,7 +553,7 @@ namespace Ethos.GUI
 				// Elements are deduplicated by the path column, so one path appears once whatever
 				// its type.
 				if(DetectedElementsView.Items[i].SubItems[1].Text == Path)
-					return;
+					return false;
 			}
 
 			ListViewItem listElement = new ListViewItem(elementName,elementType);			
@@ -564,6 +564,7 @@ namespace Ethos.GUI
 			listElement.SubItems.Add( ((int)Math.Round((totalsize/1024d))).ToString());
 			listElement.Tag = element;
 			DetectedElementsView.Items.Add(listElement);
+			return true;
 		}
 		#region Windows Form Designer generated code
 		/// <summary>
@@ -1014,14 +1015,15 @@ namespace Ethos.GUI
 				}
 			}
 
+			ArrayList foundElements = new ArrayList();
 			foreach(FolderAcquisitionInfo info in this.browseViewWrapper)
 			{
-				Acquirer.DetectScannableElements(ref detectedElements, ref dependantTracks, info.Path, (info.AcquisitionType == Ethos.ACQUISITION_RECUR) ? true : false, info.AlbumDefMode, 0);
+				Acquirer.DetectScannableElements(ref foundElements, ref dependantTracks, info.Path, (info.AcquisitionType == Ethos.ACQUISITION_RECUR) ? true : false, info.AlbumDefMode, 0);
 			}
 
 			// Controls are disabled during detection; addElements enables them again.
 			setControls(false);
-			addElements(detectedElements);
+			addElements(foundElements);
 		}
 
 		private void addElements(ArrayList iElements)
@@ -1036,8 +1038,10 @@ namespace Ethos.GUI
 					|| (element is ICatalogDataReader)
 					)				
 				{
-					addElement(element);
+					// Only elements that get a new row join detectedElements
+					if(addElement(element)) detectedElements.Add(element);
 				}
+				else detectedElements.Add(element);
 				
 			}
 			DetectedElementsView.EndUpdate();
@@ -1258,7 +1262,6 @@ namespace Ethos.GUI
 				IPlaylistReader reader = PlaylistReaderFactory.GetInstance().GetPlaylistReader(this.playlistOpenDlg.FileName, 0);
 				if(null != reader)
 				{		
-					detectedElements.Add(reader);
 					ArrayList readerList = new ArrayList();
 					readerList.Add(reader);
 					addElements(readerList);
@@ -1522,6 +1525,7 @@ namespace Ethos.GUI
                     Ethos.TheCatalog.AddAlbum(album);
                 }
                 acquiredAlbums.Clear();
+				DetectedElementsView.Items.Clear();
 
 				Ethos.Log.Info("Acquisition successfuly completed in "+Commons.Utils.FormatTime_ms(timeElapsed));
 				Ethos.Refresh(this);
