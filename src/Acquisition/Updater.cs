@@ -200,18 +200,18 @@ namespace Ethos.Acquisition
             theStrategy.UpdatedTracksStrategy(ref theAlbum, this.updatedTracksDelegate);
         }
 
-        public int CountNewAlbums(Catalog theCatalog)
+        public int CountNewAlbums(Catalog theCatalog, String folder)
         {
             counter = 0;
             currentEntity = theCatalog;
-            theStrategy.NewAlbumsStrategy(ref scannedAlbums, ref theCatalog, this.countDelegate);
+            theStrategy.NewAlbumsStrategy(ref scannedAlbums, ref theCatalog, folder, this.countDelegate);
             return counter;
         }
 
-        public void UpdateNewAlbums(Catalog theCatalog)
+        public void UpdateNewAlbums(Catalog theCatalog, String folder)
         {
             currentEntity = theCatalog;
-            theStrategy.NewAlbumsStrategy(ref scannedAlbums, ref theCatalog, this.newAlbumsDelegate);
+            theStrategy.NewAlbumsStrategy(ref scannedAlbums, ref theCatalog, folder, this.newAlbumsDelegate);
         }
     }
 
@@ -369,7 +369,7 @@ namespace Ethos.Acquisition
             }
         }
 
-        public void NewAlbumsStrategy(ref IList<Album> scannedAlbums, ref Catalog c, GenericDelegate theDelegate)
+        public void NewAlbumsStrategy(ref IList<Album> scannedAlbums, ref Catalog c, String folder, GenericDelegate theDelegate)
         {
             bool found;
             foreach (Album scannedAlbum in scannedAlbums)
@@ -384,7 +384,7 @@ namespace Ethos.Acquisition
                         break;
                     }
                 }
-                if (!found)
+                if (!found && scannedAlbum.Path.StartsWith(folder))
                 {
                     theDelegate.Invoke(scannedAlbum);
                 }

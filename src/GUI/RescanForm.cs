@@ -554,11 +554,13 @@ namespace Ethos.GUI {
                     // list was hidden.
                     this.updateFoldersView();
                     MainCtrlsPanel.Top += heightDelta;
+                    MainCtrlsPanel.Height -= heightDelta;
                     this.Height += heightDelta;
                     FoldersView.Show();
                 } else {
                     FoldersView.Hide();
                     MainCtrlsPanel.Top -= heightDelta;
+                    MainCtrlsPanel.Height += heightDelta;
                     this.Height -= heightDelta;
                 }
                 previousMode = mode;
@@ -721,7 +723,7 @@ namespace Ethos.GUI {
 
                         switch (uinfo.UpdateType) {
                             case Ethos.OPTION_NEW_ALBUMS:
-                                theUpdater.UpdateNewAlbums(Ethos.TheCatalog);
+                                theUpdater.UpdateNewAlbums(Ethos.TheCatalog, (uinfo.Entity as FolderAcquisitionInfo).Path);
                                 break;
                             case Ethos.OPTION_MISSING_ALBUMS:
                                 theUpdater.UpdateMissingAlbum(uinfo.Entity as Album);
@@ -821,13 +823,12 @@ namespace Ethos.GUI {
             // scan the sources first and report any new album
 
             if ((mode & Ethos.OPTION_NEW_ALBUMS) > 0) {
-                // Stores each folder's check box as its in-use flag. When NEW_ALBUMS is off, lps
-                // stays empty, so the album loop below lists nothing.
+                // Stores each folder's check box as its in-use flag.
                 foreach (ListViewItem item in FoldersView.Items) {
                     // set the new use/not use flag
                     Ethos.TheCatalog.SetAcquisitionUse(item.Text, item.Checked);
                     if (item.Checked) {
-                        number = theUpdater.CountNewAlbums(Ethos.TheCatalog);
+                        number = theUpdater.CountNewAlbums(Ethos.TheCatalog, (item.Tag as FolderAcquisitionInfo).Path);
                         if (number > 0) {
                             // Plural only above one: "1 new album in X", "3 new albums in X".
                             lib = number.ToString() + " new album";
@@ -840,6 +841,12 @@ namespace Ethos.GUI {
                             lvi.Checked = true;
                             lvi.Tag = new UpdateInfo(item.Tag, Ethos.OPTION_NEW_ALBUMS);
                         }
+                        lps.Add((item.Tag as FolderAcquisitionInfo).Path);
+                    }
+                }
+            } else {
+                foreach (ListViewItem item in FoldersView.Items) {
+                    if (item.Checked) {
                         lps.Add((item.Tag as FolderAcquisitionInfo).Path);
                     }
                 }
@@ -885,7 +892,7 @@ namespace Ethos.GUI {
             
                 if (next) {
                     // check new tracks
-                    if ((mode & (Ethos.OPTION_NEW_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) > 0) {
+                    if ((mode & (Ethos.OPTION_NEW_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) == (Ethos.OPTION_NEW_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) {
                         number = theUpdater.CountNewTracks(album);
                         if (number > 0) {
                             lps1 = number.ToString() + " new track";
@@ -901,7 +908,7 @@ namespace Ethos.GUI {
                     }
 
                     // check missing tracks
-                    if ((mode & (Ethos.OPTION_MISSING_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) > 0) {
+                    if ((mode & (Ethos.OPTION_MISSING_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) == (Ethos.OPTION_MISSING_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) {
                         number = theUpdater.CountMissingTracks(album);
                         if (number > 0) {
                             lps1 = number.ToString() + " missing track";
@@ -917,7 +924,7 @@ namespace Ethos.GUI {
                     }
 
                     // check updated tracks
-                    if ((mode & (Ethos.OPTION_UPDATED_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) > 0) {
+                    if ((mode & (Ethos.OPTION_UPDATED_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) == (Ethos.OPTION_UPDATED_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) {
                         number = theUpdater.CountUpdatedTracks(album);
                         if (number > 0) {
                             lps1 = number.ToString() + " updated track";
