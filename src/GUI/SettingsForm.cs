@@ -1128,6 +1128,7 @@ namespace Ethos.GUI
 			this.DelArticleBtn.Size = new System.Drawing.Size(96, 24);
 			this.DelArticleBtn.TabIndex = 46;
 			this.DelArticleBtn.Text = "Remove";
+			this.DelArticleBtn.Click += new System.EventHandler(this.button1_Click);
 			// 
 			// AddArticleBtn
 			// 
@@ -1137,6 +1138,7 @@ namespace Ethos.GUI
 			this.AddArticleBtn.Size = new System.Drawing.Size(96, 23);
 			this.AddArticleBtn.TabIndex = 45;
 			this.AddArticleBtn.Text = "Add New...";
+			this.AddArticleBtn.Click += new System.EventHandler(this.AddArticleBtn_Click);
 			// 
 			// AlbumArtistCb
 			// 
@@ -1588,9 +1590,9 @@ namespace Ethos.GUI
 				AudioFmtView.BeginUpdate();
 				AudioFmtView.Items.Clear();
 				Format audioFormat;
-				for (int i=0;i<Ethos.audioFormats.Count;i++)
+				foreach (Format f in Ethos.audioFormats.Values)
 				{
-					audioFormat=Ethos.audioFormats[i];
+					audioFormat=f;
 					ListViewItem item=AudioFmtView.Items.Add(audioFormat.Name);
 					item.SubItems.Add(audioFormat.GetExtensionList());
 					if (audioFormat.Readable==false) item.SubItems.Add(LABEL_NO);
@@ -1598,7 +1600,7 @@ namespace Ethos.GUI
 					if (audioFormat.Scan==false) item.SubItems.Add(LABEL_NO);
 					else item.SubItems.Add(LABEL_YES);
 					// The format ID is kept in Tag because OK rebuilds Ethos.audioFormats keyed by
-					// it. Archive rows get no Tag.
+					// it.
 					item.Tag=audioFormat.ID;
 				}
 				AudioFmtView.EndUpdate();
@@ -1614,6 +1616,7 @@ namespace Ethos.GUI
 					else item.SubItems.Add(LABEL_YES);
 					if (audioFormat.Scan==false) item.SubItems.Add(LABEL_NO);
 					else item.SubItems.Add(LABEL_YES);
+					item.Tag=audioFormat.ID;
 				}
 				ArchiveFmtView.EndUpdate();
 				sectionVisited[TI_ACQUISITION]=true;
@@ -1788,8 +1791,8 @@ namespace Ethos.GUI
 					}
 					audioFormat.AddExtension( s2.Substring(deb, s2.Length-deb).Trim() );
 
-					// Only the Scan flag is read back for archive rows. Readable and ID are not
-					// restored from the list.
+					audioFormat.ID=(int)ArchiveFmtView.Items[i].Tag;
+					audioFormat.Readable=(LABEL_YES==ArchiveFmtView.Items[i].SubItems[2].Text);
 					audioFormat.Scan=(LABEL_YES==ArchiveFmtView.Items[i].SubItems[3].Text);
 
 					Ethos.archiveFormats.Add(audioFormat);
@@ -1898,13 +1901,15 @@ namespace Ethos.GUI
 			{
 				if ( DialogResult.OK == theFormatDialog.ShowDialog() )
 				{
+					// GetNewAudioId only knows the formats stored by OK, so the IDs of rows added since are passed over too.
+					int id=Ethos.GetNewAudioId();
+					foreach (ListViewItem row in localList.Items) id=Math.Max(id, (int)row.Tag+1);
 					ListViewItem item=localList.Items.Add( theFormatDialog.ChosenFormat.Name );
 					item.SubItems.Add( theFormatDialog.ChosenFormat.GetExtensionList() );
 					item.SubItems.Add(LABEL_NO);
 					item.SubItems.Add(LABEL_YES);
-					// Rows added to either list take their ID from GetNewAudioId. They are shown
-					// as not supported but scanned.
-					item.Tag=Ethos.GetNewAudioId();
+					// Rows added to either list are shown as not supported but scanned.
+					item.Tag=id;
 				}
 			}
 		}

@@ -135,6 +135,7 @@ namespace Ethos.GUI.Dialogs
 		{
 			NameEdit.Text = "";
 			ExtEdit.Text = "";
+			ActiveControl = NameEdit;
 			return base.ShowDialog();
 		}
 

@@ -114,6 +114,7 @@ namespace Ethos.GUI.Dialogs
 			PromptLbl.Text = prompt;
 			ValueEdit.Text = initialValue;
 			ValueEdit.SelectAll();
+			ActiveControl = ValueEdit;
 			return base.ShowDialog();
 		}
 
