@@ -491,8 +491,6 @@ namespace Ethos
         // body picture moves from BODY to .MAINBODY.
         bool existsHeaderBGPic = !data.headerTransparent;
         
-        w.WriteLine("<style type=\"text/css\">");
-        w.WriteLine("<!--");
         w.Write("BODY { COLOR:" + Utils.GetColorCodeFromColor(data.mainColor)+"; MARGIN:0;");
         w.Write(         " BACKGROUND:" + Utils.GetColorCodeFromColor(data.bodyColor));
         // The body picture goes on BODY only when the header is transparent. Otherwise .MAINBODY
@@ -615,8 +613,6 @@ namespace Ethos
         			w.WriteLine("}");
         		}
             // END FOLDERTREE
-
-        w.WriteLine("--></style>");
       }
       catch(Exception e)
       {

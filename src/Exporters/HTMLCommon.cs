@@ -231,6 +231,7 @@ namespace Ethos.Exporters
 			File.Copy(Application.ExecutablePath.Substring(0,lastSlashPos)+Path.DirectorySeparatorChar+"dTree"+Path.DirectorySeparatorChar+"img"+Path.DirectorySeparatorChar+"empty.gif",iPath + Path.DirectorySeparatorChar + "img" + Path.DirectorySeparatorChar + "empty.gif",true);
 			File.Copy(Application.ExecutablePath.Substring(0,lastSlashPos)+Path.DirectorySeparatorChar+"dTree"+Path.DirectorySeparatorChar+"img"+Path.DirectorySeparatorChar+"nolines_minus.gif",iPath + Path.DirectorySeparatorChar + "img" + Path.DirectorySeparatorChar + "nolines_minus.gif",true);
 			File.Copy(Application.ExecutablePath.Substring(0,lastSlashPos)+Path.DirectorySeparatorChar+"dTree"+Path.DirectorySeparatorChar+"img"+Path.DirectorySeparatorChar+"nolines_plus.gif",iPath + Path.DirectorySeparatorChar + "img" + Path.DirectorySeparatorChar + "nolines_plus.gif",true);
+			File.Copy(Application.ExecutablePath.Substring(0,lastSlashPos)+Path.DirectorySeparatorChar+"archive.gif",iPath + Path.DirectorySeparatorChar + "img" + Path.DirectorySeparatorChar + "archive.gif",true);
 		}
 
 		///<summary>Copy the background pictures</summary>
@@ -297,8 +298,11 @@ namespace Ethos.Exporters
 			}		
 			else
 			{
+				w.WriteLine("<style type=\"text/css\">");
+				w.WriteLine("<!--");
 				// write the CSS classes
 				CSS.WriteToStream( w );
+				w.WriteLine("--></style>");
 			}
 		}
 
@@ -656,9 +660,6 @@ namespace Ethos.Exporters
 				reader.Close();
 				w.WriteLine("</script>");
 			}
-
-			//Set the variable that tells css if the tree has been activted
-			CSS.UseTree=true;
 		}
 
 		///<summary>Write all the needed to create the HTML/PHP page</summary>

@@ -240,6 +240,9 @@ namespace Ethos.Exporters
 				FS_eiTunes = new FileStream(mainFileName, FileMode.Create);
 				SW_eiTunes = new StreamWriter(FS_eiTunes);
 
+				//The style has the tree rules only when the tree is written
+				CSS.UseTree=Settings.GetBool("export|exportTracks");
+
 				//We publish the header for common HTML/IHTML exports
 				commonCmds.WriteDocumentHead(SW_eiTunes, exportPath , Settings.GetInt32("export|innerData")==1);
 

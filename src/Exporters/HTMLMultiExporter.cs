@@ -38,10 +38,6 @@ namespace Ethos.Exporters
 			w.Write(currentLine);
 		}
 
-		/// <summary>The alphabet counter used to distribute the alphabetically sorted album among the subpages</summary>
-		private int alphaCounter;
-		private string charCounter = "";
-
 		/// <summary>
 		/// Writes a row to the master exported file for the iAlbum observed, and creates
 		/// a subpage for that album as well.
@@ -57,29 +53,8 @@ namespace Ethos.Exporters
 			FileStream mainStreaThumbnailm = null;
 			StreamWriter sw = null;
 
-			string fileName = "";
-
-			// A nameless album gets no letter or counter, so its subpage is just ".html" and every
-			// such album overwrites the same file.
-			if (album.Name.Length > 0)
-			{
-				char x = album.Name[0];
-				// The raw first character is compared with the stored, HTML-ized and upper-cased
-				// letter, so a lowercase or escaped initial restarts the counter even when the
-				// letter has not changed; only a change of letter is meant to reset it.
-				if(x.ToString() != charCounter)
-				{
-					charCounter = char.ToUpper(Utils.HTMLizeChar(album.Name[0])).ToString();
-					alphaCounter = 1;
-				}
-				// Names follow the sorted order, letter plus a one-based counter: the first three
-				// albums starting with B give B1.html, B2.html and B3.html.
-				fileName += charCounter;
-				fileName += alphaCounter;
-				alphaCounter++;
-			}
-
-			fileName += ".html";
+			// Named after the album's ID, as its thumbnail: one page per album, whatever its name
+			string fileName = album.ID + ".html";
 
 			string mustShowTheCategories;
 			// Bit 32 of the album attributes setting turns category styling on; an album with
