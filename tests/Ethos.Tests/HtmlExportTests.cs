@@ -82,6 +82,7 @@ namespace Ethos.Tests
 			Directory.CreateDirectory(site);
 			bool done = ExporterFactory.CreateExporter(type, Path.Combine(site, "jazz.html")).Export(ref bar, ref asked, ref askedTracks, false);
 			Ethos.TheCatalog = previous;
+			Ethos.Settings.SetToDefault("export", Config.SettingsManager.DEF_RECURSIVE);
 			Assert.True(done);
 			return site;
 		}
