@@ -19,20 +19,11 @@ namespace Ethos.Tests
 		/// <summary>
 		/// Exports a scanned catalog (a cover, a category, an archive, initials that do not follow the order) as the
 		/// Export window does once its settings are stored: the style and fields of the format, then the exporter
-		/// from ExporterFactory. The exporters read the tree script and pictures beside the running executable,
-		/// here the test runner, so they are copied there first. Returns the folder holding jazz.html.
+		/// from ExporterFactory. Returns the folder holding jazz.html.
 		/// </summary>
 		private static string Export(int type, bool tracks, bool separateFiles, out List<Album> albums)
 		{
 			TestEnv.Start();
-			string exeDir = Path.GetDirectoryName(Application.ExecutablePath);
-			string from = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-			foreach (string f in Directory.GetFiles(from + "dTree", "*", SearchOption.AllDirectories).Append(from + "archive.gif"))
-			{
-				string to = Path.Combine(exeDir, f.Substring(from.Length));
-				Directory.CreateDirectory(Path.GetDirectoryName(to));
-				File.Copy(f, to, true);
-			}
 			string folder = TestEnv.NewFolder();
 			TestEnv.MakeTrack(Path.Combine(folder, "Blue", "1.mp3"), "So What", "Miles", "Kind of Blue", 1);
 			TestEnv.MakeTrack(Path.Combine(folder, "Blue", "2.mp3"), "Freddie", "Miles", "Kind of Blue", 2);
