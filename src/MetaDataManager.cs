@@ -210,7 +210,7 @@ namespace Ethos
 			tags.Add(ID_RATING, new MetaInfo(ID_RATING, "%RATING", 5, "Rating", MetaInfo.DT_CATEGORY));
 			tags.Add(ID_ID, new MetaInfo(ID_ID, "%ID", 5, "ID", MetaInfo.DT_NUMERIC));
             tags.Add(ID_CODEC, new MetaInfo(ID_CODEC, "%AUDIOCODEC", 8, "Codec", MetaInfo.DT_CATEGORY));
-            tags.Add(ID_CODEC_FAMILY, new MetaInfo(ID_CODEC_FAMILY, "%CODECFAMILY", 20, "Codec family", MetaInfo.DT_CATEGORY));
+            tags.Add(ID_CODEC_FAMILY, new MetaInfo(ID_CODEC_FAMILY, "%CODECFAMILY", 20, "Codec_family", MetaInfo.DT_CATEGORY));
             tags.Add(ID_COMPOSER, new MetaInfo(ID_COMPOSER, "%COMPOSER", 30, "Composer", MetaInfo.DT_STRING));
             // The width of 1 pads disc numbers to a single character unless settings give a wider
             // trim.

@@ -39,8 +39,8 @@ namespace Ethos.GUI {
       e.Cancel = true;
       toConfig();
       this.Hide();
-      // The catalogue counts as modified only if something set modif after Show cleared it.
-      Ethos.TheCatalog.HasBeenModified = modif;
+      // A header or footer edit marks the catalogue as modified; an earlier change stays marked.
+      if (modif) Ethos.TheCatalog.HasBeenModified = true;
       Ethos.Refresh(this);
     }
 

@@ -63,9 +63,8 @@ namespace Ethos.GUI
           break;
         case 5:
           // Index 5 stores EV_LAYOUT_IMAGES rather than an ExportTypes member, and
-          // formatCb_SelectedIndexChanged and toDefaultLayoutGenBtn_Click do the same. All three
-          // must stay in step, because later switches compare this stored value against
-          // ExportTypes members.
+          // toDefaultLayoutGenBtn_Click does the same. Both must stay in step, because later
+          // switches compare this stored value against ExportTypes members.
           Settings.SetParameter( "export|type", EV_LAYOUT_IMAGES );
           break;
       }
@@ -449,17 +448,17 @@ namespace Ethos.GUI
     }
 
     private void QuickKeywordsHeaderBtn_Click(object sender, EventArgs e) {
-      HFQuickKeywordsPopup.Show( QuickKeywordsHeaderBtn, new Point(0, QuickKeywordsHeaderBtn.Height) );
       currentBox = HeaderEdit;
+      HFQuickKeywordsPopup.Show( QuickKeywordsHeaderBtn, new Point(0, QuickKeywordsHeaderBtn.Height) );
     }
     private void QuickKeywordsFooterBtn_Click(object sender, EventArgs e) {
-      HFQuickKeywordsPopup.Show( QuickKeywordsFooterBtn, new Point(0, QuickKeywordsFooterBtn.Height) );
       currentBox = FooterEdit;
+      HFQuickKeywordsPopup.Show( QuickKeywordsFooterBtn, new Point(0, QuickKeywordsFooterBtn.Height) );
     }
 
     private void albumQuickKeywordBtn_Click(object sender, EventArgs e) {
-      AlbumQuickKeywordsPopup.Show( albumQuickKeywordBtn, new Point(0, albumQuickKeywordBtn.Height) );
       currentBox = albumBannerEdit;
+      AlbumQuickKeywordsPopup.Show( albumQuickKeywordBtn, new Point(0, albumQuickKeywordBtn.Height) );
     }
 
     private void albumQuickKeywordPopupClick(object sender, System.EventArgs e) {
@@ -476,27 +475,13 @@ namespace Ethos.GUI
       // While refresh is set, changes made in code are ignored, so filling the form does not write
       // the type back and reload it.
       if ( !refresh ) {
-        switch ( formatCb.SelectedIndex ) {
-          case 0:
-            Settings.SetParameter( "export|type", (int)ExportTypes.txt );
-            break;
-          case 1:
-            Settings.SetParameter( "export|type", (int)ExportTypes.htmlMono );
-            break;
-          case 2:
-            Settings.SetParameter( "export|type", (int)ExportTypes.htmlMulti );
-            break;
-          case 3:
-            Settings.SetParameter( "export|type", (int)ExportTypes.php );
-            break;
-          case 4:
-            Settings.SetParameter( "export|type", (int)ExportTypes.xml );
-            break;
-          case 5:
-            Settings.SetParameter( "export|type", EV_LAYOUT_IMAGES );
-            break;
-        }
-        fromConfig( 120 );
+        // toConfig writes the page back under the old format and stores the new one, whose field
+        // lists are then loaded; the album checks are kept across the reload.
+        ArrayList checkedAlbums = new ArrayList( albumList.CheckedIndices );
+        toConfig();
+        fromConfig( EV_ALBUMS | EV_TRACKS | 120 );
+        foreach ( int i in checkedAlbums )
+          albumList.SetItemChecked( i, true );
       }
     }
     private void selAllBtn_Click(object sender, System.EventArgs e) {

@@ -389,6 +389,7 @@ namespace Ethos.GUI
 
 			string mExportedFile	= ExporterFactory.GetDefaultFileName(Ethos.Settings.GetInt32("export|type"));
 			string mExportedDir     = Path.GetDirectoryName(Application.ExecutablePath)+Path.DirectorySeparatorChar+"temp";
+			Directory.CreateDirectory(mExportedDir);
 			Exporter myExporter		= ExporterFactory.CreateExporter(Ethos.Settings.GetInt32("export|type"),mExportedDir+Path.DirectorySeparatorChar+mExportedFile);
 			
 			if(!myExporter.Export(ref progressBar,ref myAlbums,ref myTracks,false))
@@ -638,7 +639,8 @@ namespace Ethos.GUI
 			if(DialogResult.OK == theQueryDialog.ShowDialog())
 			{
 				// Selecting tracks enables export only when the query returned at least one track.
-				selectedTracks  = theQueryDialog.GetSelectedEntities();
+				// A copy, as the dialog refills its list on the next query
+				selectedTracks  = new ArrayList(theQueryDialog.GetSelectedEntities());
 				trackQueryLbl.Text = selectedTracks.Count + " / " + Ethos.TheCatalog.Nbtracks + " tracks selected";
 				exportBtn.Enabled = selectedTracks.Count > 0 ;
 				considerTracks = true;

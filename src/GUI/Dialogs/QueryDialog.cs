@@ -402,7 +402,6 @@ namespace Ethos.GUI.Dialogs
 			// 
 			// OKBtn
 			// 
-			this.OKBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.OKBtn.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.OKBtn.Location = new System.Drawing.Point(304, 328);
 			this.OKBtn.Name = "OKBtn";
@@ -821,6 +820,8 @@ namespace Ethos.GUI.Dialogs
 					}
 					break;
 			}
+			// Set here rather than on the button, so that a query with unbalanced brackets keeps the dialog open
+			DialogResult=DialogResult.OK;
 		}
 
 		private void FormulaView_SelectedIndexChanged(object sender, System.EventArgs e)

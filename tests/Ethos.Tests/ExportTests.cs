@@ -1,0 +1,302 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Ethos.Config;
+using Ethos.GUI;
+using Xunit;
+
+namespace Ethos.Tests
+{
+	public class ExportTests : IDisposable
+	{
+		private readonly Catalog previous;
+
+		public ExportTests()
+		{
+			TestEnv.Start();
+			previous = Ethos.TheCatalog;
+			Ethos.Settings.SetToDefault("export", SettingsManager.DEF_RECURSIVE);
+		}
+
+		public void Dispose()
+		{
+			Ethos.TheCatalog = previous;
+		}
+
+		/// <summary>
+		/// Opens a scanned catalog of three albums, one in a category. The window loads its sample pictures
+		/// beside the running program, here the test runner, so they are copied there.
+		/// </summary>
+		public static Catalog OpenCatalog()
+		{
+			string exeDir = Path.GetDirectoryName(Application.ExecutablePath);
+			foreach (string pic in new[] { ExportForm.SAMPLEPIC_FILENAME, ExportForm.TRANSPARENTPIC_FILENAME })
+				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, pic), Path.Combine(exeDir, pic), true);
+			string folder = TestEnv.NewFolder();
+			TestEnv.MakeTrack(Path.Combine(folder, "Blue", "1.mp3"), "So What", "Miles", "Kind of Blue", 1);
+			TestEnv.MakeTrack(Path.Combine(folder, "Blue", "2.mp3"), "Freddie", "Miles", "Kind of Blue", 2);
+			TestEnv.MakeTrack(Path.Combine(folder, "Giant", "1.mp3"), "Naima", "Coltrane", "Giant Steps", 1);
+			TestEnv.MakeTrack(Path.Combine(folder, "Road", "1.mp3"), "Something", "The Beatles", "Abbey Road", 1);
+			TestEnv.MakeTrack(Path.Combine(folder, "Road", "2.mp3"), "Because", "The Beatles", "Abbey Road", 2);
+			Catalog catalog = new Catalog();
+			foreach (Album a in TestEnv.Scan(folder, true, 0)) catalog.AddAlbum(a);
+			catalog.Name = "Music";
+			catalog.Categories.Add(new Category { Name = "Loved" });
+			Album("Blue", catalog).Category = 0;
+			Ethos.TheCatalog = catalog;
+			return catalog;
+		}
+
+		public static Album Album(string folder, Catalog catalog)
+		{
+			return catalog.Cast<Album>().Single(a => a.Name.EndsWith(" - " + folder));
+		}
+
+		public static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true)[0];
+		}
+
+		/// <summary>
+		/// Opens the Export window on a format, every album checked
+		/// </summary>
+		public static ExportForm OpenWindow(int type)
+		{
+			Ethos.Settings.SetParameter("export|type", type);
+			ExportForm form = new ExportForm();
+			form.Show();
+			return form;
+		}
+
+		/// <summary>
+		/// Exports the checked albums as the window's export does: the albums are gathered and marked exported,
+		/// the window's choices are stored on closing, and ExporterFactory gives the exporter.
+		/// </summary>
+		private static string Export(ExportForm form, ArrayList tracks)
+		{
+			CheckedListBox list = Find<CheckedListBox>(form, "albumList");
+			ArrayList albums = new ArrayList();
+			Ethos.TheCatalog.ClearExportedIDs();
+			int i = 0;
+			foreach (Album album in Ethos.TheCatalog)
+				if (list.GetItemChecked(i++))
+				{
+					album.Sorttracks();
+					Album exported = album;
+					if (Find<CheckBox>(form, "articleBusterChk").Checked)
+					{
+						exported = new Album(album);
+						exported.BustArticles();
+					}
+					albums.Add(exported);
+					Ethos.TheCatalog.AddExportedID(album.ID);
+				}
+			form.Close();
+			albums.Sort(new EntityComparer());
+			int type = Ethos.Settings.GetInt32("export|type");
+			string file = Path.Combine(TestEnv.NewFolder(), ExporterFactory.GetDefaultFileName(type));
+			ProgressBar bar = new ProgressBar();
+			Assert.True(ExporterFactory.CreateExporter(type, file).Export(ref bar, ref albums, ref tracks, tracks.Count > 0));
+			return File.ReadAllText(file);
+		}
+
+		private static void Uncheck(ExportForm form, string folder)
+		{
+			CheckedListBox list = Find<CheckedListBox>(form, "albumList");
+			list.SetItemChecked(list.Items.IndexOf(Album(folder, Ethos.TheCatalog).Name), false);
+		}
+
+		[Fact]
+		public void TextExportWritesTheHeaderAndABannerWithTheTracksOfEachCheckedAlbum()
+		{
+			Catalog catalog = OpenCatalog();
+			Ethos.Settings.SetParameter("export|txt|albumBanner", "%BORDER *\n%ARTIST - %ALBUM\n%HORZ_BAR =\n");
+			ExportForm form = OpenWindow(ExportTypes.txt);
+			Find<RichTextBox>(form, "HeaderEdit").Text = "%EXPORTED_ALBUMS of %TOTAL_ALBUMS albums";
+			Uncheck(form, "Road");
+
+			string text = Export(form, new ArrayList());
+
+			string giant = "Coltrane - " + Album("Giant", catalog).Name;
+			Assert.StartsWith("2 of 3 albums" + Environment.NewLine, text);
+			Assert.Contains("* " + giant + " *" + Environment.NewLine + new string('=', giant.Length + 4) + Environment.NewLine, text);
+			Assert.Contains(" 01    So What ", text);
+			Assert.Contains(" 02    Freddie ", text);
+			Assert.True(text.IndexOf("Naima") < text.IndexOf("So What"));
+			Assert.DoesNotContain("Something", text);
+			Assert.EndsWith("Generated by Ethos cataloger " + Ethos.VersionString + Environment.NewLine, text);
+		}
+
+		[Fact]
+		public void XmlExportHoldsTheCheckedAlbumsWithTheirFieldsAndTheTracksTheQueryKept()
+		{
+			Catalog catalog = OpenCatalog();
+			ExportForm form = OpenWindow(ExportTypes.xml);
+			Find<ComboBox>(form, "albumFieldsCb").SelectedIndex = 5;
+			Find<Button>(form, "albumAddFieldBtn").PerformClick();
+			Uncheck(form, "Giant");
+			ArrayList tracks = new ArrayList(catalog.Cast<Album>().SelectMany(TestEnv.Tracks).Where(t => t.Title == "Freddie" || t.Title == "Something").ToList());
+
+			XElement root = XDocument.Parse(Export(form, tracks)).Root;
+
+			Assert.Equal("Music", root.Element("name").Value);
+			Assert.Equal("Loved", root.Element("categories").Element("category").Attributes().First().Value);
+			XElement[] albums = root.Element("albums").Elements("album").ToArray();
+			Assert.Equal(new[] { "Miles", "The Beatles" }, albums.Select(a => a.Element("Artist").Value));
+			Assert.Equal(new[] { Album("Blue", catalog).Name, "1999", "Jazz", "0" }, new[] { "Album", "Year", "Genre", "Category" }.Select(n => albums[0].Element(n).Value));
+			Assert.Equal(new[] { "Freddie", "Something" }, albums.Select(a => a.Element("tracks").Elements("track").Single().Element("Title").Value));
+		}
+
+		[Fact]
+		public void CsvExportWritesAHeaderThenOneLinePerTrackWithTheChosenSeparator()
+		{
+			Catalog catalog = OpenCatalog();
+			ExportForm form = OpenWindow(ExportTypes.csv);
+			Find<ComboBox>(form, "CSVFieldSeparatorEdit").Text = ",";
+			Uncheck(form, "Road");
+
+			string[] lines = Export(form, new ArrayList()).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+
+			string giant = Album("Giant", catalog).Name, blue = Album("Blue", catalog).Name;
+			Assert.Equal(new[] {
+				"\"Artist\",\"Album\",\"Year\",\"Genre\",\"Track\",\"Title\",\"Duration\"",
+				"\"Coltrane\",\"" + giant + "\",\"1999\",\"Jazz\",\"01\",\"Naima\",\"0:01\"",
+				"\"Miles\",\"" + blue + "\",\"1999\",\"Jazz\",\"01\",\"So What\",\"0:01\"",
+				"\"Miles\",\"" + blue + "\",\"1999\",\"Jazz\",\"02\",\"Freddie\",\"0:01\"" }, lines);
+		}
+
+		[Fact]
+		public void ChosenFieldsSortAndFooterShapeTheExportAndAPresetBringsThemBack()
+		{
+			Catalog catalog = OpenCatalog();
+			ExportForm form = OpenWindow(ExportTypes.txt);
+			Find<CheckBox>(form, "exportTracksChk").Checked = false;
+			ListView fields = Find<ListView>(form, "albumFieldsList");
+			fields.Items[3].Selected = true;
+			Find<Button>(form, "albumRemoveFieldBtn").PerformClick();
+			fields.Items[1].Text = "[%ALBUM]";
+			Find<ComboBox>(form, "albumSortBy1Cb").SelectedIndex = 2;
+			Find<CheckBox>(form, "albumInverse1SortChk").Checked = true;
+			Find<ComboBox>(form, "albumSortBy2Cb").SelectedIndex = 0;
+			Find<CheckBox>(form, "articleBusterChk").Checked = true;
+			Find<RichTextBox>(form, "FooterEdit").Text = "%TOTAL_TRACKS tracks";
+
+			string text = Export(form, new ArrayList());
+
+			Assert.StartsWith("=Artist====", text);
+			Assert.DoesNotContain("Genre", text);
+			Assert.Contains(" " + "Miles".PadRight(30) + " [" + Album("Blue", catalog).Name.Substring(0, 30) + "] 1999", text);
+			Assert.True(text.IndexOf("Miles") < text.IndexOf("Coltrane") && text.IndexOf("Coltrane") < text.IndexOf("Beatles (The)"));
+			Assert.EndsWith("5 tracks" + Environment.NewLine, text);
+
+			// the window's Save settings and Load settings, into and out of a .xpp stream
+			MemoryStream preset = new MemoryStream();
+			Ethos.Settings.SaveToStream("export|txt", new BinaryWriter(preset));
+			Ethos.Settings.SetToDefault("export", SettingsManager.DEF_RECURSIVE);
+			preset.Position = 0;
+			Ethos.Settings.LoadFromStream("export|txt", new BinaryReader(preset));
+			form = OpenWindow(ExportTypes.txt);
+			Assert.Equal(new[] { "%ARTIST", "[%ALBUM]", "%YEAR" }, Find<ListView>(form, "albumFieldsList").Items.Cast<ListViewItem>().Select(item => item.Text));
+			Assert.True(Find<CheckBox>(form, "albumInverse1SortChk").Checked && Find<CheckBox>(form, "articleBusterChk").Checked);
+			Assert.False(Find<CheckBox>(form, "exportTracksChk").Checked);
+			form.Close();
+		}
+
+		[Fact]
+		public void AQuickKeywordGoesIntoTheHeader()
+		{
+			OpenCatalog();
+			ExportForm form = OpenWindow(ExportTypes.txt);
+			Find<Panel>(form, "hfPanel").Visible = true;
+			BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+			ContextMenu popup = (ContextMenu)typeof(ExportForm).GetField("HFQuickKeywordsPopup", hidden).GetValue(form);
+			// Mono's popup runs a loop of its own until it is hidden; a click on its first keyword is made from there
+			Task.Delay(300).ContinueWith(_ => form.BeginInvoke((Action)(() =>
+			{
+				popup.GetType().GetMethod("Hide", hidden).Invoke(popup, null);
+				popup.MenuItems[0].PerformClick();
+			})));
+
+			Find<Button>(form, "QuickKeywordsHeaderBtn").PerformClick();
+
+			Assert.Equal("%TOTAL_ALBUMS ", Find<RichTextBox>(form, "HeaderEdit").Text);
+			form.Close();
+		}
+
+		[Fact]
+		public void ClosingTheWindowLeavesAnUnsavedChangeMarked()
+		{
+			Catalog catalog = OpenCatalog();
+			OpenWindow(ExportTypes.txt).Close();
+
+			Assert.True(catalog.HasBeenModified);
+		}
+
+		[Fact]
+		public void ChangingTheFormatKeepsTheFieldListsOfEachFormat()
+		{
+			OpenCatalog();
+			ExportForm form = OpenWindow(ExportTypes.txt);
+			ListView fields = Find<ListView>(form, "albumFieldsList");
+			fields.Items[0].Text = "%ID";
+
+			Find<ComboBox>(form, "formatCb").SelectedIndex = 4;
+
+			Assert.Equal("%ARTIST", fields.Items[0].Text);
+			Assert.Equal(3, Find<CheckedListBox>(form, "albumList").CheckedItems.Count);
+			form.Close();
+			Assert.Equal("%ID", Ethos.Settings.GetStringsList("export|txt|albumMeta")[0]);
+			Assert.Equal("%ARTIST", Ethos.Settings.GetStringsList("export|xml|albumMeta")[0]);
+		}
+
+		[Fact]
+		public void PreviewWritesTheSampleAlbumIntoTheTempFolderBesideTheProgram()
+		{
+			OpenCatalog();
+			string temp = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "temp");
+			if (Directory.Exists(temp)) Directory.Delete(temp, true);
+			ExportForm form = OpenWindow(ExportTypes.txt);
+			// closes the "EXPORT INCOMPLETE" box, should one show
+			Timer closer = QueryTests.OnNextTick(() => Application.OpenForms.Cast<Form>().Last().Close());
+			try
+			{
+				Find<Button>(form, "previewBtn").PerformClick();
+			}
+			catch (Win32Exception)
+			{
+				// no program to show a text file (Mono's Process.Start)
+			}
+			closer.Stop();
+			form.Close();
+
+			Assert.Contains("Second Song", File.ReadAllText(Path.Combine(temp, ExporterFactory.GetDefaultFileName(ExportTypes.txt))));
+		}
+
+		[Fact]
+		public void XmlExportOfTheCodecFamilyIsWellFormed()
+		{
+			OpenCatalog();
+			Ethos.Settings.SetParameter("export|xml|trackMeta", new List<string> { "%TITLE", "%CODECFAMILY" });
+
+			XDocument xml = XDocument.Parse(Export(OpenWindow(ExportTypes.xml), new ArrayList()));
+
+			Assert.Equal(5, xml.Descendants("Codec_family").Count());
+		}
+
+		[Fact]
+		public void AFieldListRegisteredEmptyKeepsTheFieldsStoredLater()
+		{
+			Ethos.Settings.CheckParameter("export|xml|emptyMeta", new List<string>());
+			Ethos.Settings.SetParameter("export|xml|emptyMeta", new ArrayList { "%TITLE" });
+
+			Assert.Equal(new[] { "%TITLE" }, Ethos.Settings.GetStringsList("export|xml|emptyMeta"));
+		}
+	}
+}
