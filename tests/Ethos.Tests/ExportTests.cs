@@ -31,14 +31,10 @@ namespace Ethos.Tests
 		}
 
 		/// <summary>
-		/// Opens a scanned catalog of three albums, one in a category. The window loads its sample pictures
-		/// beside the running program, here the test runner, so they are copied there.
+		/// Opens a scanned catalog of three albums, one in a category.
 		/// </summary>
 		public static Catalog OpenCatalog()
 		{
-			string exeDir = Path.GetDirectoryName(Application.ExecutablePath);
-			foreach (string pic in new[] { ExportForm.SAMPLEPIC_FILENAME, ExportForm.TRANSPARENTPIC_FILENAME })
-				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, pic), Path.Combine(exeDir, pic), true);
 			string folder = TestEnv.NewFolder();
 			TestEnv.MakeTrack(Path.Combine(folder, "Blue", "1.mp3"), "So What", "Miles", "Kind of Blue", 1);
 			TestEnv.MakeTrack(Path.Combine(folder, "Blue", "2.mp3"), "Freddie", "Miles", "Kind of Blue", 2);
