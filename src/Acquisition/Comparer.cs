@@ -23,7 +23,7 @@ namespace Ethos.Acquisition
         /// <summary>
         /// Pairs tracks of cat1 with tracks of cat2 by key and lists each field that differs. When
         /// keys are repeated in cat2, only the first track with that key is used. Tracks whose key
-        /// is only in one catalog give no diff.
+        /// is only in cat1 are listed as removed, those only in cat2 as added.
         /// </summary>
         public static IList<Comparer.Diff> CompareCatalogs(ref Catalog cat1, ref Catalog cat2)
         {
@@ -31,6 +31,7 @@ namespace Ethos.Acquisition
 
             // Map cat2 keys/tracks
             IDictionary<String, Track> cat1Dix = new Dictionary<String, Track>();
+            ICollection<String> matchedKeys = new HashSet<String>();
             String key;
             foreach (Album a in cat2)
             {
@@ -49,13 +50,19 @@ namespace Ethos.Acquisition
                     key = Ethos.Meta.GetMetaIdentifier(t, TRACK_ID_BASE);
                     if (cat1Dix.ContainsKey(key))
                     {
+                        matchedKeys.Add(key);
                         Track t2 = cat1Dix[key];
                         if (t2 != null)
                         {
                             foreach (Diff diff in GetTrackDiff(t, t2, TRACK_ID_BASE)) results.Add(diff);
                         }
                     }
+                    else results.Add(new Diff { objectKey = t.Path, diff = "removed" });
                 }
+            }
+            foreach (KeyValuePair<String, Track> pair in cat1Dix)
+            {
+                if (!matchedKeys.Contains(pair.Key)) results.Add(new Diff { objectKey = pair.Value.Path, diff = "added" });
             }
             cat1Dix.Clear();
             cat1Dix = null;

@@ -719,7 +719,10 @@ namespace Ethos.GUI {
 			// The compared catalog is loaded into a temporary instance and released right after
 			// the comparison, before the log file is written.
 			Catalog aCatalog=new Catalog();
-			aCatalog.Load(comparedCatalogPath);
+			if(!aCatalog.Load(comparedCatalogPath)) {
+				MessageBox.Show(this,"LOAD INCOMPLETE ! An error has occured while loading !");
+				return;
+			}
 			IList<Comparer.Diff> diffs=Comparer.CompareCatalogs(ref aCatalog,ref Ethos.TheCatalog);
 			aCatalog.Clear();
 			aCatalog=null;
@@ -766,17 +769,15 @@ namespace Ethos.GUI {
 				return;
 			}
 			Ethos.Log.Info("Catalog successfuly saved to "+path);
-			// Recent files: a new path is appended and the oldest, at index 0, dropped once the
-			// count exceeds the setting. With a limit of 5, adding a sixth path removes the first;
-			// a path already listed stays where it is.
+			// Recent files: the path is moved to the end and the oldest, at index 0, dropped once the
+			// count exceeds the setting. With a limit of 5, adding a sixth path removes the first.
 			IList<string> lastSavePaths=Ethos.Settings.GetStringsList("dirs|lastLoadedEthFiles");
-			if(!lastSavePaths.Contains(path)) {
-				lastSavePaths.Add(path);
-				if(lastSavePaths.Count>Ethos.Settings.GetLong("general|numberRecentFiles")) {
-					lastSavePaths.RemoveAt(0);
-				}
-				Ethos.Settings.SetParameter("dirs|lastLoadedEthFiles",lastSavePaths);
+			lastSavePaths.Remove(path);
+			lastSavePaths.Add(path);
+			if(lastSavePaths.Count>Ethos.Settings.GetLong("general|numberRecentFiles")) {
+				lastSavePaths.RemoveAt(0);
 			}
+			Ethos.Settings.SetParameter("dirs|lastLoadedEthFiles",lastSavePaths);
 			// The current file changes only after a successful save, so a later plain Save still
 			// targets the previous file.
 			Ethos.CurrentFile=path;
@@ -804,13 +805,12 @@ namespace Ethos.GUI {
 			}
 			Ethos.Log.Info("Catalog successfuly loaded from "+path);
 			IList<string> lastLoadedPaths=Ethos.Settings.GetStringsList("dirs|lastLoadedEthFiles");
-			if(!lastLoadedPaths.Contains(path)) {
-				lastLoadedPaths.Add(path);
-				if(lastLoadedPaths.Count>Ethos.Settings.GetLong("general|numberRecentFiles")) {
-					lastLoadedPaths.RemoveAt(0);
-				}
-				Ethos.Settings.SetParameter("dirs|lastLoadedEthFiles",lastLoadedPaths);
+			lastLoadedPaths.Remove(path);
+			lastLoadedPaths.Add(path);
+			if(lastLoadedPaths.Count>Ethos.Settings.GetLong("general|numberRecentFiles")) {
+				lastLoadedPaths.RemoveAt(0);
 			}
+			Ethos.Settings.SetParameter("dirs|lastLoadedEthFiles",lastLoadedPaths);
 			Ethos.CurrentFile=path;
 			Ethos.Refresh(this);
 		}
@@ -984,6 +984,7 @@ namespace Ethos.GUI {
 					LoadFileMenu.MenuItems.Add(lastLoadedPaths[i],evtHandler);													
 				}
 			}
+			LoadFileMenu.MenuItems.Add("Compare with a catalog...",new EventHandler(CompareFilesMenuClick));
 		}
 
 		private void restoreSaveCatalogDlgProps() {
