@@ -109,15 +109,6 @@ namespace Ethos.GUI {
 
 			SaveDDMItem.Enabled=Ethos.CurrentFile!="";
 
-			if(!sender.Equals(theTracksForm) && theTracksForm!=null) {
-				if(Ethos.TheCatalog.Nbtracks>0) {
-					theTracksForm.DoRefresh();
-				}
-				else {
-					tracksABtn.Pushed=false;
-					theTracksForm.Hide();				
-				}
-			}
 			if(!sender.Equals(theAlbumsForm) && theAlbumsForm!=null && theAlbumsForm.Visible) {
 				if(Ethos.TheCatalog.NbAlbums>0) {					
 					theAlbumsForm.DoRefresh();
@@ -127,6 +118,15 @@ namespace Ethos.GUI {
 					theAlbumsForm.Hide();
 				}			
 			}			
+			if(!sender.Equals(theTracksForm) && theTracksForm!=null) {
+				if(Ethos.TheCatalog.Nbtracks>0) {
+					theTracksForm.DoRefresh();
+				}
+				else {
+					tracksABtn.Pushed=false;
+					theTracksForm.Hide();				
+				}
+			}
 		} 
 
 		public void ShowSettings(int setID) {
@@ -612,6 +612,7 @@ namespace Ethos.GUI {
 					}
 					if(theTracksForm==null) {
 						theTracksForm=new TracksForm(theAlbumsForm);
+						theTracksForm.FormClosing+=new FormClosingEventHandler(ChildForm_FormClosing);
 					}										
 					theTracksForm.DoRefresh();
 					theTracksForm.Width=Ethos.Settings.GetInt32("layout|titlesExplorerWidth");
@@ -625,6 +626,7 @@ namespace Ethos.GUI {
 				if(LogABtn.Pushed) {					
 					if(theLogForm==null) {
 						theLogForm=new LogForm();
+						theLogForm.FormClosing+=new FormClosingEventHandler(ChildForm_FormClosing);
 					}
 					theLogForm.DoRefresh();
 					// Right edge aligned with the main form; bottom at the main form's top plus
@@ -898,6 +900,7 @@ namespace Ethos.GUI {
 			this.TabBtn2.Visible=true;
 			Screen aScreen=Screen.PrimaryScreen;
 			TabBtn1.Checked=true;
+			theAlbumsForm.Show();
 			theAlbumsForm.Top=this.Top+this.Height;
 			theAlbumsForm.Height=aScreen.Bounds.Height-this.Height-32;
 			theAlbumsForm.Left=this.Left;
@@ -926,6 +929,14 @@ namespace Ethos.GUI {
 				this.theTracksForm.Left=this.Left;
 				this.theTracksForm.Width=this.Width;
 				this.theAlbumsForm.Hide();
+			}
+		}
+
+		private void ChildForm_FormClosing(object sender, FormClosingEventArgs e) {
+			// A user close only hides the window, so the toolbar can show the same instance again.
+			if(CloseReason.UserClosing==e.CloseReason) {
+				e.Cancel=true;
+				((Form)sender).Hide();
 			}
 		}
 

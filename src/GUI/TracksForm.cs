@@ -113,11 +113,11 @@ namespace Ethos.GUI
 			}
 			System.EventHandler eh;
 
-			// Five quick ratings, 0 to 4; FastRatingPopupClick takes the clicked item's Index as
+			// Quick ratings, 0 to MAX_RATING; FastRatingPopupClick takes the clicked item's Index as
 			// the rating.
 			eh = new System.EventHandler(this.FastRatingPopupClick);
 			RatingMI.MenuItems.Clear();
-			for( int i = 0; i < 5; ++i )
+			for( int i = 0; i <= MetaDataManager.MAX_RATING; ++i )
 				RatingMI.MenuItems.Add( MetaDataManager.BuildRatingString(i), eh );
 		}
 
@@ -925,6 +925,7 @@ namespace Ethos.GUI
 			foreach( ListViewItem LI in TracksView.SelectedItems)
 				RefreshItem( LI );
 			Ethos.TheCatalog.HasBeenModified = true;
+			Ethos.Refresh(this);
 		}
 
 		private void sortColumns( int column)
@@ -997,7 +998,7 @@ namespace Ethos.GUI
 					foreach( ListViewItem LI in TracksView.SelectedItems)
 					{
 						// The item's index is written as the rating, so the first item gives 0 and
-						// the fifth 4.
+						// the last MAX_RATING.
 						if( MI.Index == 0 )
 							((Track)LI.Tag).Rating = 0;
 						else
@@ -1008,6 +1009,7 @@ namespace Ethos.GUI
 				}
 			}
 			Ethos.TheCatalog.HasBeenModified = true;
+			Ethos.Refresh(this);
 		}
 
 		private void menuItem2_Click(object sender, System.EventArgs e)

@@ -186,8 +186,10 @@ namespace Ethos.GUI.Dialogs
 		{
 			if(ColumnList.SelectedIndex != -1)
 			{
-				ColumnList.Items.Insert(0, ColumnList.Items[ColumnList.SelectedIndex]);
-				ColumnList.Items.RemoveAt(ColumnList.SelectedIndex);
+				// The original is one place further down once the copy is inserted at 0.
+				int currentIndex = ColumnList.SelectedIndex;
+				ColumnList.Items.Insert(0, ColumnList.Items[currentIndex]);
+				ColumnList.Items.RemoveAt(currentIndex+1);
 				ColumnList.SelectedIndex = 0;
 			}
 		}
