@@ -109,15 +109,6 @@ namespace Ethos.GUI {
 
 			SaveDDMItem.Enabled=Ethos.CurrentFile!="";
 
-			if(!sender.Equals(theTracksForm) && theTracksForm!=null) {
-				if(Ethos.TheCatalog.Nbtracks>0) {
-					theTracksForm.DoRefresh();
-				}
-				else {
-					tracksABtn.Pushed=false;
-					theTracksForm.Hide();				
-				}
-			}
 			if(!sender.Equals(theAlbumsForm) && theAlbumsForm!=null && theAlbumsForm.Visible) {
 				if(Ethos.TheCatalog.NbAlbums>0) {					
 					theAlbumsForm.DoRefresh();
@@ -127,6 +118,15 @@ namespace Ethos.GUI {
 					theAlbumsForm.Hide();
 				}			
 			}			
+			if(!sender.Equals(theTracksForm) && theTracksForm!=null) {
+				if(Ethos.TheCatalog.Nbtracks>0) {
+					theTracksForm.DoRefresh();
+				}
+				else {
+					tracksABtn.Pushed=false;
+					theTracksForm.Hide();				
+				}
+			}
 		} 
 
 		public void ShowSettings(int setID) {
@@ -612,6 +612,7 @@ namespace Ethos.GUI {
 					}
 					if(theTracksForm==null) {
 						theTracksForm=new TracksForm(theAlbumsForm);
+						theTracksForm.FormClosing+=new FormClosingEventHandler(ChildForm_FormClosing);
 					}										
 					theTracksForm.DoRefresh();
 					theTracksForm.Width=Ethos.Settings.GetInt32("layout|titlesExplorerWidth");
@@ -625,6 +626,7 @@ namespace Ethos.GUI {
 				if(LogABtn.Pushed) {					
 					if(theLogForm==null) {
 						theLogForm=new LogForm();
+						theLogForm.FormClosing+=new FormClosingEventHandler(ChildForm_FormClosing);
 					}
 					theLogForm.DoRefresh();
 					// Right edge aligned with the main form; bottom at the main form's top plus
@@ -719,7 +721,10 @@ namespace Ethos.GUI {
 			// The compared catalog is loaded into a temporary instance and released right after
 			// the comparison, before the log file is written.
 			Catalog aCatalog=new Catalog();
-			aCatalog.Load(comparedCatalogPath);
+			if(!aCatalog.Load(comparedCatalogPath)) {
+				MessageBox.Show(this,"LOAD INCOMPLETE ! An error has occured while loading !");
+				return;
+			}
 			IList<Comparer.Diff> diffs=Comparer.CompareCatalogs(ref aCatalog,ref Ethos.TheCatalog);
 			aCatalog.Clear();
 			aCatalog=null;
@@ -766,17 +771,15 @@ namespace Ethos.GUI {
 				return;
 			}
 			Ethos.Log.Info("Catalog successfuly saved to "+path);
-			// Recent files: a new path is appended and the oldest, at index 0, dropped once the
-			// count exceeds the setting. With a limit of 5, adding a sixth path removes the first;
-			// a path already listed stays where it is.
+			// Recent files: the path is moved to the end and the oldest, at index 0, dropped once the
+			// count exceeds the setting. With a limit of 5, adding a sixth path removes the first.
 			IList<string> lastSavePaths=Ethos.Settings.GetStringsList("dirs|lastLoadedEthFiles");
-			if(!lastSavePaths.Contains(path)) {
-				lastSavePaths.Add(path);
-				if(lastSavePaths.Count>Ethos.Settings.GetLong("general|numberRecentFiles")) {
-					lastSavePaths.RemoveAt(0);
-				}
-				Ethos.Settings.SetParameter("dirs|lastLoadedEthFiles",lastSavePaths);
+			lastSavePaths.Remove(path);
+			lastSavePaths.Add(path);
+			if(lastSavePaths.Count>Ethos.Settings.GetLong("general|numberRecentFiles")) {
+				lastSavePaths.RemoveAt(0);
 			}
+			Ethos.Settings.SetParameter("dirs|lastLoadedEthFiles",lastSavePaths);
 			// The current file changes only after a successful save, so a later plain Save still
 			// targets the previous file.
 			Ethos.CurrentFile=path;
@@ -804,13 +807,12 @@ namespace Ethos.GUI {
 			}
 			Ethos.Log.Info("Catalog successfuly loaded from "+path);
 			IList<string> lastLoadedPaths=Ethos.Settings.GetStringsList("dirs|lastLoadedEthFiles");
-			if(!lastLoadedPaths.Contains(path)) {
-				lastLoadedPaths.Add(path);
-				if(lastLoadedPaths.Count>Ethos.Settings.GetLong("general|numberRecentFiles")) {
-					lastLoadedPaths.RemoveAt(0);
-				}
-				Ethos.Settings.SetParameter("dirs|lastLoadedEthFiles",lastLoadedPaths);
+			lastLoadedPaths.Remove(path);
+			lastLoadedPaths.Add(path);
+			if(lastLoadedPaths.Count>Ethos.Settings.GetLong("general|numberRecentFiles")) {
+				lastLoadedPaths.RemoveAt(0);
 			}
+			Ethos.Settings.SetParameter("dirs|lastLoadedEthFiles",lastLoadedPaths);
 			Ethos.CurrentFile=path;
 			Ethos.Refresh(this);
 		}
@@ -898,6 +900,7 @@ namespace Ethos.GUI {
 			this.TabBtn2.Visible=true;
 			Screen aScreen=Screen.PrimaryScreen;
 			TabBtn1.Checked=true;
+			theAlbumsForm.Show();
 			theAlbumsForm.Top=this.Top+this.Height;
 			theAlbumsForm.Height=aScreen.Bounds.Height-this.Height-32;
 			theAlbumsForm.Left=this.Left;
@@ -926,6 +929,14 @@ namespace Ethos.GUI {
 				this.theTracksForm.Left=this.Left;
 				this.theTracksForm.Width=this.Width;
 				this.theAlbumsForm.Hide();
+			}
+		}
+
+		private void ChildForm_FormClosing(object sender, FormClosingEventArgs e) {
+			// A user close only hides the window, so the toolbar can show the same instance again.
+			if(CloseReason.UserClosing==e.CloseReason) {
+				e.Cancel=true;
+				((Form)sender).Hide();
 			}
 		}
 
@@ -984,6 +995,7 @@ namespace Ethos.GUI {
 					LoadFileMenu.MenuItems.Add(lastLoadedPaths[i],evtHandler);													
 				}
 			}
+			LoadFileMenu.MenuItems.Add("Compare with a catalog...",new EventHandler(CompareFilesMenuClick));
 		}
 
 		private void restoreSaveCatalogDlgProps() {
