@@ -590,9 +590,7 @@ namespace Ethos
 				{
 			        // AND FOLDERTREE
 			        w.WriteLine(".dtree {");
-    			    // This line has no ";" after the font name, so it runs into the font-size
-    			    // declaration on the next line.
-    			    w.WriteLine("font-family: " + data.mainFont.FontFamily.Name);
+    			    w.WriteLine("font-family: " + data.mainFont.FontFamily.Name + ";");
         			w.WriteLine("font-size: " + data.mainFont.SizeInPoints + "pt;");
         			w.WriteLine("color: " + Utils.GetColorCodeFromColor(data.mainColor) + ";");
         			w.WriteLine("white-space: nowrap;");

@@ -132,12 +132,12 @@ public class XMLExporter : Exporter
 			
 			x.WriteStartElement("header");
 			foreach (String line in TheCatalog.Header)
-				x.WriteString(line);
+				x.WriteString(line + "\n");
 			x.WriteEndElement();
 			
 			x.WriteStartElement("footer");
 			foreach (String line in TheCatalog.Footer)
-				x.WriteString(line);
+				x.WriteString(line + "\n");
 			x.WriteEndElement();
 			
 			// Bit 32 of the album attribute mask decides whether the category label and category

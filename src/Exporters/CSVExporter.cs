@@ -117,9 +117,7 @@ namespace Ethos.Exporters
                         "",
                         65535);
                 }
-                // Cuts only one character. The trailing separator is fully removed only when it is
-                // one character long, as a tab or comma is; longer separators leave a remainder.
-                headerRec = headerRec.Substring(0, headerRec.Length - 1);
+                headerRec = headerRec.Substring(0, headerRec.Length - fieldSeparator.Length);
                 
                 w.WriteLine(headerRec);
 

@@ -536,7 +536,7 @@ namespace Ethos.Exporters
 							}
 							else 
 							{
-								lSorter="none";
+								lSorter="n";
 							}
 							//If not valid or unknown
 							if (!Char.IsLetter(lSorter[0]))
@@ -559,7 +559,7 @@ namespace Ethos.Exporters
 							}
 							else 
 							{
-								lSorter="none";
+								lSorter="n";
 							}
 							//If not valid or unknown
 							if (!Char.IsLetter(lSorter[0]))

@@ -356,7 +356,7 @@ namespace Ethos.GUI
 			
 			try
 			{
-				Ethos.Settings.LoadFromStream(mode,myReader);
+				done = Ethos.Settings.LoadFromStream(mode,myReader);
 				Ethos.CSS.RetrieveConfig(Ethos.Settings.GetInt32("export|type"));
 				fromConfig(EV_ALL);
 			}

@@ -125,14 +125,26 @@ namespace Ethos.Tests
 		}
 
 		[Fact]
-		public void FirstSinglePageWithTracksHasTheTreeStyle()
+		public void FirstSinglePageWithTracksHasTheTreeStyleInTheMainFont()
 		{
 			TestEnv.Start();
 			Ethos.CSS.UseTree = false; // as after the start
 
 			string site = Export(2, true, false, out _);
 
-			Assert.Contains(".dtree {", File.ReadAllText(Path.Combine(site, "jazz.html")));
+			Assert.Contains(".dtree {" + Environment.NewLine + "font-family: " + mainFont.FontFamily.Name + ";" + Environment.NewLine, File.ReadAllText(Path.Combine(site, "jazz.html")));
+		}
+
+		[Fact]
+		public void EachIndexMarkLeadsToTheAnchorOfItsAlbums()
+		{
+			string site = Export(2, true, false, out _);
+
+			string page = File.ReadAllText(Path.Combine(site, "jazz.html"));
+			MatchCollection marks = Regex.Matches(page, "HREF=\"#([^\"]+)\" CLASS=\"INDEXLINK\"");
+			Assert.Equal(new[] { "C", "M", "n" }, marks.Cast<Match>().Select(m => m.Groups[1].Value));
+			foreach (Match mark in marks)
+				Assert.Contains("<A NAME=\"" + mark.Groups[1].Value + "\" CLASS=\"INDEX\">", page);
 		}
 
 		[Fact]
