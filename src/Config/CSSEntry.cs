@@ -61,10 +61,12 @@ namespace Ethos.Config
 
         /// <summary>
         /// The signature has already been read by SettingsManager, so loading starts directly at
-        /// the data.
+        /// the data. A default shared with Val gets its own object first, so it does not overwrite
+        /// the current data.
         /// </summary>
         public override bool LoadFromStream(BinaryReader r)
         {
+            if (Val == DefaultVal) DefaultVal = new CSSData();
             Val.LoadFromStream(r);
             DefaultVal.LoadFromStream(r);
             return true;

@@ -60,8 +60,7 @@ namespace Ethos.Config
         }
 
         /// <summary>
-        /// Both lists are separate copies, so changing one does not affect the other until Reset
-        /// runs.
+        /// Both lists are separate copies, so changing one does not affect the other.
         /// </summary>
         public FormatArrayEntry(IList<Format> o)
         {
@@ -86,17 +85,15 @@ namespace Ethos.Config
         }
 
         /// <summary>
-        /// After Reset, Val and DefaultVal are the same list. A later SetVal replaces Val with a
-        /// new list, which breaks the link again.
+        /// Val gets a copy of the default list, so the two stay separate.
         /// </summary>
         public override void Reset()
         {
-            Val = DefaultVal;
+            Val = new List<Format>(DefaultVal);
         }
 
         /// <summary>
-        /// Clears the lists in place and then refills them. If Reset has run, both names point to
-        /// one list, so the loaded default formats end up in it after the current ones.
+        /// Clears the lists in place and then refills them.
         /// </summary>
         public override bool LoadFromStream(BinaryReader r)
         {

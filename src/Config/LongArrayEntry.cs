@@ -63,14 +63,11 @@ namespace Ethos.Config {
 		}
 
 		public override void Reset() {
-			// After this Val and DefaultVal are the same list object, so later edits to Val also
-			// change the default.
-			Val = DefaultVal;
+			// Val gets a copy, so later edits to Val leave the default as it is.
+			Val = new List<long>(DefaultVal);
 		}
 
 		public override bool LoadFromStream(BinaryReader r) {
-			// Clearing goes through the existing lists, so after Reset the single shared list is
-			// cleared twice and then filled with both sections.
 			Val.Clear();
 			DefaultVal.Clear();
 			int n = r.ReadInt32();

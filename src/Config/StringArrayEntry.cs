@@ -60,14 +60,11 @@ namespace Ethos.Config {
 		}
 
 		public override void Reset() {
-			// Val and DefaultVal become one shared list, so later edits to Val also change the
-			// default.
-			Val = DefaultVal;
+			// Val gets a copy, so later edits to Val leave the default as it is.
+			Val = new List<string>(DefaultVal);
 		}
 
 		public override bool LoadFromStream(BinaryReader r) {
-			// With a shared list after Reset, both sections are loaded into the same list one
-			// after the other.
 			Val.Clear();
 			DefaultVal.Clear();
 			int n = r.ReadInt32();

@@ -149,8 +149,8 @@ namespace Ethos.GUI
 		private ToolTip albumArtistTT;
 		/// <summary>
 		/// Each section's controls are filled from Settings only on its first visit. The form is
-		/// hidden, never closed, so this stays set across showings and later visits keep whatever
-		/// the controls hold.
+		/// hidden, never closed; Cancel and closing clear this, so the next showing fills the
+		/// sections again, while after OK later visits keep whatever the controls hold.
 		/// </summary>
 		private bool[] sectionVisited = new bool[3];
 		private global::Ethos.GUI.Dialogs.NewStringDialog theStringDialog;
@@ -1631,8 +1631,8 @@ namespace Ethos.GUI
 				IList<string> trims=Settings.GetStringsList("export|meta|trims");
 				// Each stored entry is a meta key followed by a length. The first meta whose key
 				// occurs in the entry wins, and the key's length is cut off the front to leave the
-				// number. This list is not cleared first, which holds only because the section
-				// loads once.
+				// number.
+				trimView.Items.Clear();
 				foreach (string s in trims)
 				{
 					foreach (long id in Meta)
@@ -1660,9 +1660,10 @@ namespace Ethos.GUI
 		/// <param name="e"></param>
 		private void ConfigForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// Closing is turned into hiding so the same instance, with its dialogs and visited
-			// flags, is shown again next time.
+			// Closing is turned into hiding so the same instance, with its dialogs, is shown again
+			// next time. Its edits are dropped as by Cancel.
 			e.Cancel=true; // Cancel closing of the form
+			Array.Clear(sectionVisited, 0, sectionVisited.Length);
 			this.Hide();
 		}
 
@@ -1673,6 +1674,8 @@ namespace Ethos.GUI
 		/// <param name="e"></param>
 		private void CancelBtn_Click(object sender, System.EventArgs e)
 		{
+			// The sections are filled again from Settings on the next showing.
+			Array.Clear(sectionVisited, 0, sectionVisited.Length);
 			this.Hide();
 		}
 
@@ -1687,22 +1690,25 @@ namespace Ethos.GUI
 			List<string> s=new List<string>();
 
 			#region General settings
-			Settings.SetParameter("layout|catColorMethod", CatColorCb.SelectedIndex);
-			Settings.SetParameter("general|numberRecentFiles", RecentUd.Value);
+			// Unvisited sections are skipped, so their stored settings are left as they are rather
+			// than overwritten from controls that were never filled.
+			if (sectionVisited[TI_GENERAL])
+			{
+				Settings.SetParameter("layout|catColorMethod", CatColorCb.SelectedIndex);
+				Settings.SetParameter("general|numberRecentFiles", RecentUd.Value);
 			
-			// Shorten list of lastLoadedEthFiles if needed
-			IList<string> lastLoadedEthFiles = Settings.GetStringsList("dirs|lastLoadedEthFiles");
-			// Drops entries from the start of the list until it fits the new limit. For example, 7
-			// entries with a limit of 5 lose the first two.
-			if ( lastLoadedEthFiles.Count > RecentUd.Value ){
-				while ( lastLoadedEthFiles.Count > RecentUd.Value ) lastLoadedEthFiles.RemoveAt(0);
-				Settings.SetParameter( "dirs|lastLoadedEthFiles", lastLoadedEthFiles );
+				// Shorten list of lastLoadedEthFiles if needed
+				IList<string> lastLoadedEthFiles = Settings.GetStringsList("dirs|lastLoadedEthFiles");
+				// Drops entries from the start of the list until it fits the new limit. For example, 7
+				// entries with a limit of 5 lose the first two.
+				if ( lastLoadedEthFiles.Count > RecentUd.Value ){
+					while ( lastLoadedEthFiles.Count > RecentUd.Value ) lastLoadedEthFiles.RemoveAt(0);
+					Settings.SetParameter( "dirs|lastLoadedEthFiles", lastLoadedEthFiles );
+				}
 			}
 			#endregion
 
 			#region Acquisition settings
-			// Unvisited sections are skipped, so their stored settings are left as they are rather
-			// than overwritten from controls that were never filled.
 			if (sectionVisited[TI_ACQUISITION])
 			{
 				// Scan

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Ethos.Config;
 using Xunit;
@@ -18,6 +19,23 @@ namespace Ethos.Tests
 
 			Assert.Equal(9, reloaded.GetInt32("general|numberRecentFiles"));
 			Assert.Equal(21, reloaded.GetFormatsList("formats|audio").Count);
+		}
+
+		[Fact]
+		public void ListsResetToTheirDefaultKeepTheDefaultWhenEdited()
+		{
+			SettingsManager settings = new SettingsManager();
+			settings.AddCategory("layout");
+			settings.SetParameter("layout|names", new List<string> { "a" });
+			settings.SetParameter("layout|ids", new List<long> { 1 });
+			settings.SetToDefault("layout", SettingsManager.DEF_RECURSIVE);
+			// Edited in place, as the recent files and the track columns are
+			settings.GetStringsList("layout|names").Add("b");
+			settings.GetLongsList("layout|ids").Add(2);
+			settings.SetToDefault("layout", SettingsManager.DEF_RECURSIVE);
+
+			Assert.Equal(new[] { "a" }, settings.GetStringsList("layout|names"));
+			Assert.Equal(new long[] { 1 }, settings.GetLongsList("layout|ids"));
 		}
 	}
 }

@@ -66,6 +66,27 @@ namespace Ethos.Tests
 		}
 
 		[Fact]
+		public void EditsCancelledAreNotStoredByALaterOk()
+		{
+			TestEnv.Start();
+			int recent = Ethos.Settings.GetInt32("general|numberRecentFiles");
+			using (SettingsForm form = open(TAB_ALBUM))
+			{
+				find<ListBox>(form, "ArticleList").Items.Add("Das");
+				find<RadioButton>(form, "GeneralRB").Checked = true;
+				find<NumericUpDown>(form, "RecentUd").Value = recent + 1;
+				find<RadioButton>(form, "AcqRB").Checked = true;
+				click(form, "CancelBtn");
+
+				form.DoRefresh();
+				form.Show(SettingsForm.TI_ACQUISITION);
+				click(form, "OKBtn");
+			}
+			Assert.Equal(recent, Ethos.Settings.GetInt32("general|numberRecentFiles"));
+			Assert.DoesNotContain("Das", Ethos.Articles.Articles);
+		}
+
+		[Fact]
 		public void TheArticleRemoveButtonRemovesTheSelectedArticle()
 		{
 			TestEnv.Start();
