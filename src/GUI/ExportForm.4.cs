@@ -296,7 +296,8 @@ namespace Ethos.GUI
       Rectangle rect;
       int size = BodyPreviewPicBox.Height;
 
-      g.FillRectangle( new SolidBrush(BGColorBox.BackColor), 0, 0, size, size );
+      using ( Brush bgBrush = new SolidBrush(BGColorBox.BackColor) )
+        g.FillRectangle( bgBrush, 0, 0, size, size );
       switch ( layoutType ) {
         case 1: //center
           // For a 100 px preview: a 50x50 tile at (25,25).
@@ -347,23 +348,28 @@ namespace Ethos.GUI
       Image img;
 
       img = (Image)samplePic.Clone();
-      DrawBGPic( 0, Graphics.FromImage(img) );
+      using ( Graphics g = Graphics.FromImage(img) )
+        DrawBGPic( 0, g );
       htmlSamplePics.Add(img);
       
       img = (Image)samplePic.Clone();
-      DrawBGPic( 1, Graphics.FromImage(img) );
+      using ( Graphics g = Graphics.FromImage(img) )
+        DrawBGPic( 1, g );
       htmlSamplePics.Add(img);
       
       img = (Image)samplePic.Clone();
-      DrawBGPic( 2, Graphics.FromImage(img) );
+      using ( Graphics g = Graphics.FromImage(img) )
+        DrawBGPic( 2, g );
       htmlSamplePics.Add(img);
 
       img = (Image)samplePic.Clone();
-      DrawBGPic( 3, Graphics.FromImage(img) );
+      using ( Graphics g = Graphics.FromImage(img) )
+        DrawBGPic( 3, g );
       htmlSamplePics.Add(img);
 
       img = (Image)samplePic.Clone();
-      DrawBGPic( 4, Graphics.FromImage(img) );
+      using ( Graphics g = Graphics.FromImage(img) )
+        DrawBGPic( 4, g );
       htmlSamplePics.Add(img);
     }
 
@@ -523,8 +529,7 @@ namespace Ethos.GUI
           albumList.SetItemChecked( i, match );
           i++;
         }
-        // Unlike the other selection handlers, this ignores whether any album fields exist.
-        exportBtn.Enabled = selected.Count > 0;
+        exportBtn.Enabled = selected.Count > 0 && albumFieldsList.Items.Count > 0;
       }
     }
 

@@ -339,11 +339,15 @@ namespace Ethos.GUI
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
-			// The components container is released only on the explicit disposing path.
-			// base.Dispose runs in both cases.
+			// The components container and the sample pictures are released only on the explicit
+			// disposing path. base.Dispose runs in both cases.
 			if( disposing )
+			{
 				if(components != null)
 				components.Dispose();
+				samplePic.Dispose();
+				transparentPic.Dispose();
+			}
 			base.Dispose( disposing );
 		}
 	}

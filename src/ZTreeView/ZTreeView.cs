@@ -50,14 +50,14 @@ namespace ZTreeView
         public Font FirstLevelFont
         {
             get { return (m_fonts[0]); }
-            set { m_fonts[0] = value; }
+            set { m_fonts[0] = value; cacheChildren(); }
         }
         [Category("Layout"),
         Description("2nd Level Font")]
         public Font SecondLevelFont
         {
             get { return (m_fonts[1]); }
-            set { m_fonts[1] = value; }
+            set { m_fonts[1] = value; cacheChildren(); }
         }
 
         private Color m_inactiveTextColor = Color.Black;
@@ -161,6 +161,7 @@ namespace ZTreeView
             set
             {
                 m_iconList = value;
+                cacheChildren();
             }
         }
         [Category("Layout"),
@@ -170,6 +171,7 @@ namespace ZTreeView
             set
             {
                 m_xPadding = value;
+                cacheChildren();
             }
             get
             {
@@ -183,6 +185,7 @@ namespace ZTreeView
             set
             {
                 m_yPadding = value;
+                cacheChildren();
             }
             get
             {
@@ -201,7 +204,8 @@ namespace ZTreeView
             set
             {                
                 SelectItem(value);
-                paintChildren(m_dataTree, Graphics.FromHwnd(Handle));                
+                using (Graphics g = Graphics.FromHwnd(Handle))
+                    paintChildren(m_dataTree, g);
             }
         }
 
@@ -346,12 +350,12 @@ namespace ZTreeView
             {
                 ZTreeViewItem item = (ZTreeViewItem)itrNode.Data;
 
-                // The Selected flag takes the active colours; the m_currentNode check only applies
-                // when it is false.
+                // The Selected flag takes the selected colours, as the current item gets when the
+                // pointer leaves it; the m_currentNode check only applies when it is false.
                 if (item.Selected)
                 {
-                    fontBrush = m_activeBrush;
-                    bgBrush = m_activeBgBrush;
+                    fontBrush = m_selectedBrush;
+                    bgBrush = m_selectedBgBrush;
                 }
                 else
                 {
@@ -379,7 +383,8 @@ namespace ZTreeView
 
         protected void paintChildren()
         {
-            paintChildren(m_dataTree, Graphics.FromHwnd(Handle));
+            using (Graphics g = Graphics.FromHwnd(Handle))
+                paintChildren(m_dataTree, g);
         }
 
         /// <summary>
@@ -445,6 +450,7 @@ namespace ZTreeView
                     cacheChildren(itrNode, ref yBase, ref order);
                 }
             }
+            g.Dispose();
         }
 
         protected void cacheChildren()
@@ -583,6 +589,7 @@ namespace ZTreeView
 
             // Remembered even when null so leaving to empty space is noticed next move.
             m_hoverNode = processedItem;
+            gr.Dispose();
         }
 
         protected override void OnMouseLeave(EventArgs e)
@@ -607,6 +614,7 @@ namespace ZTreeView
                 // Cleared so the next move into the control repaints the first item it reaches.
                 m_hoverNode = null;
             }
+            gr.Dispose();
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -233,6 +234,25 @@ namespace Ethos.Tests
 			OpenWindow(ExportTypes.txt).Close();
 
 			Assert.True(catalog.HasBeenModified);
+		}
+
+		[Fact]
+		public void MovingThePointerOverTheMenuKeepsNoDrawingSurfaces()
+		{
+			OpenCatalog();
+			ExportForm form = OpenWindow(ExportTypes.txt);
+			Control menu = Find<Control>(form, "leftMenu");
+			MethodInfo move = menu.GetType().GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance);
+			Process self = Process.GetCurrentProcess();
+			long before = self.WorkingSet64;
+
+			// from the Albums item to the Format item and back
+			for (int i = 0; i < 10000; i++)
+				move.Invoke(menu, new object[] { new MouseEventArgs(MouseButtons.None, 0, 20, 20 + i % 2 * 60, 0) });
+
+			self.Refresh();
+			form.Close();
+			Assert.InRange(self.WorkingSet64 - before, long.MinValue, 8 << 20);
 		}
 
 		[Fact]

@@ -8,6 +8,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using Ethos.GUI.Dialogs;
 using Xunit;
 
 namespace Ethos.Tests
@@ -105,6 +106,20 @@ namespace Ethos.Tests
 			Assert.Contains(".COVER { margin-right:12px; border: 3px double ", page);
 			using (Image thumb = Image.FromFile(Path.Combine(site, "thumbs", blue.ID + ".png"))) Assert.Equal(60, thumb.Width);
 			Assert.True(File.Exists(Path.Combine(site, "img", "nolines_plus.gif")));
+		}
+
+		[Fact]
+		public void TheFontDialogKeepsItsFontWhenTheSizeTypedMakesNone()
+		{
+			using (WebFontDialog dialog = new WebFontDialog())
+			{
+				dialog.ChosenFont = mainFont;
+				dialog.Controls.Find("SizeEdit", true)[0].Text = "0";
+
+				((CheckBox)dialog.Controls.Find("BoldChk", true)[0]).Checked = true;
+
+				Assert.Equal(mainFont, dialog.ChosenFont);
+			}
 		}
 
 		[Fact]

@@ -87,6 +87,56 @@ namespace Ethos.Tests
 		}
 
 		[Fact]
+		public void BracketGroupsSideBySideJoinByTheirOwnOperatorAndABracketClosedBeforeItOpensIsRefused()
+		{
+			Catalog catalog = OpenCatalog();
+			Formula albums = new Formula();
+			albums.AddMember(new FormulaMember(MetaDataManager.ID_ARTIST, Operator.OP_EQUALS, "miles", "miles") { Bracket = Operator.BRACKET_LEFT });
+			albums.AddMember(new FormulaMember(MetaDataManager.ID_ALBUM, Operator.OP_EQUALS, "*blue", "*blue") { Bracket = Operator.BRACKET_RIGHT });
+			albums.AddMember(new FormulaMember(MetaDataManager.ID_ARTIST, Operator.OP_EQUALS, "the*", "the*") { Preop = Operator.PREOP_OR, Bracket = Operator.BRACKET_LEFT });
+			albums.AddMember(new FormulaMember(MetaDataManager.ID_ALBUM, Operator.OP_EQUALS, "*road", "*road") { Bracket = Operator.BRACKET_RIGHT });
+			Formula closedFirst = new Formula();
+			closedFirst.AddMember(new FormulaMember(MetaDataManager.ID_ARTIST, Operator.OP_EQUALS, "miles", "miles") { Bracket = Operator.BRACKET_RIGHT });
+			closedFirst.AddMember(new FormulaMember(MetaDataManager.ID_ALBUM, Operator.OP_EQUALS, "*", "*") { Bracket = Operator.BRACKET_LEFT });
+
+			Assert.Equal(new[] { Album("Blue", catalog).Name, Album("Road", catalog).Name }.OrderBy(n => n), catalog.Cast<Album>().Where(a => albums.Evaluate(a)).Select(a => a.Name).OrderBy(n => n));
+			Assert.False(closedFirst.CheckBrackets());
+		}
+
+		[Fact]
+		public void ACodecFieldChosenAfterARatingAboveCriterionStartsOnItsFirstOperator()
+		{
+			QueryDialog dialog = new QueryDialog();
+			dialog.SetAlbumsList(new ArrayList());
+			dialog.SetMode(QueryDialog.QM_TRACKS);
+			Exception failure = null;
+			OnNextTick(() =>
+			{
+				try
+				{
+					ComboBox fields = Find<ComboBox>(dialog, "MetaCb");
+					fields.SelectedIndex = fields.FindStringExact("Rating");
+					Find<ComboBox>(dialog, "OperatorCb").SelectedIndex = 2;
+					Find<Button>(dialog, "AddBtn").PerformClick();
+					fields.SelectedIndex = fields.FindStringExact("Codec_family");
+					Find<Button>(dialog, "AddBtn").PerformClick();
+				}
+				catch (Exception e)
+				{
+					failure = e;
+				}
+				Find<Button>(dialog, "CancelBtn").PerformClick();
+			});
+
+			dialog.ShowDialog();
+
+			Assert.Null(failure);
+			ListView formula = Find<ListView>(dialog, "FormulaView");
+			Assert.Equal("Rating > +", formula.Items[0].Text);
+			Assert.StartsWith("Codec_family = ", formula.Items[1].Text);
+		}
+
+		[Fact]
 		public void AnAlbumQueryRunAfterATrackQueryChecksTheMatchingAlbums()
 		{
 			Catalog catalog = OpenCatalog();

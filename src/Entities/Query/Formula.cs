@@ -72,8 +72,7 @@ namespace Ethos.Entities.Query
         /// <returns>True if everything is OK, false otherwise</returns>
         public bool CheckBrackets()
         {
-            // A running count that only checks the final total. ") a (" totals zero and is
-            // accepted, even though it closes before it opens.
+            // A running count; a bracket closed before it opens, as in ") a (", is refused.
             int totalBrackets = 0;
             foreach (FormulaMember member in members)
             {
@@ -81,6 +80,8 @@ namespace Ethos.Entities.Query
                     totalBrackets++;
                 if (Operator.BRACKET_RIGHT == member.Bracket)
                     totalBrackets--;
+                if (totalBrackets < 0)
+                    return false;
             }
 
             return (0 == totalBrackets);
@@ -107,10 +108,9 @@ namespace Ethos.Entities.Query
             eval.Add(true);
             preop.Add(0);
 
-            // Groups are never popped from eval or preop when they close. A later bracket at the
-            // same depth adds new slots, while eval[bracket] still points at the older slot for
-            // that depth. Each member is evaluated against the entity in turn, with no
-            // short-circuit.
+            // A group's slots are popped from eval and preop when it closes, so a later bracket at
+            // the same depth starts afresh. Each member is evaluated against the entity in turn,
+            // with no short-circuit.
             for (j = 0; j < members.Count; j++)
             {
                 member = (FormulaMember) members[j];
@@ -152,6 +152,8 @@ namespace Ethos.Entities.Query
                     {
                         eval[bracket - 1] = (bool) eval[bracket - 1] || (bool) eval[bracket];
                     }
+                    eval.RemoveAt(bracket);
+                    preop.RemoveAt(bracket);
                     bracket--;
                 }
             }
@@ -250,12 +252,12 @@ namespace Ethos.Entities.Query
                     }
                     break;
                 case Operator.OP_AFTER:
-                    // The threshold is parsed as an int from the value's text, so values outside
-                    // the int range, or text that is not a number, throw.
-                    res = (Ethos.Meta.GetLongFromMeta(m_meta, entity) > int.Parse(m_value.ToString()));
+                    // The threshold is parsed as a long from the value's text, so text that is not
+                    // a number throws.
+                    res = (Ethos.Meta.GetLongFromMeta(m_meta, entity) > long.Parse(m_value.ToString()));
                     break;
                 case Operator.OP_BEFORE:
-                    res = (Ethos.Meta.GetLongFromMeta(m_meta, entity) < int.Parse(m_value.ToString()));
+                    res = (Ethos.Meta.GetLongFromMeta(m_meta, entity) < long.Parse(m_value.ToString()));
                     break;
                 default:
                     break;

@@ -616,9 +616,9 @@ namespace Ethos.GUI.Dialogs
 					break;
 			}
 
-			// Operator lists differ in length between data types, so the remembered operator index
-			// is only kept while the type stays the same.
-			if(type!=currentDataType)
+			// Operator lists differ in length between data types, and between the fields of the
+			// category type, so the remembered operator index is only kept while it is in the list.
+			if(type!=currentDataType || currentOperator>=currentOperators.Count)
 			{
 				currentDataType=type;
 				currentOperator=0;

@@ -442,7 +442,17 @@ namespace Ethos.GUI.Dialogs
 			else
 				fontName = FontListbox.SelectedItems[0].Text ;
 
-			Font newFont= new Font(fontName, emSize, fontStyle);		
+			Font newFont;
+			// A size of zero, or a style the family lacks, makes no font: the preview then keeps
+			// its font.
+			try
+			{
+				newFont= new Font(fontName, emSize, fontStyle);
+			}
+			catch(ArgumentException)
+			{
+				return;
+			}
 
 			PreviewLbl.Font = newFont;
 			PreviewLbl.ForeColor = BGColorBox.BackColor ;
@@ -477,6 +487,7 @@ namespace Ethos.GUI.Dialogs
 				}
 			}
 
+			fonts.Dispose();
 			FontListbox.EndUpdate();
 		}
 
@@ -520,12 +531,12 @@ namespace Ethos.GUI.Dialogs
 			foreach(ListViewItem item in FontListbox.Items)
 			{
 				// Scrolls, without selecting, to the first item equal to the text, or to the first
-				// item that sorts after the text along with its predecessor. Example: Arial,
-				// Courier, Tahoma with "B" scrolls to Tahoma.
+				// item that sorts after the text while its predecessor sorts before it. Example:
+				// Arial, Courier, Tahoma with "B" scrolls to Courier.
 				if(item.Text.CompareTo(FontEdit.Text)==0
 					|| (previousItem != null 
 					&& item.Text.CompareTo(FontEdit.Text)>0
-					&& previousItem.Text.CompareTo(FontEdit.Text)>0))
+					&& previousItem.Text.CompareTo(FontEdit.Text)<0))
 				{
 					FontListbox.EnsureVisible(FontListbox.Items.IndexOf(item));
 					updatePreview(); 
