@@ -509,8 +509,10 @@ namespace Ethos
 					if (newFolder != null)
 					{
 						// The folder is added to the list before its contents are read, so if
-						// LoadFromStream throws, a partly loaded folder stays in the catalog.
-						albums.Add(newFolder);
+						// LoadFromStream throws, a partly loaded folder stays in the catalog. A
+						// plain folder is read but not listed, as every user of the list takes its
+						// entries for albums.
+						if (newFolder is Album) albums.Add(newFolder);
 						newFolder.LoadFromStream(fileVersion, r, this);
 					}
 				}
@@ -554,9 +556,7 @@ namespace Ethos
 
 			while (i < (s - removed))
 			{
-				// Every entry is cast to Album here, so a plain Folder loaded from a file makes
-				// this throw; since the finalizer calls Cleanup, that exception would surface on
-				// the finalizer thread.
+				// Every entry is cast to Album here; Load keeps no plain Folder in the list.
 				if (((Album)albums[i]).IsRetired()) 
 				{
 					albums.RemoveAt(i);
@@ -637,9 +637,8 @@ namespace Ethos
             String result = "";
 
             foreach (String s in extList.Keys) result += s.ToLower() + ", ";
-            // Remove(Length-2, 1) drops only the final comma and keeps a trailing space, e.g.
-            // "mp3, ogg, " becomes "mp3, ogg ".
-            if (result.Length >= 2) result = result.Remove(result.Length - 2, 1);
+            // Drops the final ", ", e.g. "mp3, ogg, " becomes "mp3, ogg".
+            if (result.Length >= 2) result = result.Remove(result.Length - 2, 2);
             return result;
         }
 	}

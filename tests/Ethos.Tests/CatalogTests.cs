@@ -40,5 +40,33 @@ namespace Ethos.Tests
 			Assert.Equal(catalog.Footer.ToArray(), loaded.Footer.ToArray());
 			Assert.False(loaded.HasBeenModified);
 		}
+
+		[Fact]
+		public void AFileWithAPlainFolderLoadsItsAlbumsAndTotals()
+		{
+			TestEnv.Start();
+			string folder = TestEnv.NewFolder();
+			TestEnv.MakeTrack(Path.Combine(folder, "Blue", "1.mp3"), "So What", "Miles", "Kind of Blue", 1);
+			Album album = TestEnv.Scan(folder, true, 0).Single();
+			string file = Path.Combine(folder, "mixed.eth");
+			// Header, no acquisition folders, header or footer rows, categories; a plain folder, then the album
+			using (BinaryWriter w = new BinaryWriter(File.Create(file)))
+			{
+				w.Write(Ethos.EthFileVersion); w.Write("Mixed"); w.Write("Categories");
+				w.Write(0); w.Write(0); w.Write(0); w.Write(0);
+				w.Write(2);
+				w.Write(Folder.FOLDER_HEADER); new Folder("Plain", folder).SaveToStream(w);
+				w.Write(Album.ALBUM_HEADER); album.SaveToStream(w);
+				w.Write(1L); w.Write(0L);
+			}
+
+			Catalog loaded = new Catalog();
+			Assert.True(loaded.Load(file));
+			loaded.Cleanup();
+
+			Assert.Equal(album.Name, loaded.Cast<Album>().Single().Name);
+			Assert.Equal(1, loaded.Nbtracks);
+			Assert.Equal(album.TotalDuration, loaded.TotalDuration);
+		}
 	}
 }
