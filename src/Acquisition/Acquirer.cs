@@ -34,24 +34,33 @@ namespace Ethos.Acquisition
                 // A file can match several of the checks below; each check is applied on its own.
                 foreach (FileInfo file in files)
                 {
-                    if (Ethos.IsPlaylistSupported(file.Extension) && Ethos.Settings.GetInt32("scan|playlist") == 2)
+                    // Each file is read in its own try, so one file that fails is left out and the
+                    // folder's other files and its subfolders are still read.
+                    try
                     {
-                        plsReader = PlaylistReaderFactory.GetInstance().GetPlaylistReader(file.FullName);
-                        foreach (String track in plsReader.GetFiles())
+                        if (Ethos.IsPlaylistSupported(file.Extension) && Ethos.Settings.GetInt32("scan|playlist") == 2)
                         {
-                            if (!cache.Contains(track)) cache.Add(track);
+                            plsReader = PlaylistReaderFactory.GetInstance().GetPlaylistReader(file.FullName);
+                            foreach (String track in plsReader.GetFiles())
+                            {
+                                if (!cache.Contains(track)) cache.Add(track);
+                            }
+                        }
+                        if (Ethos.IsCatalogDataSupported(file.Extension) && Ethos.Settings.GetInt32("scan|catalogData") != 0)
+                        {
+                            catReader = CatalogDataReaderFactory.GetInstance().GetCatalogDataReader(file.FullName);
+                            foreach (ATL.Track track in catReader.Tracks)
+                            {
+                                if (!cache.Contains(track.Path)) cache.Add(track.Path);
+                            }
+                            // The catalog file itself also goes in the cache, so a later scan skips it
+                            // as a plain file of the folder.
+                            if (!cache.Contains(catReader.Path)) cache.Add(catReader.Path);
                         }
                     }
-                    if (Ethos.IsCatalogDataSupported(file.Extension) && Ethos.Settings.GetInt32("scan|catalogData") != 0)
+                    catch (Exception e)
                     {
-                        catReader = CatalogDataReaderFactory.GetInstance().GetCatalogDataReader(file.FullName);
-                        foreach (ATL.Track track in catReader.Tracks)
-                        {
-                            if (!cache.Contains(track.Path)) cache.Add(track.Path);
-                        }
-                        // The catalog file itself also goes in the cache, so a later scan skips it
-                        // as a plain file of the folder.
-                        if (!cache.Contains(catReader.Path)) cache.Add(catReader.Path);
+                        System.Console.WriteLine(e.Message);
                     }
                 }
 
@@ -70,9 +79,8 @@ namespace Ethos.Acquisition
             }
             catch (Exception e)
             {
-                // Any failure (unreadable folder, bad playlist) stops the scan of this folder and
-                // its remaining subfolders. It is only written to the console; the caller is not
-                // told.
+                // A folder that cannot be listed stops the scan of this folder and its remaining
+                // subfolders. It is only written to the console; the caller is not told.
                 System.Console.WriteLine(e.Message);
                 System.Console.WriteLine(e.StackTrace);
             }
@@ -109,65 +117,74 @@ namespace Ethos.Acquisition
 
                 foreach (FileInfo file in files)
                 {
-                    // Music files directly included in folder
-                    if (Ethos.IsAudio(file.Extension) && !ignoreTracksCache.Contains(file.FullName))
+                    // Each file is read in its own try, so one file that fails is left out and the
+                    // folder's other files and its subfolders are still scanned.
+                    try
                     {
-                        // The FolderInfo is created lazily, so a folder with no loose audio files
-                        // gives no folder element. level sets how many parent names go into its
-                        // display name.
-                        if (folder == null) folder = new FolderInfo(iPath, level, albumsDefMode);
-                        folder.AddFile(file.FullName);
-                    }
-
-                    // Archive
-                    if (Ethos.IsArchive(file.Extension))
-                    {
-                        // Archive with supported content => "browsable" archive
-                        if (Ethos.IsArchiveSupported(file.Extension))
+                        // Music files directly included in folder
+                        if (Ethos.IsAudio(file.Extension) && !ignoreTracksCache.Contains(file.FullName))
                         {
-                            IArchiveContentReader reader = ArchiveContentReaderFactory.GetInstance().GetArchiveContentReader(file.FullName);
-                            IList<ArchiveContent> content = reader.ListContents();
-                            // A readable archive is added only once, on its first audio entry;
-                            // archives with no audio are dropped.
-                            for (i=0; i<content.Count; i++){
-                                if (Ethos.IsAudio(Path.GetExtension(content[i].FileName)))
-                                {
-                                    Archive archi = new Archive(file.Name, file.FullName);
-                                    elements.Add(archi);
-                                    break;
+                            // The FolderInfo is created lazily, so a folder with no loose audio files
+                            // gives no folder element. level sets how many parent names go into its
+                            // display name.
+                            if (folder == null) folder = new FolderInfo(iPath, level, albumsDefMode);
+                            folder.AddFile(file.FullName);
+                        }
+
+                        // Archive
+                        if (Ethos.IsArchive(file.Extension))
+                        {
+                            // Archive with supported content => "browsable" archive
+                            if (Ethos.IsArchiveSupported(file.Extension))
+                            {
+                                IArchiveContentReader reader = ArchiveContentReaderFactory.GetInstance().GetArchiveContentReader(file.FullName);
+                                IList<ArchiveContent> content = reader.ListContents();
+                                // A readable archive is added only once, on its first audio entry;
+                                // archives with no audio are dropped.
+                                for (i=0; i<content.Count; i++){
+                                    if (Ethos.IsAudio(Path.GetExtension(content[i].FileName)))
+                                    {
+                                        Archive archi = new Archive(file.Name, file.FullName);
+                                        elements.Add(archi);
+                                        break;
+                                    }
                                 }
                             }
+                            // Non-supported archive => non-browsable archive
+                            else
+                            {
+                                // Archives of an unsupported type are added unread, as albums with no
+                                // tracks.
+                                Archive archi = new Archive(file.Name, file.FullName);
+                                elements.Add(archi);
+                            }
                         }
-                        // Non-supported archive => non-browsable archive
-                        else
+
+                        // Playlist files present in folder
+                        if (Ethos.IsPlaylistSupported(file.Extension) && Ethos.Settings.GetInt32("scan|playlist") != 0)
                         {
-                            // Archives of an unsupported type are added unread, as albums with no
-                            // tracks.
-                            Archive archi = new Archive(file.Name, file.FullName);
-                            elements.Add(archi);
+                            IPlaylistReader plsReader = PlaylistReaderFactory.GetInstance().GetPlaylistReader(file.FullName);
+                            elements.Add(plsReader);
+                        }
+
+                        // Images
+                        if (Ethos.IsImageSupported(file.Extension) && Ethos.Settings.GetBool("scan|detectPics"))
+                        {
+                            // Pictures are passed on as FileInfo; PerformAcquisition tells them apart
+                            // by that type.
+                            elements.Add(file);
+                        }
+
+                        // Catalog Data files present in folder
+                        if (Ethos.IsCatalogDataSupported(file.Extension) && Ethos.Settings.GetInt32("scan|catalogData") != 0)
+                        {
+                            ICatalogDataReader catReader = CatalogDataReaderFactory.GetInstance().GetCatalogDataReader(file.FullName);
+                            elements.Add(catReader);
                         }
                     }
-
-                    // Playlist files present in folder
-                    if (Ethos.IsPlaylistSupported(file.Extension) && Ethos.Settings.GetInt32("scan|playlist") != 0)
+                    catch (Exception e)
                     {
-                        IPlaylistReader plsReader = PlaylistReaderFactory.GetInstance().GetPlaylistReader(file.FullName);
-                        elements.Add(plsReader);
-                    }
-
-                    // Images
-                    if (Ethos.IsImageSupported(file.Extension) && Ethos.Settings.GetBool("scan|detectPics"))
-                    {
-                        // Pictures are passed on as FileInfo; PerformAcquisition tells them apart
-                        // by that type.
-                        elements.Add(file);
-                    }
-
-                    // Catalog Data files present in folder
-                    if (Ethos.IsCatalogDataSupported(file.Extension) && Ethos.Settings.GetInt32("scan|catalogData") != 0)
-                    {
-                        ICatalogDataReader catReader = CatalogDataReaderFactory.GetInstance().GetCatalogDataReader(file.FullName);
-                        elements.Add(catReader);
+                        Ethos.Log.Warning("File [" + file.FullName + "] could not be read : " + e.Message);
                     }
                 }
 
@@ -188,7 +205,8 @@ namespace Ethos.Acquisition
             }
             catch (Exception e)
             {
-                // An error ends this folder's scan. Elements already appended stay in the list.
+                // A folder that cannot be listed ends its scan. Elements already appended stay in
+                // the list.
                 System.Console.WriteLine(e.Message);
                 System.Console.WriteLine(e.StackTrace);
             }
@@ -306,7 +324,7 @@ namespace Ethos.Acquisition
                                 {
                                     // First choice: a picture in or under the album folder that
                                     // Ethos.IsCover accepts.
-                                    if (Path.GetDirectoryName(s).IndexOf(Path.GetFullPath(alb.Path)) != -1 && Ethos.IsCover(s))
+                                    if ((Path.GetDirectoryName(s) + Path.DirectorySeparatorChar).IndexOf(Path.GetFullPath(alb.Path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar) != -1 && Ethos.IsCover(s))
                                     {
                                         alb.ImagePath = s;
                                         break;
@@ -319,7 +337,7 @@ namespace Ethos.Acquisition
                                     // Check for image with same name as the album, aka single cover mode
                                     foreach (String s in picFiles)
                                     {
-                                        if (Path.GetDirectoryName(s).IndexOf(Path.GetFullPath(alb.Path)) != -1 && Path.GetFileNameWithoutExtension(s).ToLower().IndexOf(alb.Name.ToLower()) != -1)
+                                        if ((Path.GetDirectoryName(s) + Path.DirectorySeparatorChar).IndexOf(Path.GetFullPath(alb.Path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar) != -1 && Path.GetFileNameWithoutExtension(s).ToLower().IndexOf(alb.Name.ToLower()) != -1)
                                         {
                                             alb.ImagePath = s;
                                             break;
@@ -358,7 +376,7 @@ namespace Ethos.Acquisition
                                     {
                                         foreach (String s2 in picFiles)
                                         {
-                                            if (Path.GetDirectoryName(s2).IndexOf(Path.GetFullPath(alb.Path)) != -1 && Path.GetFileNameWithoutExtension(s2).ToLower().IndexOf(alb.Name.ToLower()) != -1)
+                                            if ((Path.GetDirectoryName(s2) + Path.DirectorySeparatorChar).IndexOf(Path.GetFullPath(alb.Path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar) != -1 && Path.GetFileNameWithoutExtension(s2).ToLower().IndexOf(alb.Name.ToLower()) != -1)
                                             {
                                                 alb.ImagePath = s2;
                                                 break;

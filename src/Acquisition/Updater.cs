@@ -384,7 +384,7 @@ namespace Ethos.Acquisition
                         break;
                     }
                 }
-                if (!found && scannedAlbum.Path.StartsWith(folder))
+                if (!found && (scannedAlbum.Path + Path.DirectorySeparatorChar).StartsWith(folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                 {
                     theDelegate.Invoke(scannedAlbum);
                 }

@@ -578,6 +578,8 @@ namespace Ethos.GUI
 				{
 					components.Dispose();
 				}
+				foreach(FileSystemWatcher watcher in drivesWatchers)
+					watcher.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -1509,11 +1511,15 @@ namespace Ethos.GUI
 			GC.Collect();
 			Ethos.Log.SwitchSync();
 			
-			// On cancel the form stays open and collected albums are not added; they are cleared
-			// at the next start.
+			// On cancel or error the form stays open and collected albums are not added; they are
+			// cleared at the next start.
 			if(e.Cancelled)
 			{
 				Ethos.Log.Info("Acquisition cancelled");
+			}
+			else if(e.Error != null)
+			{
+				Ethos.Log.Error("An error has occurred during acquisition : " + e.Error.Message);
 			}
 			else
 			{

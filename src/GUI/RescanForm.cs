@@ -144,7 +144,7 @@ namespace Ethos.GUI {
             hasChanged = false;
 
             // One step per reported progress, with Step = 1.
-            ScanBar.Maximum = ChangesView.Items.Count;
+            ScanBar.Maximum = ChangesView.CheckedItems.Count;
             ScanBar.Value = 0;
             ScanBar.Show();
 
@@ -785,21 +785,26 @@ namespace Ethos.GUI {
                 case MODE_DETECT:
                     DetectBar.Hide();
                     DetectBtn.Text = RescanForm.DETECT_DEFAULT_LABEL;
-                    // After a cancelled detect, the changes list stays empty and Scan stays
-                    // disabled.
-                    if (!e.Cancelled) {
+                    // After a cancelled or failed detect, the changes list stays empty and Scan
+                    // stays disabled.
+                    if (e.Error != null) {
+                        Ethos.Log.Error("An error has occurred during detection : " + e.Error.Message);
+                    } else if (!e.Cancelled) {
                         displayDetectResults();
                         ScanBtn.Enabled = true;
                     }
                     break;
                 case MODE_SCAN:
-                    // Catalog cleanup and Ethos.Refresh run even after a cancelled scan. Only a
-                    // completed scan marks the catalog modified and hides the form.
+                    // Catalog cleanup and Ethos.Refresh run even after a cancelled or failed
+                    // scan. Only a completed scan marks the catalog modified and hides the form;
+                    // a scan that changed nothing leaves the flag as it was.
                     Ethos.TheCatalog.Cleanup();
                     ScanBar.Hide();
                     ScanBtn.Text = RescanForm.SCAN_DEFAULT_LABEL;
-                    if (!e.Cancelled) {
-                        Ethos.TheCatalog.HasBeenModified = this.hasChanged;
+                    if (e.Error != null) {
+                        Ethos.Log.Error("An error has occurred during rescan : " + e.Error.Message);
+                    } else if (!e.Cancelled) {
+                        Ethos.TheCatalog.HasBeenModified |= this.hasChanged;
                         this.Hide();
                     }
 
@@ -864,8 +869,9 @@ namespace Ethos.GUI {
                 lib = "";
                 foreach (string lp in lps) {
                     // Substring match on the path, not a prefix match. An album counts as in use
-                    // if any checked source path occurs in its path.
-                    used = album.Path.Contains(lp);
+                    // if any checked source folder occurs in its path as a whole folder, so
+                    // "C:\Rock 2\X" is not in use under "C:\Rock".
+                    used = (album.Path + System.IO.Path.DirectorySeparatorChar).Contains(lp.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar);
                     if (used) {
                         break;
                     }

@@ -25,11 +25,11 @@ namespace Ethos.Tests
 		}
 
 		/// <summary>
-		/// Scans root the way the scan window fills the catalog: album A (tracks 1, 2, 3) and album B (track 1)
+		/// Scans root (a new folder by default) the way the scan window fills the catalog: album A (tracks 1, 2, 3) and album B (track 1)
 		/// </summary>
-		private static string ScannedRoot()
+		private static string ScannedRoot(string root = null)
 		{
-			string root = TestEnv.NewFolder();
+			if (root == null) root = TestEnv.NewFolder();
 			for (uint i = 1; i <= 3; i++) TestEnv.MakeTrack(Path.Combine(root, "A", i + ".mp3"), "A" + i, "Ann", "A", i);
 			TestEnv.MakeTrack(Path.Combine(root, "B", "1.mp3"), "B1", "Bob", "B", 1);
 			Ethos.TheCatalog.AddAcquisitionFolder(new FolderAcquisitionInfo(root, FolderAcquisitionInfo.ACQ_RECUR, FolderAcquisitionInfo.FOLDER_MODE, true));
@@ -119,7 +119,8 @@ namespace Ethos.Tests
 		[Fact]
 		public void EachFolderLineCountsAndAddsOnlyItsOwnNewAlbums()
 		{
-			string first = ScannedRoot(), second = ScannedRoot();
+			// The second folder's name starts with the first one's
+			string first = ScannedRoot(), second = ScannedRoot(first + " 2");
 			TestEnv.MakeTrack(Path.Combine(first, "C", "1.mp3"), "C1", "Cid", "C", 1);
 			TestEnv.MakeTrack(Path.Combine(second, "D", "1.mp3"), "D1", "Dan", "D", 1);
 
@@ -137,6 +138,18 @@ namespace Ethos.Tests
 		}
 
 		[Fact]
+		public void TheAlbumsOfAnUncheckedFolderAreNotListedMissing()
+		{
+			string first = ScannedRoot(), second = ScannedRoot(first + " 2");
+			Ethos.TheCatalog.SetAcquisitionUse(second, false);
+
+			using (RescanForm form = new RescanForm())
+			{
+				Assert.Empty(DetectInWindow(form, 63).Items);
+			}
+		}
+
+		[Fact]
 		public void WithNewAlbumsOffTheOtherChangesAreStillListed()
 		{
 			string root = ScannedRoot();
@@ -147,6 +160,49 @@ namespace Ethos.Tests
 				ListView changes = DetectInWindow(form, 63 - Ethos.OPTION_NEW_ALBUMS);
 				Assert.Equal(new[] { "Album \"" + AlbumOf("B").Name + "\" missing" }, changes.Items.Cast<ListViewItem>().Select(i => i.Text));
 			}
+		}
+
+		[Fact]
+		public void AFailedDetectionIsReportedAndDetectingWorksAgainAfterwards()
+		{
+			string root = ScannedRoot();
+			// A playlist link whose target is gone cannot be read
+			string playlist = Path.Combine(root, "A", "gone.m3u");
+			System.Diagnostics.Process.Start("ln", "-s " + Path.Combine(root, "missing.m3u") + " " + playlist).WaitForExit();
+
+			using (RescanForm form = new RescanForm())
+			{
+				Ethos.Settings.SetParameter("general|updateOptions", 63L);
+				form.Show();
+				Find<Button>(form, "DetectBtn").PerformClick();
+				while (Find<Button>(form, "DetectBtn").Text == "STOP") Application.DoEvents();
+				Assert.False(Find<Button>(form, "ScanBtn").Enabled);
+
+				// Once the link is removed, changes are detected again
+				File.Delete(playlist);
+				Find<Button>(form, "DetectBtn").PerformClick();
+				DateTime end = DateTime.Now.AddSeconds(10);
+				while (!Find<Button>(form, "ScanBtn").Enabled && DateTime.Now < end) Application.DoEvents();
+				Assert.True(Find<Button>(form, "ScanBtn").Enabled);
+			}
+
+			Assert.Contains(Ethos.Log.GetAllItems().Cast<ATL.Logging.Log.LogItem>(), i => i.Level == ATL.Logging.Log.LV_ERROR && i.Message.Contains("gone.m3u"));
+		}
+
+		[Fact]
+		public void ApplyingNoChangeKeepsTheCatalogUnsaved()
+		{
+			ScannedRoot();
+			Ethos.TheCatalog.HasBeenModified = true;
+
+			using (RescanForm form = new RescanForm())
+			{
+				Assert.Empty(DetectInWindow(form, 63).Items);
+				Find<Button>(form, "ScanBtn").PerformClick();
+				while (form.Visible) Application.DoEvents();
+			}
+
+			Assert.True(Ethos.TheCatalog.HasBeenModified);
 		}
 
 		[Fact]

@@ -53,5 +53,22 @@ namespace Ethos.Tests
 			Assert.Equal("Opening", TestEnv.Tracks(albums.Single(a => a.Name == "Live")).Single().Title);
 			Assert.Equal(3, albums.Count);
 		}
+
+		[Fact]
+		public void ACorruptArchiveLeavesOutOnlyItself()
+		{
+			TestEnv.Start();
+			string folder = TestEnv.NewFolder();
+			TestEnv.MakeTrack(Path.Combine(folder, "01.mp3"), "Intro", "Band", "Debut", 1);
+			TestEnv.MakeTrack(Path.Combine(folder, "Live", "01.mp3"), "Outro", "Band", "Live", 1);
+			string broken = Path.Combine(folder, "broken.zip");
+			File.WriteAllText(broken, "not an archive");
+
+			IList<Album> albums = TestEnv.Scan(folder, true, 0);
+
+			string root = Path.GetFileName(folder);
+			Assert.Equal(new[] { root, root + " - Live" }, albums.Select(a => a.Name).OrderBy(n => n));
+			Assert.Contains(Ethos.Log.GetAllItems().Cast<ATL.Logging.Log.LogItem>(), i => i.Level == ATL.Logging.Log.LV_WARNING && i.Message.Contains(broken));
+		}
 	}
 }

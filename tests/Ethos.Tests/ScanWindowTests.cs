@@ -186,6 +186,30 @@ namespace Ethos.Tests
 		}
 
 		[Fact]
+		public void AScanThatFailsIsReportedAndAddsNoAlbum()
+		{
+			string folder = TestEnv.NewFolder();
+			string song = TestEnv.MakeTrack(Path.Combine(folder, "01.mp3"), "Intro", "Band", "Debut", 1);
+			string playlist = Path.Combine(folder, "Lists", "mix.m3u");
+			Directory.CreateDirectory(Path.GetDirectoryName(playlist));
+			File.WriteAllText(playlist, song + "\n");
+
+			using (AcquisitionForm form = Open())
+			{
+				Mark(form, folder, "RecurAcqBtn");
+				Press(form, "AcquireBtn");
+				// The playlist goes away between "Find files" and "Scan && Exit"
+				File.Delete(playlist);
+				Press(form, "SaveBtn");
+				while (form.Controls.Find("SaveBtn", true)[0].Text == "STOP") Application.DoEvents();
+				Assert.True(form.Visible);
+			}
+
+			Assert.Empty(Albums());
+			Assert.Contains(Ethos.Log.GetAllItems().Cast<ATL.Logging.Log.LogItem>(), i => i.Level == ATL.Logging.Log.LV_ERROR && i.Message.Contains("mix.m3u"));
+		}
+
+		[Fact]
 		public void FindingFilesTwiceOrImportingAListedPlaylistAddsEachAlbumOnce()
 		{
 			string folder = TestEnv.NewFolder();
