@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using Commons;
 using System.Drawing;
 using static Ethos.Ethos;
@@ -44,10 +45,6 @@ namespace Ethos
 	  public int mainBGPicLayout;
 	  public string headerBGPic;
 	  public int headerBGPicLayout;
-    /// <summary>
-    /// The three picture border fields are neither read nor written by LoadFromStream or
-    /// SaveToStream, so they keep whatever value they had before a stream load.
-    /// </summary>
     public int picBorderStyle;
     /// <summary>
     /// Written into the stylesheet as a pixel count, so 2 gives "border: 2px".
@@ -55,8 +52,8 @@ namespace Ethos
     public int picBorderWidth;
     public Color picBorderColor;
     /// <summary>
-    /// 1 puts the category colour in the background of each CAT rule, 0 uses it as the text colour;
-    /// any other value leaves the CAT rules with no font or colour.
+    /// 1 puts the category colour in the background of each CAT rule, any other value uses it as
+    /// the text colour.
     /// </summary>
     public int catColorMode;
 		
@@ -97,6 +94,9 @@ namespace Ethos
 				headerBGPic = r.ReadString();
         headerBGPicLayout = r.ReadInt32();
         catColorMode = r.ReadInt32();
+        picBorderStyle = r.ReadInt32();
+        picBorderWidth = r.ReadInt32();
+        picBorderColor = Utils.LoadColorFromStream(r);
       }
 
       /// <summary>
@@ -136,6 +136,9 @@ namespace Ethos
         w.Write(headerBGPic);
 				w.Write(headerBGPicLayout);
         w.Write(catColorMode);
+        w.Write(picBorderStyle);
+        w.Write(picBorderWidth);
+        Utils.SaveColorToStream(picBorderColor,w);
       }
 
   };
@@ -364,7 +367,7 @@ namespace Ethos
     private string GetCSSCodeFromFontNColor(Font fnt, Color col)
     {
       string ret = "font-family:"+fnt.FontFamily.Name+ "; ";
-      ret += "font-size:"+fnt.SizeInPoints + "pt; ";
+      ret += "font-size:"+fnt.SizeInPoints.ToString(CultureInfo.InvariantCulture) + "pt; ";
       if (fnt.Italic) ret += "font-style:italic; ";
       if (fnt.Bold) ret += "font-weight:bold; ";
       if (fnt.Strikeout) ret += "text-decoration:line-through; ";
@@ -565,7 +568,7 @@ namespace Ethos
             w.Write(".CAT"+Convert.ToInt32(i)+" { "+GetCSSCodeFromFontNColor(data.mainFont,data.mainColor));
             w.Write("background-color:"+Utils.GetColorCodeFromColor(((Category)(TheCatalog.Categories[i])).Col)+"; ");
           }
-          if(data.catColorMode == 0)
+          else
           {
             w.Write(".CAT"+Convert.ToInt32(i)+" { "+GetCSSCodeFromFontNColor(data.mainFont,((Category)(TheCatalog.Categories[i])).Col));
           }
@@ -591,7 +594,7 @@ namespace Ethos
 			        // AND FOLDERTREE
 			        w.WriteLine(".dtree {");
     			    w.WriteLine("font-family: " + data.mainFont.FontFamily.Name + ";");
-        			w.WriteLine("font-size: " + data.mainFont.SizeInPoints + "pt;");
+        			w.WriteLine("font-size: " + data.mainFont.SizeInPoints.ToString(CultureInfo.InvariantCulture) + "pt;");
         			w.WriteLine("color: " + Utils.GetColorCodeFromColor(data.mainColor) + ";");
         			w.WriteLine("white-space: nowrap;");
         			w.WriteLine("}");

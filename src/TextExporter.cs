@@ -54,10 +54,13 @@ public class TextExporter : Exporter
 			//	Header
 			string banner = Settings.GetString("export|txt|albumBanner");
 			banner = Meta.TransformMetas1(banner, album);
+			if (banner.Length > 0 && !banner.EndsWith("\n"))
+				banner += "\n";
 			
 			string tmprest = banner;
 			// Finds the widest banner line so every row can be padded to the same width. This loop
-			// and the next assume each line, including the last, ends with '\n'.
+			// and the next assume each line, including the last, ends with '\n', which the lines
+			// above make sure of.
 			while (tmprest.Length > 0)
 			{
 				int j = tmprest.IndexOf('\n');

@@ -214,7 +214,11 @@ namespace Ethos.Exporters
 									
 					//we create the file and store it in the thumbs folder
 					thumbnail.Save(iPath + Path.DirectorySeparatorChar + "thumbs" + Path.DirectorySeparatorChar + anAlbum.ID + "." + ImageFormatHelper.GetExtensionFromID(getAlbumPicFormat()), ImageFormatHelper.GetImageFormatFromID(getAlbumPicFormat()));
+					thumbnail.Dispose();
 				}//If no image can be found
+				//We release the source images and the files they hold
+				if (null!=sourcePicFolder) sourcePicFolder.Dispose();
+				if (null!=sourcePicEmbed) sourcePicEmbed.Dispose();
 			}//Foreach
 		}
 
@@ -343,7 +347,7 @@ namespace Ethos.Exporters
 						if (2==Settings.GetLong("export|meta|albumsSortBy1"))//sorted by name
 						{
 							//If no name we add at the end
-							if (album.Name.Length>0)
+							if (album.Name.Trim().Length>0)
 							{
 								firstChar=album.Name.Trim().ToUpper()[0];
 							}//Else
@@ -366,7 +370,7 @@ namespace Ethos.Exporters
 						if (4==Settings.GetLong("export|meta|albumsSortBy1"))
 						{
 							//If no name we add at the end
-							if (album.Artist.Length>0)
+							if (album.Artist.Trim().Length>0)
 							{
 								firstChar=album.Artist.Trim().ToUpper()[0];
 							}//Else
@@ -470,11 +474,11 @@ namespace Ethos.Exporters
 			//if there is some categories displayed, we display the legend
 			if (0<(Settings.GetLong("export|meta|albumsAttributes") & 32L))
 			{
-				w.WriteLine("<br><br><TABLE BORDER=\"0\"><TR><TD><U>"+TheCatalog.CatLabel+"</U></TD></TR>");
+				w.WriteLine("<br><br><TABLE BORDER=\"0\"><TR><TD><U>"+WebUtility.HtmlEncode(TheCatalog.CatLabel)+"</U></TD></TR>");
 				for(int i=0;i<TheCatalog.Categories.Count;i++)
 				{
 					w.Write("<TR><TD CLASS=\"CAT"+i.ToString()+"\">");
-					w.Write(((Category)TheCatalog.Categories[i]).Name);
+					w.Write(WebUtility.HtmlEncode(((Category)TheCatalog.Categories[i]).Name));
 					w.WriteLine("</TD></TR>");
 				}
 				w.WriteLine("</TABLE>");
@@ -529,7 +533,7 @@ namespace Ethos.Exporters
 						//By name
 						if (2==Settings.GetLong("export|meta|albumsSortBy1"))
 						{
-							if (album.Name.Length>0)//If no name we add at the end
+							if (album.Name.Trim().Length>0)//If no name we add at the end
 							{
 								char tmpChar=album.Name.Trim().ToUpper()[0];
 								lSorter=tmpChar.ToString();
@@ -553,7 +557,7 @@ namespace Ethos.Exporters
 						//4 : artist
 						if (4==Settings.GetLong("export|meta|albumsSortBy1"))
 						{
-							if (album.Artist.Length>0)//If no name we add at the end
+							if (album.Artist.Trim().Length>0)//If no name we add at the end
 							{
 								lSorter=album.Artist.Trim().ToUpper()[0].ToString();
 							}

@@ -596,7 +596,16 @@ namespace Ethos.Exporters
             if( sw != null )
                 sw.Close() ;
             // The utils include is copied unchanged, overwriting any existing copy.
-            File.Copy( path + Path.DirectorySeparatorChar + PHP_FOLDER_NAME + Path.DirectorySeparatorChar + INC_DIRNAME + Path.DirectorySeparatorChar + UTILS_INC_FILENAME, mainFilePath + Path.DirectorySeparatorChar + INC_DIRNAME + Path.DirectorySeparatorChar + UTILS_INC_FILENAME, true ) ;
+            try
+            {
+                File.Copy( path + Path.DirectorySeparatorChar + PHP_FOLDER_NAME + Path.DirectorySeparatorChar + INC_DIRNAME + Path.DirectorySeparatorChar + UTILS_INC_FILENAME, mainFilePath + Path.DirectorySeparatorChar + INC_DIRNAME + Path.DirectorySeparatorChar + UTILS_INC_FILENAME, true ) ;
+            }
+            catch( Exception ex )
+            {
+                Ethos.Log.Error( ex.Message ) ;
+                Console.WriteLine( ex.StackTrace ) ;
+				success = false ;
+            }
 
             // Each page is written in its own try block, so a failure on one page still lets the
             // following pages be attempted. Any failure makes the result false.
@@ -656,11 +665,11 @@ namespace Ethos.Exporters
 		public override bool Export( ref ProgressBar	iProgressBar,
 			ref ArrayList	askedAlbums, ref ArrayList askedTracks, bool considerTracks )
 		{
-			// The PHP export runs even when the SQL export failed. The results of both calls are
-			// not used in the returned value.
-			exportSQL( ref askedAlbums, ref askedTracks, considerTracks ) ;
-            exportPHP( ref askedAlbums ) ;
-            return true ;
+			// The PHP export runs even when the SQL export failed. The result is false when either
+			// of them failed.
+			bool sqlDone = exportSQL( ref askedAlbums, ref askedTracks, considerTracks ) ;
+            bool phpDone = exportPHP( ref askedAlbums ) ;
+            return sqlDone && phpDone ;
 		}
 
 	}

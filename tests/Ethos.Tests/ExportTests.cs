@@ -131,6 +131,19 @@ namespace Ethos.Tests
 		}
 
 		[Fact]
+		public void TextExportWritesABannerWhoseLastLineHasNoLineEnd()
+		{
+			Catalog catalog = OpenCatalog();
+			Ethos.Settings.SetParameter("export|txt|albumBanner", "%ARTIST - %ALBUM");
+			ArrayList albums = new ArrayList(catalog.Cast<Album>().ToList()), tracks = new ArrayList();
+			string file = Path.Combine(TestEnv.NewFolder(), "music.txt");
+			ProgressBar bar = new ProgressBar();
+
+			Assert.True(ExporterFactory.CreateExporter(ExportTypes.txt, file).Export(ref bar, ref albums, ref tracks, false));
+			Assert.Contains("Coltrane - " + Album("Giant", catalog).Name + Environment.NewLine, File.ReadAllText(file));
+		}
+
+		[Fact]
 		public void XmlExportHoldsTheCheckedAlbumsWithTheirFieldsAndTheTracksTheQueryKept()
 		{
 			Catalog catalog = OpenCatalog();

@@ -3,11 +3,15 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
+using Ethos.Config;
 using Xunit;
 
 namespace Ethos.Tests
@@ -19,9 +23,9 @@ namespace Ethos.Tests
 		/// <summary>
 		/// Exports a scanned catalog (a cover, a category, an archive, initials that do not follow the order) as the
 		/// Export window does once its settings are stored: the style and fields of the format, then the exporter
-		/// from ExporterFactory. Returns the folder holding jazz.html.
+		/// from ExporterFactory, after edit (if any) changed the catalog. Returns the folder holding jazz.html.
 		/// </summary>
-		private static string Export(int type, bool tracks, bool separateFiles, out List<Album> albums)
+		private static string Export(int type, bool tracks, bool separateFiles, out List<Album> albums, Action<Catalog> edit = null)
 		{
 			TestEnv.Start();
 			string folder = TestEnv.NewFolder();
@@ -42,6 +46,7 @@ namespace Ethos.Tests
 			catalog.Name = "Jazz";
 			catalog.Categories.Add(new Category { Name = "Loved", Col = Color.Red });
 			catalog.Cast<Album>().Single(a => a.Name == "Kind of Blue").Category = 0;
+			edit?.Invoke(catalog);
 			Catalog previous = Ethos.TheCatalog;
 			Ethos.TheCatalog = catalog;
 
@@ -145,6 +150,51 @@ namespace Ethos.Tests
 			Assert.Equal(new[] { "C", "M", "n" }, marks.Cast<Match>().Select(m => m.Groups[1].Value));
 			foreach (Match mark in marks)
 				Assert.Contains("<A NAME=\"" + mark.Groups[1].Value + "\" CLASS=\"INDEX\">", page);
+		}
+
+		[Fact]
+		public void AnAlbumOfABlankArtistIsMarkedWithTheAlbumsOfNoArtist()
+		{
+			string site = Export(2, true, false, out _, c => c.Cast<Album>().Single(a => a.Name == "Blue Train").Artist = " ");
+
+			string page = File.ReadAllText(Path.Combine(site, "jazz.html"));
+			Assert.Equal(new[] { "M", "n" }, Regex.Matches(page, "HREF=\"#([^\"]+)\" CLASS=\"INDEXLINK\"").Cast<Match>().Select(m => m.Groups[1].Value));
+			Assert.Contains("<A NAME=\"n\" CLASS=\"INDEX\">", page);
+		}
+
+		[Fact]
+		public void StyleChosenBeforeARestartIsWrittenAsValidCssUnderAnyCulture()
+		{
+			TestEnv.Start();
+			Ethos.CSS.RetrieveConfig(2);
+			Ethos.CSS.MainFont = new Font(FontFamily.GenericSerif, 10.5f);
+			Ethos.CSS.PicBorderStyle = CSSManager.BORDER_DASHED;
+			Ethos.CSS.PicBorderWidth = 4;
+			Ethos.CSS.PicBorderColor = Color.Red;
+			Ethos.CSS.UseTree = true;
+			// the settings file written at the exit, read by the next start
+			MemoryStream file = new MemoryStream();
+			Ethos.Settings.SaveToStream(new BinaryWriter(file));
+			file.Position = 0;
+			SettingsManager settings = Ethos.Settings;
+			Ethos.Settings = new SettingsManager();
+			bool loaded = Ethos.Settings.LoadFromStream(new BinaryReader(file));
+			Ethos.CSS.RetrieveConfig(2);
+			MemoryStream css = new MemoryStream();
+			StreamWriter w = new StreamWriter(css);
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			bool written = Ethos.CSS.WriteToStream(w);
+			Thread.CurrentThread.CurrentCulture = culture;
+			w.Flush();
+			Ethos.Settings = settings;
+			Ethos.CSS.RetrieveConfig(2);
+
+			string text = Encoding.UTF8.GetString(css.ToArray());
+			Assert.True(loaded && written);
+			Assert.Contains(".NOCAT { font-family:" + FontFamily.GenericSerif.Name + "; font-size:10.5pt; ", text);
+			Assert.Contains("font-size: 10.5pt;", text);
+			Assert.Contains(".COVER { margin-right:12px; border: 4px dashed #FF0000; } ", text);
 		}
 
 		[Fact]

@@ -75,6 +75,24 @@ namespace Ethos.Tests
 		}
 
 		[Fact]
+		public void ScriptThatCannotBeWrittenFailsTheExportAfterThePages()
+		{
+			TestEnv.Start();
+			Catalog previous = Ethos.TheCatalog;
+			Ethos.TheCatalog = new Catalog();
+			ArrayList albums = new ArrayList(), tracks = new ArrayList();
+			ProgressBar bar = new ProgressBar();
+			// the folder chosen for the script is gone by the time of the export
+			string site = Path.Combine(TestEnv.NewFolder(), "gone");
+
+			bool done = ExporterFactory.CreateExporter(8, Path.Combine(site, "jazz.sql")).Export(ref bar, ref albums, ref tracks, false);
+
+			Ethos.TheCatalog = previous;
+			Assert.False(done);
+			Assert.True(File.Exists(Path.Combine(site, "catalog.php")));
+		}
+
+		[Fact]
 		public void HeaderAndFooterOnMainPageOnlyLeaveThemOutOfTheAlbumPage()
 		{
 			string site = Export(true, out ArrayList albums);
