@@ -61,7 +61,7 @@ namespace Ethos
       /// The read order must match SaveToStream field for field; a single step out of place shifts
       /// every later value and misreads the rest of the stream.
       /// </summary>
-      public void LoadFromStream(BinaryReader r)
+      public void LoadFromStream(BinaryReader r, bool withBorder)
       {
         bodyColor = Utils.LoadColorFromStream(r);
 				indexBGColor = Utils.LoadColorFromStream(r);
@@ -94,6 +94,8 @@ namespace Ethos
 				headerBGPic = r.ReadString();
         headerBGPicLayout = r.ReadInt32();
         catColorMode = r.ReadInt32();
+        // Data saved before the picture border was stored ends here.
+        if (!withBorder) return;
         picBorderStyle = r.ReadInt32();
         picBorderWidth = r.ReadInt32();
         picBorderColor = Utils.LoadColorFromStream(r);

@@ -4,13 +4,14 @@ using System.IO;
 namespace Ethos.Config
 {
     /// <summary>
-    /// Settings entry holding CSSData. Its saved form is the signature "3" followed by the current
-    /// and the default data.
+    /// Settings entry holding CSSData. Its saved form is the signature "6" followed by the current
+    /// and the default data; entries saved with the signature "3" hold no picture border.
     /// </summary>
     public class CSSEntry : Entry
     {
         private CSSData Val;
         private CSSData DefaultVal;
+        private bool withBorder = true;
 
         public override object GetVal()
         {
@@ -50,6 +51,11 @@ namespace Ethos.Config
             }
         }
 
+        public CSSEntry(CSSData o, bool withBorder) : this(o)
+        {
+            this.withBorder = withBorder;
+        }
+
         /// <summary>
         /// Reset shares the default instance rather than copying it. Any later change to Val
         /// through that reference also changes DefaultVal.
@@ -65,14 +71,14 @@ namespace Ethos.Config
         /// </summary>
         public override bool LoadFromStream(BinaryReader r)
         {
-            Val.LoadFromStream(r);
-            DefaultVal.LoadFromStream(r);
+            Val.LoadFromStream(r, withBorder);
+            DefaultVal.LoadFromStream(r, withBorder);
             return true;
         }
 
         public override bool SaveToStream(BinaryWriter w)
         {
-            w.Write("3");
+            w.Write("6");
             Val.SaveToStream(w);
             DefaultVal.SaveToStream(w);
             return true;

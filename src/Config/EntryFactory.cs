@@ -16,6 +16,7 @@ namespace Ethos.Config
         public const string CSSENTRY_SIG_KEY = "3";
         public const string FORMATARRAYENTRY_SIG_KEY = "4";
         public const string LONGARRAYENTRY_SIG_KEY = "5";
+        public const string CSSENTRY_BORDER_SIG_KEY = "6";
 
         /// <summary>
         /// Unknown signatures return null.
@@ -26,7 +27,8 @@ namespace Ethos.Config
 
             if (STRINGENTRY_SIG_KEY == sig) result = new StringEntry(null);
             if (STRINGARRAYENTRY_SIG_KEY == sig) result = new StringArrayEntry(null);
-            if (CSSENTRY_SIG_KEY == sig) result = new CSSEntry(null);
+            if (CSSENTRY_SIG_KEY == sig) result = new CSSEntry(null, false);
+            if (CSSENTRY_BORDER_SIG_KEY == sig) result = new CSSEntry(null, true);
             if (FORMATARRAYENTRY_SIG_KEY == sig) result = new FormatArrayEntry(null);
             if (LONGARRAYENTRY_SIG_KEY == sig) result = new LongArrayEntry(null);
 

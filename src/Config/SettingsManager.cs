@@ -16,7 +16,7 @@ namespace Ethos.Config
 
         /// <summary>
         /// Signature written before a nested manager's data. It must differ from all the
-        /// EntryFactory signatures, "1" to "5", for loading to tell managers apart.
+        /// EntryFactory signatures, "1" to "6", for loading to tell managers apart.
         /// </summary>
         private static string SettingsManager_SIG_KEY = "0";
         public static int DEF_RECURSIVE = 0;
