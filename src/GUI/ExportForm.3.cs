@@ -223,10 +223,11 @@ namespace Ethos.GUI {
 
         albumBannerEdit.Clear();
         string msg = Ethos.Settings.GetString("export|txt|albumBanner");
+        if (msg.Length > 0 && !msg.EndsWith("\n"))
+          msg += "\n";
         bool firstLine = true;
         // Each pass copies the text up to the next '\n' and then removes it with that newline.
-        // This expects every stored line, the last one included, to end with '\n'. If one does
-        // not, IndexOf returns -1 and Substring(0, -1) throws.
+        // Every line, the last one included, ends with '\n', which the lines above make sure of.
         while (msg.Length > 0) {
           if (!firstLine)
             albumBannerEdit.AppendText("" + '\n');

@@ -142,6 +142,9 @@ namespace Ethos.Tests
 
 			Assert.True(ExporterFactory.CreateExporter(ExportTypes.txt, file).Export(ref bar, ref albums, ref tracks, false));
 			Assert.Contains("Coltrane - " + Album("Giant", catalog).Name + Environment.NewLine, File.ReadAllText(file));
+			ExportForm form = OpenWindow(ExportTypes.txt);
+			Assert.Equal("%ARTIST - %ALBUM", Find<RichTextBox>(form, "albumBannerEdit").Text);
+			form.Close();
 		}
 
 		[Fact]
