@@ -712,10 +712,6 @@ namespace Ethos
 		public const int OPTION_MISSING_TRACKS = 16;
 		public const int OPTION_UPDATED_TRACKS = 32;
 
-		public const int ACQUISITION_NONE = FolderAcquisitionInfo.ACQ_NONE;
-		public const int ACQUISITION_SIMPLE = FolderAcquisitionInfo.ACQ_SIMPLE;
-		public const int ACQUISITION_RECUR = FolderAcquisitionInfo.ACQ_RECUR;
-
 		public static string VersionString = "2.0";
 		public static int EthFileVersion = 11;
 

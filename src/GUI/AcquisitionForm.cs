@@ -127,7 +127,7 @@ namespace Ethos.GUI
 					if( ((FolderAcquisitionInfo)theNode.Tag).AcquisitionType != mode )
 						((FolderAcquisitionInfo)theNode.Tag).AcquisitionType = mode;
 					else
-						((FolderAcquisitionInfo)theNode.Tag).AcquisitionType = Ethos.ACQUISITION_NONE;
+						((FolderAcquisitionInfo)theNode.Tag).AcquisitionType = FolderAcquisitionInfo.ACQ_NONE;
 				}
 				this.RefreshDisplay();
 			}
@@ -964,14 +964,14 @@ namespace Ethos.GUI
 			{
 				currentNode = Nodes[i];
  
-				if(Ethos.ACQUISITION_RECUR == ((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType || underAcq) {
+				if(FolderAcquisitionInfo.ACQ_RECUR == ((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType || underAcq) {
 					currentNode.ForeColor = AcquisitionForm.COL_ACQ_RECUR;
 				} else {
-					if(((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType == Ethos.ACQUISITION_NONE)
+					if(((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType == FolderAcquisitionInfo.ACQ_NONE)
 					{
 						currentNode.ForeColor = AcquisitionForm.COL_ACQ_NONE;
 					}
-					if(Ethos.ACQUISITION_SIMPLE == ((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType)
+					if(FolderAcquisitionInfo.ACQ_SIMPLE == ((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType)
 					{
 						currentNode.ForeColor = AcquisitionForm.COL_ACQ_SIMPLE;
 					}
@@ -980,7 +980,7 @@ namespace Ethos.GUI
 				// Only expanded subtrees are recoloured. Below a recursively scanned node every
 				// visible descendant takes the recursive colour whatever its own mode.
 				if(currentNode.IsExpanded) 
-					this.RefreshDisplay(currentNode,(Ethos.ACQUISITION_RECUR == ((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType) ? true : underAcq);
+					this.RefreshDisplay(currentNode,(FolderAcquisitionInfo.ACQ_RECUR == ((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType) ? true : underAcq);
 			}
 		}
 		#endregion
@@ -1013,14 +1013,14 @@ namespace Ethos.GUI
 			{
 				foreach(FolderAcquisitionInfo info in this.browseViewWrapper)
 				{
-					Acquirer.BuildDependentTracksCache(ref dependantTracks, info.Path, (info.AcquisitionType == Ethos.ACQUISITION_RECUR) ? true : false);
+					Acquirer.BuildDependentTracksCache(ref dependantTracks, info.Path, (info.AcquisitionType == FolderAcquisitionInfo.ACQ_RECUR) ? true : false);
 				}
 			}
 
 			ArrayList foundElements = new ArrayList();
 			foreach(FolderAcquisitionInfo info in this.browseViewWrapper)
 			{
-				Acquirer.DetectScannableElements(ref foundElements, ref dependantTracks, info.Path, (info.AcquisitionType == Ethos.ACQUISITION_RECUR) ? true : false, info.AlbumDefMode, 0);
+				Acquirer.DetectScannableElements(ref foundElements, ref dependantTracks, info.Path, (info.AcquisitionType == FolderAcquisitionInfo.ACQ_RECUR) ? true : false, info.AlbumDefMode, 0);
 			}
 
 			// Controls are disabled during detection; addElements enables them again.
@@ -1109,20 +1109,20 @@ namespace Ethos.GUI
 
 		private void AcquireDirectMI_Click(object sender, EventArgs e)
 		{
-			setCurrentNodeTo(Ethos.ACQUISITION_SIMPLE);
+			setCurrentNodeTo(FolderAcquisitionInfo.ACQ_SIMPLE);
 		}
  	
 		private void AcquireRecurMI_Click(object sender, EventArgs e)
 		{
-			setCurrentNodeTo(Ethos.ACQUISITION_RECUR);
+			setCurrentNodeTo(FolderAcquisitionInfo.ACQ_RECUR);
 		}
 
 		private void contextMenu1_Popup(object sender, EventArgs e)
 		{
 			TreeNode selectedNode = BrowseView.SelectedNode;
 			if(null != selectedNode) {
-				this.AcquireRecurMI.Checked		= ((FolderAcquisitionInfo)selectedNode.Tag).AcquisitionType == Ethos.ACQUISITION_RECUR;
-				this.AcquireDirectMI.Checked	= ((FolderAcquisitionInfo)selectedNode.Tag).AcquisitionType == Ethos.ACQUISITION_SIMPLE;
+				this.AcquireRecurMI.Checked		= ((FolderAcquisitionInfo)selectedNode.Tag).AcquisitionType == FolderAcquisitionInfo.ACQ_RECUR;
+				this.AcquireDirectMI.Checked	= ((FolderAcquisitionInfo)selectedNode.Tag).AcquisitionType == FolderAcquisitionInfo.ACQ_SIMPLE;
 			} else {
 				this.AcquireDirectMI.Checked	= false;
 				this.AcquireRecurMI.Checked		= false;
@@ -1220,18 +1220,18 @@ namespace Ethos.GUI
 
 		private void SimpleAcqBtn_Click(object sender, EventArgs e)
 		{
-			setCurrentNodeTo(Ethos.ACQUISITION_SIMPLE);
+			setCurrentNodeTo(FolderAcquisitionInfo.ACQ_SIMPLE);
 		}
 
 		private void RecurAcqBtn_Click(object sender, EventArgs e)
 		{
-			setCurrentNodeTo(Ethos.ACQUISITION_RECUR);
+			setCurrentNodeTo(FolderAcquisitionInfo.ACQ_RECUR);
 		}
 		#endregion
 
 		private void NoAcqBtn_Click(object sender, EventArgs e)
 		{
-			setCurrentNodeTo(Ethos.ACQUISITION_NONE);
+			setCurrentNodeTo(FolderAcquisitionInfo.ACQ_NONE);
 		}
 
 		#region Playlist import handlers
