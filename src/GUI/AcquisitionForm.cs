@@ -1013,14 +1013,14 @@ namespace Ethos.GUI
 			{
 				foreach(FolderAcquisitionInfo info in this.browseViewWrapper)
 				{
-					Acquirer.BuildDependentTracksCache(ref dependantTracks, info.Path, (info.AcquisitionType == FolderAcquisitionInfo.ACQ_RECUR) ? true : false);
+					Acquirer.BuildDependentTracksCache(ref dependantTracks, info.Path, (info.AcquisitionType == FolderAcquisitionInfo.ACQ_RECUR));
 				}
 			}
 
 			ArrayList foundElements = new ArrayList();
 			foreach(FolderAcquisitionInfo info in this.browseViewWrapper)
 			{
-				Acquirer.DetectScannableElements(ref foundElements, ref dependantTracks, info.Path, (info.AcquisitionType == FolderAcquisitionInfo.ACQ_RECUR) ? true : false, info.AlbumDefMode, 0);
+				Acquirer.DetectScannableElements(ref foundElements, ref dependantTracks, info.Path, (info.AcquisitionType == FolderAcquisitionInfo.ACQ_RECUR), info.AlbumDefMode, 0);
 			}
 
 			// Controls are disabled during detection; addElements enables them again.
