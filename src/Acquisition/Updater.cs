@@ -33,17 +33,6 @@ namespace Ethos.Acquisition
     /// </summary>
     public class Updater
     {
-        /// <summary>
-        /// Bit flags; UPD_ALL is the OR of all six.
-        /// </summary>
-        public const int UPD_ALL = 63;
-        public const int UPD_NEWALBUMS = 1;
-        public const int UPD_MISALBUMS = 2;
-        public const int UPD_UPDALBUMS = 4;
-        public const int UPD_NEWTRACKS = 8;
-        public const int UPD_MISTRACKS = 16;
-        public const int UPD_UPDTRACKS = 32;
-
         public bool NewTracksOnNewAlbums { get { return newTracksWithAlbums; } set { newTracksWithAlbums = value; } }
 
         private UpdateStrategy theStrategy;
