@@ -311,7 +311,7 @@ namespace Ethos.Acquisition
                     // albums by their tags.
                     switch (((FolderInfo)o).AlbumDefMode)
                     {
-                        case 0:
+                        case FolderAcquisitionInfo.FOLDER_MODE:
                             alb = new Album(((FolderInfo)o).Name, ((FolderInfo)o).Path);
                             Console.WriteLine("FD " + alb.Path);
                             foreach (String s in (FolderInfo)o)
@@ -348,7 +348,7 @@ namespace Ethos.Acquisition
                             scannedAlbums.Add(alb);
                             results.Add(alb);
                             break;
-                        case 1:
+                        case FolderAcquisitionInfo.TAGS_MODE:
                             Track t = null;
                             foreach (String s in (FolderInfo)o)
                             {

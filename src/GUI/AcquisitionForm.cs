@@ -993,7 +993,7 @@ namespace Ethos.GUI
 
 		private void AcqSettingsBtn_Click(object sender, EventArgs e)
 		{
-			Ethos.ShowSettings(1);
+			Ethos.ShowSettings(SettingsForm.TI_ACQUISITION);
 		}
 
 		private void AcquireBtn_Click(object sender, EventArgs e)

@@ -79,7 +79,7 @@ namespace Ethos.ArchiveReaders.BinaryLogic
             catch (Exception e)
             {
                 Console.WriteLine(e.StackTrace);
-                ATL.Logging.LogDelegator.GetLogDelegate()(1, FilePath + " : " + e.Message);
+                ATL.Logging.LogDelegator.GetLogDelegate()(ATL.Logging.Log.LV_ERROR, FilePath + " : " + e.Message);
             }
 
             if (r != null) r.Close();
