@@ -293,10 +293,10 @@ namespace Ethos.Acquisition
                                 // The track path is the archive path followed by the entry name,
                                 // for example "a.zip\cd1\01.mp3". MissingTracksStrategy rebuilds
                                 // this same form when it compares paths.
-                                Track track = new Track((Archive)alb, alb.Path + Path.DirectorySeparatorChar + t.FileName);
+                                Track track = new Track(alb, alb.Path + Path.DirectorySeparatorChar + t.FileName);
                                 track.Title = Path.GetFileNameWithoutExtension(t.FileName);
                                 track.Size = t.FileSize;
-                                ((Archive)alb).AddTrack(track);
+                                alb.AddTrack(track);
                             }
                         }
                     }
@@ -353,7 +353,7 @@ namespace Ethos.Acquisition
                             foreach (String s in (FolderInfo)o)
                             {
                                 Console.WriteLine("TAGFILE " + s);
-                                t = new Track((Album)null, s);
+                                t = new Track(null, s);
                                 // Mode 1 joins a track to any album already in results with the
                                 // same album identifier, including albums built from earlier
                                 // folders or other sources.
