@@ -55,7 +55,7 @@ namespace Ethos.ArchiveReaders.BinaryLogic
                     filenameLength = r.ReadUInt16();
                     fs.Seek(16, SeekOrigin.Current);
                     txt = "";
-                    for (long toto = 0; toto < filenameLength; toto++)
+                    for (long i = 0; i < filenameLength; i++)
                     {
                         char c = StreamUtils.ReadOneByteChar(r);
                         txt += c;
