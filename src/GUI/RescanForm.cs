@@ -46,9 +46,9 @@ namespace Ethos.GUI {
         /// <summary>
         /// Indices into ButtonsList, in the same order as the toolbar ImageIndex values 0 to 5.
         /// </summary>
-        private const int ICON_NEWABLUM = 0;
-        private const int ICON_MISABLUM = 1;
-        private const int ICON_UPDABLUM = 2;
+        private const int ICON_NEWALBUM = 0;
+        private const int ICON_MISALBUM = 1;
+        private const int ICON_UPDALBUM = 2;
         private const int ICON_NEWTRACK = 3;
         private const int ICON_MISTRACK = 4;
         private const int ICON_UPDTRACK = 5;
@@ -842,7 +842,7 @@ namespace Ethos.GUI {
                             }
                             lib = lib + " in " + (item.Tag as FolderAcquisitionInfo).Path;
                             lvi = ChangesView.Items.Add(lib);
-                            lvi.ImageIndex = RescanForm.ICON_NEWABLUM;
+                            lvi.ImageIndex = RescanForm.ICON_NEWALBUM;
                             lvi.Checked = true;
                             lvi.Tag = new UpdateInfo(item.Tag, Ethos.OPTION_NEW_ALBUMS);
                         }
@@ -888,7 +888,7 @@ namespace Ethos.GUI {
                     if (number > 0) {
                         if ((mode & Ethos.OPTION_MISSING_ALBUMS) > 0) {
                             lvi = ChangesView.Items.Add("Album \"" + album.Name + "\" missing");
-                            lvi.ImageIndex = RescanForm.ICON_MISABLUM;
+                            lvi.ImageIndex = RescanForm.ICON_MISALBUM;
                             lvi.Checked = true;
                             lvi.Tag = new UpdateInfo(album, Ethos.OPTION_MISSING_ALBUMS);
                         }
