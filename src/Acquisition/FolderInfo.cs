@@ -54,7 +54,7 @@ namespace Ethos.Acquisition
         /// level is how many parent folder names go into Name. For example, "C:\m\Rock\AC" with
         /// level 1 gives "Rock - AC" under the default separator char, and with level 0 gives "AC".
         /// </summary>
-        public FolderInfo(String iPath, int level, Int32 acqInfo)
+        public FolderInfo(String iPath, int level, Int32 albumDefMode)
         {
             String fullPath = System.IO.Path.GetFullPath(iPath);
             // The start index is the last char, so the search finds the final separator; the name
@@ -86,7 +86,7 @@ namespace Ethos.Acquisition
             m_name = name;
 
             files = new List<String>();
-            m_albumDefMode = acqInfo;
+            m_albumDefMode = albumDefMode;
         }
 
         public void AddFile(String path)
