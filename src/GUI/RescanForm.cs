@@ -819,7 +819,7 @@ namespace Ethos.GUI {
 
         // fills the ChangesView with the results of a detect operation
         private void displayDetectResults() {
-            string lib;
+            string albumLabel;
             List<string> lps = new List<String>();
             int number;
             ListViewItem lvi = null;
@@ -836,12 +836,12 @@ namespace Ethos.GUI {
                         number = theUpdater.CountNewAlbums(Ethos.TheCatalog, (item.Tag as FolderAcquisitionInfo).Path);
                         if (number > 0) {
                             // Plural only above one: "1 new album in X", "3 new albums in X".
-                            lib = number.ToString() + " new album";
+                            albumLabel = number.ToString() + " new album";
                             if (number > 1) {
-                                lib = lib + "s";
+                                albumLabel = albumLabel + "s";
                             }
-                            lib = lib + " in " + (item.Tag as FolderAcquisitionInfo).Path;
-                            lvi = ChangesView.Items.Add(lib);
+                            albumLabel = albumLabel + " in " + (item.Tag as FolderAcquisitionInfo).Path;
+                            lvi = ChangesView.Items.Add(albumLabel);
                             lvi.ImageIndex = RescanForm.ICON_NEWALBUM;
                             lvi.Checked = true;
                             lvi.Tag = new UpdateInfo(item.Tag, Ethos.OPTION_NEW_ALBUMS);
@@ -860,13 +860,13 @@ namespace Ethos.GUI {
             // now check all albums against the potentially missings *or* changes
 
             bool next, used;
-            string lps1 = "";
+            string trackLabel = "";
 
             foreach (Album album in Ethos.TheCatalog) {
                 Console.WriteLine(album.Name);
                 next = true;
                 used = false;
-                lib = "";
+                albumLabel = "";
                 foreach (string lp in lps) {
                     // Substring match on the path, not a prefix match. An album counts as in use
                     // if any checked source folder occurs in its path as a whole folder, so
@@ -901,12 +901,12 @@ namespace Ethos.GUI {
                     if ((mode & (Ethos.OPTION_NEW_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) == (Ethos.OPTION_NEW_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) {
                         number = theUpdater.CountNewTracks(album);
                         if (number > 0) {
-                            lps1 = number.ToString() + " new track";
+                            trackLabel = number.ToString() + " new track";
                             if (number > 1) {
-                                lps1 = lps1 + "s";
+                                trackLabel = trackLabel + "s";
                             }
-                            lps1 = lps1 + " in album \"" + album.Name + "\"";
-                            lvi = ChangesView.Items.Add(lps1);
+                            trackLabel = trackLabel + " in album \"" + album.Name + "\"";
+                            lvi = ChangesView.Items.Add(trackLabel);
                             lvi.ImageIndex = RescanForm.ICON_NEWTRACK;
                             lvi.Checked = true;
                             lvi.Tag = new UpdateInfo(album, Ethos.OPTION_NEW_TRACKS);
@@ -917,12 +917,12 @@ namespace Ethos.GUI {
                     if ((mode & (Ethos.OPTION_MISSING_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) == (Ethos.OPTION_MISSING_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) {
                         number = theUpdater.CountMissingTracks(album);
                         if (number > 0) {
-                            lps1 = number.ToString() + " missing track";
+                            trackLabel = number.ToString() + " missing track";
                             if (number > 1) {
-                                lps1 = lps1 + "s";
+                                trackLabel = trackLabel + "s";
                             }
-                            lps1 = lps1 + " in album \"" + album.Name + "\"";
-                            lvi = ChangesView.Items.Add(lps1);
+                            trackLabel = trackLabel + " in album \"" + album.Name + "\"";
+                            lvi = ChangesView.Items.Add(trackLabel);
                             lvi.ImageIndex = RescanForm.ICON_MISTRACK;
                             lvi.Checked = true;
                             lvi.Tag = new UpdateInfo(album, Ethos.OPTION_MISSING_TRACKS);
@@ -933,12 +933,12 @@ namespace Ethos.GUI {
                     if ((mode & (Ethos.OPTION_UPDATED_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) == (Ethos.OPTION_UPDATED_TRACKS | Ethos.OPTION_UPDATED_ALBUMS)) {
                         number = theUpdater.CountUpdatedTracks(album);
                         if (number > 0) {
-                            lps1 = number.ToString() + " updated track";
+                            trackLabel = number.ToString() + " updated track";
                             if (number > 1) {
-                                lps1 = lps1 + "s";
+                                trackLabel = trackLabel + "s";
                             }
-                            lps1 = lps1 + " in album \"" + album.Name + "\"";
-                            lvi = ChangesView.Items.Add(lps1);
+                            trackLabel = trackLabel + " in album \"" + album.Name + "\"";
+                            lvi = ChangesView.Items.Add(trackLabel);
                             lvi.ImageIndex = RescanForm.ICON_UPDTRACK;
                             lvi.Checked = true;
                             lvi.Tag = new UpdateInfo(album, Ethos.OPTION_UPDATED_TRACKS);
