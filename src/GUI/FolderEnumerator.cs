@@ -25,16 +25,16 @@ public class FolderEnumerator : IEnumerator {
   /*! Recursively scan through the TreeView nodes, and build a list of folders to acquire. Note that all folders in ALL nodes
    that have an acquisition type set will be included in the list - not just the selected ones */
   private void scanTreeNodes(TreeNodeCollection nodes, ref IList<FolderAcquisitionInfo> dirs) {
-    foreach(TreeNode j in nodes) {
+    foreach(TreeNode node in nodes) {
       // Untagged nodes are skipped along with their whole subtree, so tagged folders under an
       // untagged parent are never collected.
-      if(j.Tag != null) {
+      if(node.Tag != null) {
         // Every tag is cast to FolderAcquisitionInfo, so a tag of any other type throws
         // InvalidCastException.
-        if(((FolderAcquisitionInfo)(j.Tag)).AcquisitionType != FolderAcquisitionInfo.ACQ_NONE) {
-          dirs.Add(((FolderAcquisitionInfo)(j.Tag)));
+        if(((FolderAcquisitionInfo)(node.Tag)).AcquisitionType != FolderAcquisitionInfo.ACQ_NONE) {
+          dirs.Add(((FolderAcquisitionInfo)(node.Tag)));
         }
-        if(j.Nodes.Count > 0) { scanTreeNodes(j.Nodes, ref dirs); } //Recurse
+        if(node.Nodes.Count > 0) { scanTreeNodes(node.Nodes, ref dirs); } //Recurse
       }
     }
   }
