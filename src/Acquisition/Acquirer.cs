@@ -144,8 +144,7 @@ namespace Ethos.Acquisition
                                 for (i=0; i<content.Count; i++){
                                     if (Ethos.IsAudio(Path.GetExtension(content[i].FileName)))
                                     {
-                                        Archive archi = new Archive(file.Name, file.FullName);
-                                        elements.Add(archi);
+                                        elements.Add(new Archive(file.Name, file.FullName));
                                         break;
                                     }
                                 }
@@ -155,8 +154,7 @@ namespace Ethos.Acquisition
                             {
                                 // Archives of an unsupported type are added unread, as albums with no
                                 // tracks.
-                                Archive archi = new Archive(file.Name, file.FullName);
-                                elements.Add(archi);
+                                elements.Add(new Archive(file.Name, file.FullName));
                             }
                         }
 

@@ -57,8 +57,7 @@ namespace Ethos.ArchiveReaders.BinaryLogic
                     txt = "";
                     for (long i = 0; i < filenameLength; i++)
                     {
-                        char c = StreamUtils.ReadOneByteChar(r);
-                        txt += c;
+                        txt += StreamUtils.ReadOneByteChar(r);
                     }
                     currentContent.FileName = txt;
                     result.Add(currentContent);
