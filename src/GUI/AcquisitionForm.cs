@@ -980,7 +980,7 @@ namespace Ethos.GUI
 				// Only expanded subtrees are recoloured. Below a recursively scanned node every
 				// visible descendant takes the recursive colour whatever its own mode.
 				if(currentNode.IsExpanded) 
-					this.RefreshDisplay(currentNode,(FolderAcquisitionInfo.ACQ_RECUR == ((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType) ? true : underAcq);
+					this.RefreshDisplay(currentNode,(FolderAcquisitionInfo.ACQ_RECUR == ((FolderAcquisitionInfo)currentNode.Tag).AcquisitionType) || underAcq);
 			}
 		}
 		#endregion
