@@ -144,8 +144,7 @@ namespace Ethos.Acquisition
                                 for (i=0; i<content.Count; i++){
                                     if (Ethos.IsAudio(Path.GetExtension(content[i].FileName)))
                                     {
-                                        Archive archi = new Archive(file.Name, file.FullName);
-                                        elements.Add(archi);
+                                        elements.Add(new Archive(file.Name, file.FullName));
                                         break;
                                     }
                                 }
@@ -155,8 +154,7 @@ namespace Ethos.Acquisition
                             {
                                 // Archives of an unsupported type are added unread, as albums with no
                                 // tracks.
-                                Archive archi = new Archive(file.Name, file.FullName);
-                                elements.Add(archi);
+                                elements.Add(new Archive(file.Name, file.FullName));
                             }
                         }
 
@@ -293,10 +291,10 @@ namespace Ethos.Acquisition
                                 // The track path is the archive path followed by the entry name,
                                 // for example "a.zip\cd1\01.mp3". MissingTracksStrategy rebuilds
                                 // this same form when it compares paths.
-                                Track track = new Track((Archive)alb, alb.Path + Path.DirectorySeparatorChar + t.FileName);
+                                Track track = new Track(alb, alb.Path + Path.DirectorySeparatorChar + t.FileName);
                                 track.Title = Path.GetFileNameWithoutExtension(t.FileName);
                                 track.Size = t.FileSize;
-                                ((Archive)alb).AddTrack(track);
+                                alb.AddTrack(track);
                             }
                         }
                     }
@@ -311,7 +309,7 @@ namespace Ethos.Acquisition
                     // albums by their tags.
                     switch (((FolderInfo)o).AlbumDefMode)
                     {
-                        case 0:
+                        case FolderAcquisitionInfo.FOLDER_MODE:
                             alb = new Album(((FolderInfo)o).Name, ((FolderInfo)o).Path);
                             Console.WriteLine("FD " + alb.Path);
                             foreach (String s in (FolderInfo)o)
@@ -348,12 +346,12 @@ namespace Ethos.Acquisition
                             scannedAlbums.Add(alb);
                             results.Add(alb);
                             break;
-                        case 1:
+                        case FolderAcquisitionInfo.TAGS_MODE:
                             Track t = null;
                             foreach (String s in (FolderInfo)o)
                             {
                                 Console.WriteLine("TAGFILE " + s);
-                                t = new Track((Album)null, s);
+                                t = new Track(null, s);
                                 // Mode 1 joins a track to any album already in results with the
                                 // same album identifier, including albums built from earlier
                                 // folders or other sources.

@@ -55,10 +55,9 @@ namespace Ethos.ArchiveReaders.BinaryLogic
                     filenameLength = r.ReadUInt16();
                     fs.Seek(16, SeekOrigin.Current);
                     txt = "";
-                    for (long toto = 0; toto < filenameLength; toto++)
+                    for (long i = 0; i < filenameLength; i++)
                     {
-                        char c = StreamUtils.ReadOneByteChar(r);
-                        txt += c;
+                        txt += StreamUtils.ReadOneByteChar(r);
                     }
                     currentContent.FileName = txt;
                     result.Add(currentContent);
@@ -79,7 +78,7 @@ namespace Ethos.ArchiveReaders.BinaryLogic
             catch (Exception e)
             {
                 Console.WriteLine(e.StackTrace);
-                ATL.Logging.LogDelegator.GetLogDelegate()(1, FilePath + " : " + e.Message);
+                ATL.Logging.LogDelegator.GetLogDelegate()(ATL.Logging.Log.LV_ERROR, FilePath + " : " + e.Message);
             }
 
             if (r != null) r.Close();
