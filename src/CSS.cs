@@ -390,16 +390,16 @@ namespace Ethos
       string setting = "export|";
       switch(mode)
       {
-          case ExportModes.HMTLMONO:
+          case ExportManager.TYPE_HTMLMONO:
               setting += "htmlMono";
               break;
-          case ExportModes.TEXT:
+          case ExportManager.TYPE_TEXT:
               setting += "htmlMono";
               break;
-          case ExportModes.HTMLMULTI:
+          case ExportManager.TYPE_HTMLMULTI:
               setting += "htmlMulti";
               break;
-          case ExportModes.SQLPHP:
+          case ExportManager.TYPE_PHP:
               setting += "php";
               break;
           default:
@@ -420,16 +420,16 @@ namespace Ethos
  		  string setting = "export|";
       switch(mode)
       {
-          case ExportModes.HMTLMONO:
+          case ExportManager.TYPE_HTMLMONO:
               setting += "htmlMono";
               break;
-          case ExportModes.TEXT:
+          case ExportManager.TYPE_TEXT:
               setting += "htmlMono";
               break;
-          case ExportModes.HTMLMULTI:
+          case ExportManager.TYPE_HTMLMULTI:
               setting += "htmlMulti";
               break;
-          case ExportModes.SQLPHP:
+          case ExportManager.TYPE_PHP:
               setting += "php";
               break;
           default:

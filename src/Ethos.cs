@@ -669,7 +669,7 @@ namespace Ethos
 	}
 
 	/// <summary>
-	/// Export type codes, one bit each; ExportModes and ExportTypes are other names for them
+	/// Export type codes, one bit each
 	/// </summary>
 	public static class ExportManager
 	{
@@ -679,18 +679,6 @@ namespace Ethos
 		public const int TYPE_PHP = 8;
 		public const int TYPE_XML = 16;
 		public const int TYPE_CSV = 32;
-	}
-
-	public static class ExportModes
-	{
-		public const int TEXT = ExportManager.TYPE_TEXT, HMTLMONO = ExportManager.TYPE_HTMLMONO, HTMLMULTI = ExportManager.TYPE_HTMLMULTI;
-		public const int SQLPHP = ExportManager.TYPE_PHP, XML = ExportManager.TYPE_XML, CSV = ExportManager.TYPE_CSV;
-	}
-
-	public static class ExportTypes
-	{
-		public const int txt = ExportManager.TYPE_TEXT, htmlMono = ExportManager.TYPE_HTMLMONO, htmlMulti = ExportManager.TYPE_HTMLMULTI;
-		public const int php = ExportManager.TYPE_PHP, xml = ExportManager.TYPE_XML, csv = ExportManager.TYPE_CSV;
 	}
 
 	public enum PHPSQLMode { Replace = 0, Append = 1 }
@@ -768,7 +756,7 @@ namespace Ethos
 
 			Meta = new MetaDataManager();
 			CSS = new CSSManager();
-			CSS.RetrieveConfig(ExportModes.HMTLMONO);
+			CSS.RetrieveConfig(ExportManager.TYPE_HTMLMONO);
 			Articles = new Article(Settings.GetStringsList("scan|articles"));
 
 			audioFormats.Clear();

@@ -11,17 +11,17 @@ namespace Ethos
         /// </summary>
         public static Exporter CreateExporter(int exportType, string iFileName)
         {
-            if (ExportModes.TEXT == exportType) 
+            if (ExportManager.TYPE_TEXT == exportType) 
               return new TextExporter(iFileName);
-            else if(ExportModes.HMTLMONO == exportType)
+            else if(ExportManager.TYPE_HTMLMONO == exportType)
               return new HTMLMonoExporter(iFileName);
-            else if(ExportModes.HTMLMULTI == exportType)
+            else if(ExportManager.TYPE_HTMLMULTI == exportType)
               return new HTMLMultiExporter(iFileName);
-            else if(ExportModes.SQLPHP == exportType)
+            else if(ExportManager.TYPE_PHP == exportType)
               return new PHPSQLExporter(iFileName);
-            else if(ExportModes.XML == exportType)
+            else if(ExportManager.TYPE_XML == exportType)
               return new XMLExporter(iFileName);
-            else if(ExportModes.CSV == exportType)
+            else if(ExportManager.TYPE_CSV == exportType)
               return new CSVExporter(iFileName);
               
             return null;
@@ -36,17 +36,17 @@ namespace Ethos
         {
             string strExt = "";
 
-            if (ExportModes.TEXT == exportType) 
+            if (ExportManager.TYPE_TEXT == exportType) 
               strExt=".txt";
-            else if(ExportModes.HMTLMONO == exportType)
+            else if(ExportManager.TYPE_HTMLMONO == exportType)
               strExt=".html";
-            else if(ExportModes.HTMLMULTI == exportType)
+            else if(ExportManager.TYPE_HTMLMULTI == exportType)
               strExt=".html";
-            else if(ExportModes.SQLPHP == exportType)
+            else if(ExportManager.TYPE_PHP == exportType)
               strExt=".sql";
-            else if(ExportModes.XML == exportType)
+            else if(ExportManager.TYPE_XML == exportType)
               strExt=".xml";
-            else if(ExportModes.CSV == exportType)
+            else if(ExportManager.TYPE_CSV == exportType)
               strExt=".csv";
 
 

@@ -22,22 +22,22 @@ namespace Ethos.GUI
     private void toConfig() {
       string pfx = "";
       switch ( Settings.GetInt32("export|type") ) {
-        case (int)ExportTypes.txt:
+        case ExportManager.TYPE_TEXT:
           pfx = "txt";
           break;
-        case (int)ExportTypes.htmlMono:
+        case ExportManager.TYPE_HTMLMONO:
           pfx = "htmlMono";
           break;
-        case (int)ExportTypes.htmlMulti:
+        case ExportManager.TYPE_HTMLMULTI:
           pfx = "htmlMulti";
           break;
-        case (int)ExportTypes.php:
+        case ExportManager.TYPE_PHP:
           pfx = "php";
           break;
-        case (int)ExportTypes.xml:
+        case ExportManager.TYPE_XML:
           pfx = "xml";
           break;
-        case (int)ExportTypes.csv:
+        case ExportManager.TYPE_CSV:
           pfx = "csv";
           break;
       }
@@ -47,24 +47,24 @@ namespace Ethos.GUI
       // wrong type.
       switch ( formatCb.SelectedIndex ) {
         case 0:
-          Settings.SetParameter( "export|type", (int)ExportTypes.txt );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_TEXT );
           break;
         case 1:
-          Settings.SetParameter( "export|type", (int)ExportTypes.htmlMono );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_HTMLMONO );
           break;
         case 2:
-          Settings.SetParameter( "export|type", (int)ExportTypes.htmlMulti );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_HTMLMULTI );
           break;
         case 3:
-          Settings.SetParameter( "export|type", (int)ExportTypes.php );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_PHP );
           break;
         case 4:
-          Settings.SetParameter( "export|type", (int)ExportTypes.xml );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_XML );
           break;
         case 5:
-          // Index 5 stores EV_LAYOUT_IMAGES rather than an ExportTypes member, and
+          // Index 5 stores EV_LAYOUT_IMAGES rather than an ExportManager code, and
           // toDefaultLayoutGenBtn_Click does the same. Both must stay in step, because later
-          // switches compare this stored value against ExportTypes members.
+          // switches compare this stored value against ExportManager codes.
           Settings.SetParameter( "export|type", EV_LAYOUT_IMAGES );
           break;
       }
@@ -161,15 +161,15 @@ namespace Ethos.GUI
       // Re-reads the type that was just written above, so these per-format keys follow the current
       // formatCb choice. Other formats keep whatever values they already had.
       switch ( Settings.GetInt32("export|type") ) {
-        case (int)ExportTypes.htmlMono:
+        case ExportManager.TYPE_HTMLMONO:
           Settings.SetParameter( "export|htmlMono|indexMarks", IndexChk.Checked );
           Settings.SetParameter( "export|htmlMono|displayCatNames", CatRB2.Checked );
           break;
-        case (int)ExportTypes.htmlMulti:
+        case ExportManager.TYPE_HTMLMULTI:
           Settings.SetParameter( "export|htmlMulti|indexMarks", IndexChk.Checked );
           Settings.SetParameter( "export|htmlMulti|displayCatNames", CatRB2.Checked );
           break;
-        case (int)ExportTypes.php:
+        case ExportManager.TYPE_PHP:
           Settings.SetParameter( "export|php|indexMarks", IndexChk.Checked );
           Settings.SetParameter( "export|php|displayCatNames", CatRB2.Checked );
           break;
@@ -183,13 +183,13 @@ namespace Ethos.GUI
 
       // albumPics is true only when both PicsChk and withPicsChk are checked.
       switch ( Settings.GetInt32("export|type") ) {
-        case (int)ExportTypes.htmlMono:
+        case ExportManager.TYPE_HTMLMONO:
           Settings.SetParameter( "export|htmlMono|albumPics", PicsChk.Checked && withPicsChk.Checked );
           break;
-        case (int)ExportTypes.htmlMulti:
+        case ExportManager.TYPE_HTMLMULTI:
           Settings.SetParameter( "export|htmlMulti|albumPics", PicsChk.Checked && withPicsChk.Checked );
           break;
-        case (int)ExportTypes.php:
+        case ExportManager.TYPE_PHP:
           Settings.SetParameter( "export|php|albumPics", PicsChk.Checked && withPicsChk.Checked );
           break;
       }
@@ -198,19 +198,19 @@ namespace Ethos.GUI
       // previous values stay in Settings.
       if ( PicsChk.Checked == true ) {
         switch ( Settings.GetInt32("export|type") ) {
-          case (int)ExportTypes.htmlMono:
+          case ExportManager.TYPE_HTMLMONO:
             Settings.SetParameter( "export|htmlMono|albumPicWidth", PicWidthUd.Value );
             Settings.SetParameter( "export|htmlMono|albumPicHeight", PicHeightUd.Value );
             Settings.SetParameter( "export|htmlMono|albumPicFormat", PicFormatLbl.Tag );
             Settings.SetParameter( "export|htmlMono|picsBorder", BorderChk.Checked );
             break;
-          case (int)ExportTypes.htmlMulti:
+          case ExportManager.TYPE_HTMLMULTI:
             Settings.SetParameter( "export|htmlMulti|albumPicWidth", PicWidthUd.Value );
             Settings.SetParameter( "export|htmlMulti|albumPicHeight", PicHeightUd.Value );
             Settings.SetParameter( "export|htmlMulti|albumPicFormat", PicFormatLbl.Tag );
             Settings.SetParameter( "export|htmlMulti|picsBorder", BorderChk.Checked );
             break;
-          case (int)ExportTypes.php:
+          case ExportManager.TYPE_PHP:
             Settings.SetParameter( "export|php|albumPicWidth", PicWidthUd.Value );
             Settings.SetParameter( "export|php|albumPicHeight", PicHeightUd.Value );
             Settings.SetParameter( "export|php|albumPicFormat", PicFormatLbl.Tag );
@@ -226,13 +226,13 @@ namespace Ethos.GUI
       }
 
       switch ( Settings.GetInt32("export|type") ) {
-        case (int)ExportTypes.htmlMono:
+        case ExportManager.TYPE_HTMLMONO:
           Settings.SetParameter( "export|htmlMono|withoutPics", !withPicsChk.Checked );
           break;
-        case (int)ExportTypes.htmlMulti:
+        case ExportManager.TYPE_HTMLMULTI:
           Settings.SetParameter( "export|htmlMulti|withoutPics", !withPicsChk.Checked );
           break;
-        case (int)ExportTypes.php:
+        case ExportManager.TYPE_PHP:
           Settings.SetParameter( "export|php|withoutPics", !withPicsChk.Checked );
           break;
       }
@@ -410,10 +410,10 @@ namespace Ethos.GUI
               break;
             }
           switch ( Ethos.Settings.GetInt32("export|type") ) {
-            case (int)ExportTypes.csv: CatPanel.Visible = false; break;
-            case (int)ExportTypes.htmlMono: CatPanel.Visible = groupingCat; break;
-            case (int)ExportTypes.htmlMulti: CatPanel.Visible = groupingCat; break;
-            case (int)ExportTypes.php: CatPanel.Visible = groupingCat; break;
+            case ExportManager.TYPE_CSV: CatPanel.Visible = false; break;
+            case ExportManager.TYPE_HTMLMONO: CatPanel.Visible = groupingCat; break;
+            case ExportManager.TYPE_HTMLMULTI: CatPanel.Visible = groupingCat; break;
+            case ExportManager.TYPE_PHP: CatPanel.Visible = groupingCat; break;
           }
         }
         if ( ID == 8 ) {
@@ -599,29 +599,29 @@ namespace Ethos.GUI
       string pfx = "export|";
       switch ( formatCb.SelectedIndex ) {
         case 0:
-          Settings.SetParameter( "export|type", (int)ExportTypes.txt );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_TEXT );
           pfx += "txt";
           break;
         case 1:
-          Settings.SetParameter( "export|type", (int)ExportTypes.htmlMono );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_HTMLMONO );
           pfx += "htmlMono";
           Settings.SetToDefault( "export|htmlMono|css", SettingsManager.DEF_RECURSIVE );
-          CSS.RetrieveConfig( ExportTypes.htmlMono );
+          CSS.RetrieveConfig( ExportManager.TYPE_HTMLMONO );
           break;
         case 2:
-          Settings.SetParameter( "export|type", (int)ExportTypes.htmlMulti );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_HTMLMULTI );
           pfx += "htmlMulti";
           Settings.SetToDefault( "export|htmlMulti|css", SettingsManager.DEF_RECURSIVE );
-          CSS.RetrieveConfig( ExportTypes.htmlMulti );
+          CSS.RetrieveConfig( ExportManager.TYPE_HTMLMULTI );
           break;
         case 3:
-          Settings.SetParameter( "export|type", (int)ExportTypes.php );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_PHP );
           pfx += "php";
           Settings.SetToDefault( "export|php|css", SettingsManager.DEF_RECURSIVE );
-          CSS.RetrieveConfig( ExportTypes.php );
+          CSS.RetrieveConfig( ExportManager.TYPE_PHP );
           break;
         case 4:
-          Settings.SetParameter( "export|type", (int)ExportTypes.xml );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_XML );
           pfx += "xml";
           break;
         case 5:

@@ -115,7 +115,7 @@ namespace Ethos.Tests
 		{
 			Catalog catalog = OpenCatalog();
 			Ethos.Settings.SetParameter("export|txt|albumBanner", "%BORDER *\n%ARTIST - %ALBUM\n%HORZ_BAR =\n");
-			ExportForm form = OpenWindow(ExportTypes.txt);
+			ExportForm form = OpenWindow(ExportManager.TYPE_TEXT);
 			Find<RichTextBox>(form, "HeaderEdit").Text = "%EXPORTED_ALBUMS of %TOTAL_ALBUMS albums";
 			Uncheck(form, "Road");
 
@@ -140,9 +140,9 @@ namespace Ethos.Tests
 			string file = Path.Combine(TestEnv.NewFolder(), "music.txt");
 			ProgressBar bar = new ProgressBar();
 
-			Assert.True(ExporterFactory.CreateExporter(ExportTypes.txt, file).Export(ref bar, ref albums, ref tracks, false));
+			Assert.True(ExporterFactory.CreateExporter(ExportManager.TYPE_TEXT, file).Export(ref bar, ref albums, ref tracks, false));
 			Assert.Contains("Coltrane - " + Album("Giant", catalog).Name + Environment.NewLine, File.ReadAllText(file));
-			ExportForm form = OpenWindow(ExportTypes.txt);
+			ExportForm form = OpenWindow(ExportManager.TYPE_TEXT);
 			Assert.Equal("%ARTIST - %ALBUM", Find<RichTextBox>(form, "albumBannerEdit").Text);
 			form.Close();
 		}
@@ -151,7 +151,7 @@ namespace Ethos.Tests
 		public void XmlExportHoldsTheCheckedAlbumsWithTheirFieldsAndTheTracksTheQueryKept()
 		{
 			Catalog catalog = OpenCatalog();
-			ExportForm form = OpenWindow(ExportTypes.xml);
+			ExportForm form = OpenWindow(ExportManager.TYPE_XML);
 			Find<ComboBox>(form, "albumFieldsCb").SelectedIndex = 5;
 			Find<Button>(form, "albumAddFieldBtn").PerformClick();
 			Uncheck(form, "Giant");
@@ -171,7 +171,7 @@ namespace Ethos.Tests
 		public void CsvExportWritesAHeaderThenOneLinePerTrackWithTheChosenSeparator()
 		{
 			Catalog catalog = OpenCatalog();
-			ExportForm form = OpenWindow(ExportTypes.csv);
+			ExportForm form = OpenWindow(ExportManager.TYPE_CSV);
 			Find<ComboBox>(form, "CSVFieldSeparatorEdit").Text = ", ";
 			Uncheck(form, "Road");
 
@@ -189,7 +189,7 @@ namespace Ethos.Tests
 		public void ChosenFieldsSortAndFooterShapeTheExportAndAPresetBringsThemBack()
 		{
 			Catalog catalog = OpenCatalog();
-			ExportForm form = OpenWindow(ExportTypes.txt);
+			ExportForm form = OpenWindow(ExportManager.TYPE_TEXT);
 			Find<CheckBox>(form, "exportTracksChk").Checked = false;
 			ListView fields = Find<ListView>(form, "albumFieldsList");
 			fields.Items[3].Selected = true;
@@ -215,7 +215,7 @@ namespace Ethos.Tests
 			Ethos.Settings.SetToDefault("export", SettingsManager.DEF_RECURSIVE);
 			preset.Position = 0;
 			Ethos.Settings.LoadFromStream("export|txt", new BinaryReader(preset));
-			form = OpenWindow(ExportTypes.txt);
+			form = OpenWindow(ExportManager.TYPE_TEXT);
 			Assert.Equal(new[] { "%ARTIST", "[%ALBUM]", "%YEAR" }, Find<ListView>(form, "albumFieldsList").Items.Cast<ListViewItem>().Select(item => item.Text));
 			Assert.True(Find<CheckBox>(form, "albumInverse1SortChk").Checked && Find<CheckBox>(form, "articleBusterChk").Checked);
 			Assert.False(Find<CheckBox>(form, "exportTracksChk").Checked);
@@ -226,7 +226,7 @@ namespace Ethos.Tests
 		public void AQuickKeywordGoesIntoTheHeader()
 		{
 			OpenCatalog();
-			ExportForm form = OpenWindow(ExportTypes.txt);
+			ExportForm form = OpenWindow(ExportManager.TYPE_TEXT);
 			Find<Panel>(form, "hfPanel").Visible = true;
 			BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 			ContextMenu popup = (ContextMenu)typeof(ExportForm).GetField("HFQuickKeywordsPopup", hidden).GetValue(form);
@@ -247,7 +247,7 @@ namespace Ethos.Tests
 		public void ClosingTheWindowLeavesAnUnsavedChangeMarked()
 		{
 			Catalog catalog = OpenCatalog();
-			OpenWindow(ExportTypes.txt).Close();
+			OpenWindow(ExportManager.TYPE_TEXT).Close();
 
 			Assert.True(catalog.HasBeenModified);
 		}
@@ -256,7 +256,7 @@ namespace Ethos.Tests
 		public void MovingThePointerOverTheMenuKeepsNoDrawingSurfaces()
 		{
 			OpenCatalog();
-			ExportForm form = OpenWindow(ExportTypes.txt);
+			ExportForm form = OpenWindow(ExportManager.TYPE_TEXT);
 			Control menu = Find<Control>(form, "leftMenu");
 			MethodInfo move = menu.GetType().GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance);
 			Process self = Process.GetCurrentProcess();
@@ -275,7 +275,7 @@ namespace Ethos.Tests
 		public void ChangingTheFormatKeepsTheFieldListsOfEachFormat()
 		{
 			OpenCatalog();
-			ExportForm form = OpenWindow(ExportTypes.txt);
+			ExportForm form = OpenWindow(ExportManager.TYPE_TEXT);
 			ListView fields = Find<ListView>(form, "albumFieldsList");
 			fields.Items[0].Text = "%ID";
 
@@ -294,7 +294,7 @@ namespace Ethos.Tests
 			OpenCatalog();
 			string temp = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "temp");
 			if (Directory.Exists(temp)) Directory.Delete(temp, true);
-			ExportForm form = OpenWindow(ExportTypes.txt);
+			ExportForm form = OpenWindow(ExportManager.TYPE_TEXT);
 			// closes the "EXPORT INCOMPLETE" box, should one show
 			Timer closer = QueryTests.OnNextTick(() => Application.OpenForms.Cast<Form>().Last().Close());
 			try
@@ -308,7 +308,7 @@ namespace Ethos.Tests
 			closer.Stop();
 			form.Close();
 
-			Assert.Contains("Second Song", File.ReadAllText(Path.Combine(temp, ExporterFactory.GetDefaultFileName(ExportTypes.txt))));
+			Assert.Contains("Second Song", File.ReadAllText(Path.Combine(temp, ExporterFactory.GetDefaultFileName(ExportManager.TYPE_TEXT))));
 		}
 
 		[Fact]
@@ -317,7 +317,7 @@ namespace Ethos.Tests
 			OpenCatalog();
 			Ethos.Settings.SetParameter("export|xml|trackMeta", new List<string> { "%TITLE", "%CODECFAMILY" });
 
-			XDocument xml = XDocument.Parse(Export(OpenWindow(ExportTypes.xml), new ArrayList()));
+			XDocument xml = XDocument.Parse(Export(OpenWindow(ExportManager.TYPE_XML), new ArrayList()));
 
 			Assert.Equal(5, xml.Descendants("Codec_family").Count());
 		}
@@ -328,7 +328,7 @@ namespace Ethos.Tests
 			Catalog catalog = OpenCatalog();
 			catalog.Footer.Add("The end");
 
-			XDocument xml = XDocument.Parse(Export(OpenWindow(ExportTypes.xml), new ArrayList()));
+			XDocument xml = XDocument.Parse(Export(OpenWindow(ExportManager.TYPE_XML), new ArrayList()));
 
 			Assert.Equal(new[] { "Generated by Ethos cataloger " + Ethos.VersionString, "The end", "" }, xml.Root.Element("footer").Value.Split('\n'));
 		}
@@ -339,7 +339,7 @@ namespace Ethos.Tests
 			OpenCatalog();
 			string notAPreset = Path.Combine(TestEnv.NewFolder(), "notes.txt");
 			File.WriteAllText(notAPreset, "Some notes that are not export settings" + Environment.NewLine);
-			ExportForm form = OpenWindow(ExportTypes.txt);
+			ExportForm form = OpenWindow(ExportManager.TYPE_TEXT);
 
 			object loaded = typeof(ExportForm).GetMethod("LoadPreset", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { notAPreset });
 

@@ -140,7 +140,7 @@ namespace Ethos.Tests
 		public void AnAlbumQueryRunAfterATrackQueryChecksTheMatchingAlbums()
 		{
 			Catalog catalog = OpenCatalog();
-			ExportForm form = OpenWindow(ExportTypes.txt);
+			ExportForm form = OpenWindow(ExportManager.TYPE_TEXT);
 			Find<Panel>(form, "trackPanel").Visible = true;
 			OnNextTick(() => AddCriterionAndRun(0, "so*"));
 			Find<Button>(form, "trackQueryBtn").PerformClick();
