@@ -436,13 +436,13 @@ namespace Ethos {
 		public void BustArticles() {
 			// Each sort key is compared as an exact value, so only the single configured field has
 			// its articles moved.
-			if (2L == Settings.GetLong("export|meta|albumsSortBy1"))
+			if (MetaDataManager.ID_ALBUM == Settings.GetLong("export|meta|albumsSortBy1"))
 				Name = Articles.BustArticles(Name);
-			if (4L == Settings.GetLong("export|meta|albumsSortBy1"))
+			if (MetaDataManager.ID_ARTIST == Settings.GetLong("export|meta|albumsSortBy1"))
 				Artist = Articles.BustArticles(Artist);
-			if (1048576L == Settings.GetLong("export|meta|albumsSortBy1"))
+			if (MetaDataManager.ID_COMPOSER == Settings.GetLong("export|meta|albumsSortBy1"))
 				Composer = Articles.BustArticles(Composer);
-			if (64L == Settings.GetLong("export|meta|albumsSortBy1"))
+			if (MetaDataManager.ID_COMMENT == Settings.GetLong("export|meta|albumsSortBy1"))
 				Comment = Articles.BustArticles(Comment);
 		}
 

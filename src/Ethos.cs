@@ -1005,12 +1005,12 @@ namespace Ethos
 			Settings.CheckParameter("export|albumPicsPriority", "0");
 
 			// export|meta: sort keys are ID_* values offered by ExportForm (-1 = none); attributes OR the ids of the default field lists below
-			Settings.CheckParameter("export|meta|albumsSortBy1", "4");
-			Settings.CheckParameter("export|meta|albumsSortBy2", "2");
+			Settings.CheckParameter("export|meta|albumsSortBy1", MetaDataManager.ID_ARTIST.ToString());
+			Settings.CheckParameter("export|meta|albumsSortBy2", MetaDataManager.ID_ALBUM.ToString());
 			Settings.CheckParameter("export|meta|albumsInverse1", "False");
 			Settings.CheckParameter("export|meta|albumsInverse2", "False");
-			Settings.CheckParameter("export|meta|tracksSortBy1", "2097152");
-			Settings.CheckParameter("export|meta|tracksSortBy2", "4096");
+			Settings.CheckParameter("export|meta|tracksSortBy1", MetaDataManager.ID_DISC.ToString());
+			Settings.CheckParameter("export|meta|tracksSortBy2", MetaDataManager.ID_TRACK.ToString());
 			Settings.CheckParameter("export|meta|tracksInverse1", "False");
 			Settings.CheckParameter("export|meta|tracksInverse2", "False");
 			Settings.CheckParameter("export|meta|tracksNumLeadingZeroes", "True");

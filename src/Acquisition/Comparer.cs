@@ -11,7 +11,7 @@ namespace Ethos.Acquisition
         /// <summary>
         /// Metadata fields that, together, form a track's matching key.
         /// </summary>
-        public static long[] TRACK_ID_BASE = new long[] { 512L, 32768L };
+        public static long[] TRACK_ID_BASE = new long[] { MetaDataManager.ID_B_SIZE, MetaDataManager.ID_FILENAME };
         
         public class Diff
         {
@@ -78,7 +78,7 @@ namespace Ethos.Acquisition
             foreach (long l in Ethos.Meta)
             {
                 // These three field ids are never compared.
-                if (131072L != l && 1024L != l && 2048L != l)
+                if (MetaDataManager.ID_ID != l && MetaDataManager.ID_KB_SIZE != l && MetaDataManager.ID_MB_SIZE != l)
                 {
                     String value1 = Ethos.Meta.GetStringFromMeta(l, t1);
                     String value2 = Ethos.Meta.GetStringFromMeta(l, t2);

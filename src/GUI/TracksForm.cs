@@ -75,22 +75,22 @@ namespace Ethos.GUI
 		static long[] menuItemsMapping =
 									new long[] 
 								{
-									131072L,
-									4096L,
-									2097152L,
-									1L,
-									4L,
-									1048576L,
-									2L,
-									8L,
-									16L,
-									64L,
-									65536L,
-									256L,
-									1024L,
-									32768L,
-									128L,
-									262144L
+									MetaDataManager.ID_ID,
+									MetaDataManager.ID_TRACK,
+									MetaDataManager.ID_DISC,
+									MetaDataManager.ID_TITLE,
+									MetaDataManager.ID_ARTIST,
+									MetaDataManager.ID_COMPOSER,
+									MetaDataManager.ID_ALBUM,
+									MetaDataManager.ID_YEAR,
+									MetaDataManager.ID_GENRE,
+									MetaDataManager.ID_COMMENT,
+									MetaDataManager.ID_RATING,
+									MetaDataManager.ID_DURATION,
+									MetaDataManager.ID_KB_SIZE,
+									MetaDataManager.ID_FILENAME,
+									MetaDataManager.ID_BITRATE,
+									MetaDataManager.ID_CODEC
 									};
 
         public TracksForm( AlbumsForm iAlbumsForm )
@@ -553,67 +553,67 @@ namespace Ethos.GUI
 			// Columns follow the order of the settings list, not the order of menuItemsMapping.
 			foreach( long meta in shownTracksAttributes )
 			{
-				if( (meta & 131072L) > 0 )
+				if( (meta & MetaDataManager.ID_ID) > 0 )
 					TracksView.Columns.Add( "ID",
 												40,
 												HorizontalAlignment.Center);
-				if( (meta & 4096L) > 0 )
+				if( (meta & MetaDataManager.ID_TRACK) > 0 )
 					TracksView.Columns.Add( "Track",
 												45,
 												HorizontalAlignment.Center);
-				if( (meta & 2097152L) > 0 )
+				if( (meta & MetaDataManager.ID_DISC) > 0 )
 					TracksView.Columns.Add( "Disc",
 												45,
 												HorizontalAlignment.Center);
-				if( (meta & 1L) > 0 )
+				if( (meta & MetaDataManager.ID_TITLE) > 0 )
 					TracksView.Columns.Add( "Title",
 												300,
 												HorizontalAlignment.Left);
-				if( (meta & 4L) > 0 )
+				if( (meta & MetaDataManager.ID_ARTIST) > 0 )
 					TracksView.Columns.Add( "Artist",
 												150,
 												HorizontalAlignment.Left);
-				if( (meta & 1048576L) > 0 )
+				if( (meta & MetaDataManager.ID_COMPOSER) > 0 )
 					TracksView.Columns.Add( "Composer",
 												150,
 												HorizontalAlignment.Left);
-				if( (meta & 2L) > 0 )
+				if( (meta & MetaDataManager.ID_ALBUM) > 0 )
 					TracksView.Columns.Add( "Album",
 												150,
 												HorizontalAlignment.Left);
-				if( (meta & 8L) > 0 )
+				if( (meta & MetaDataManager.ID_YEAR) > 0 )
 					TracksView.Columns.Add( "Year",
 												60,
 												HorizontalAlignment.Center);
-				if( (meta & 16L) > 0 )
+				if( (meta & MetaDataManager.ID_GENRE) > 0 )
 					TracksView.Columns.Add( "Genre",
 												80,
 												HorizontalAlignment.Left);
-				if( (meta & 64L) > 0 )
+				if( (meta & MetaDataManager.ID_COMMENT) > 0 )
 					TracksView.Columns.Add( "Comment",
 												200,
 												HorizontalAlignment.Left);
-				if( (meta & 65536L) > 0 )
+				if( (meta & MetaDataManager.ID_RATING) > 0 )
 					TracksView.Columns.Add( "Rating",
 												60,
 												HorizontalAlignment.Left);
-				if( (meta & 256L) > 0 )
+				if( (meta & MetaDataManager.ID_DURATION) > 0 )
 					TracksView.Columns.Add( "Duration",
 												60,
 												HorizontalAlignment.Left);
-				if( (meta & 1024L) > 0 )
+				if( (meta & MetaDataManager.ID_KB_SIZE) > 0 )
 					TracksView.Columns.Add( "Size (KB)",
 												80,
 												HorizontalAlignment.Left);
-				if( (meta & 32768L) > 0 )
+				if( (meta & MetaDataManager.ID_FILENAME) > 0 )
 					TracksView.Columns.Add( "Filename",
 												100,
 												HorizontalAlignment.Left);
-				if( (meta & 128L) > 0 )
+				if( (meta & MetaDataManager.ID_BITRATE) > 0 )
 					TracksView.Columns.Add( "Bitrate",
 												100,
 												HorizontalAlignment.Left);
-				if( (meta & 262144L) > 0 )
+				if( (meta & MetaDataManager.ID_CODEC) > 0 )
 					TracksView.Columns.Add( "Codec",
 												100,
 												HorizontalAlignment.Left);
