@@ -450,7 +450,7 @@ namespace Ethos
 				// each folder's LoadFromStream so it can adapt how it reads.
 				if (fileVersion != Ethos.EthFileVersion)
                 {
-                    LogDelegator.GetLogDelegate()(4, "Reading collection file from an older version : " + fileVersion);
+                    LogDelegator.GetLogDelegate()(Log.LV_INFO, "Reading collection file from an older version : " + fileVersion);
                 }
 				Name = r.ReadString();
 				CatLabel = r.ReadString();
@@ -999,7 +999,7 @@ namespace Ethos
 			Settings.CheckParameter("scan|articles", new List<string>(new string[] { "The", "A", "An", "Le", "La", "Les" }));
 
 			// export, common: type is 1 txt, 2 htmlMono, 4 htmlMulti, 8 php, 16 xml, 32 csv
-			Settings.CheckParameter("export|type", "1");
+			Settings.CheckParameter("export|type", ExportManager.TYPE_TEXT.ToString());
 			Settings.CheckParameter("export|exportTracks", "True");
 			Settings.CheckParameter("export|innerData", "0");
 			Settings.CheckParameter("export|albumPicsPriority", "0");

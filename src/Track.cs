@@ -297,12 +297,12 @@ namespace Ethos
         {
             int rc;
 
-            // Data type 1 is compared numerically, so "10" sorts after "9". Everything else is an
+            // DT_NUMERIC fields are compared numerically, so "10" sorts after "9". Everything else is an
             // ordinal-culture string comparison. The default meta of 0 uses whatever field meta 0
             // maps to.
             switch (Meta.GetDataType(meta))
             {
-                case 1:
+                case MetaInfo.DT_NUMERIC:
                     rc = decimal.Compare((decimal) Meta.GetLongFromMeta(meta, ((ListViewItem) x).Tag),
                                          (decimal) Meta.GetLongFromMeta(meta, ((ListViewItem) y).Tag));
                     break;

@@ -51,10 +51,10 @@ namespace Ethos.GUI
 			int logLevel = Settings.GetInt32("general|logLevel");
 			// Each bit pushes one toggle button. For example, a stored level of 5 pushes Info and
 			// Error only.
-			DebugBtn.Pushed = (logLevel & 8) > 0;
-			InfoBtn.Pushed = (logLevel & 4) > 0;
-			WarningBtn.Pushed = (logLevel & 2) > 0;
-			ErrorBtn.Pushed = (logLevel & 1) > 0;
+			DebugBtn.Pushed = (logLevel & Log.LV_DEBUG) > 0;
+			InfoBtn.Pushed = (logLevel & Log.LV_INFO) > 0;
+			WarningBtn.Pushed = (logLevel & Log.LV_WARNING) > 0;
+			ErrorBtn.Pushed = (logLevel & Log.LV_ERROR) > 0;
 
 			Log.Register(this);
 		}
@@ -281,14 +281,14 @@ namespace Ethos.GUI
 				// one.
 				switch (anItem.Level) 
 				{
-					case 8:   cur.ImageIndex = II_DEBUG;
+					case Log.LV_DEBUG:   cur.ImageIndex = II_DEBUG;
 						break;
-					case 4:    cur.ImageIndex = II_INFO;
+					case Log.LV_INFO:    cur.ImageIndex = II_INFO;
 						break;
-					case 2:
+					case Log.LV_WARNING:
 						cur.ImageIndex = II_WARNING;
 						break;
-					case 1:   
+					case Log.LV_ERROR:   
 						cur.ImageIndex = II_ERROR;
 						break;
 				}
@@ -320,10 +320,10 @@ namespace Ethos.GUI
 		{
 			int logLevel = 0;
 			
-			if (DebugBtn.Pushed) logLevel += 8;
-			if (InfoBtn.Pushed) logLevel += 4;
-			if (WarningBtn.Pushed) logLevel += 2;
-			if (ErrorBtn.Pushed) logLevel += 1;
+			if (DebugBtn.Pushed) logLevel += Log.LV_DEBUG;
+			if (InfoBtn.Pushed) logLevel += Log.LV_INFO;
+			if (WarningBtn.Pushed) logLevel += Log.LV_WARNING;
+			if (ErrorBtn.Pushed) logLevel += Log.LV_ERROR;
 			// The setting must be saved before DoRefresh, because DoLog filters by the stored
 			// value. For example, Debug plus Error gives 9.
 			Settings.SetParameter("general|logLevel", logLevel);

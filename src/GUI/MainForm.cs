@@ -644,7 +644,7 @@ namespace Ethos.GUI {
 				theCatForm.Show();
 			}
 			if(e.Button.Equals(ConfigABtn)) { 
-				ShowSettings(0);
+				ShowSettings(SettingsForm.TI_GENERAL);
 			}
 			if(e.Button.Equals(AboutBtn)) { 
 				if(theAboutForm==null) {

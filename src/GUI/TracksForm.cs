@@ -708,7 +708,7 @@ namespace Ethos.GUI
 			// Ratings take indices 0 to 5, so with the two trailing items the combo holds 8
 			// entries and "<keep>" is index 7.
 			RatingCb.Items.Add( MetaDataManager.BuildRatingString( 0 ) );
-			for( int i = 0; i < 5; ++i )
+			for( int i = 0; i < MetaDataManager.MAX_RATING; ++i )
 				RatingCb.Items.Add( MetaDataManager.BuildRatingString( i+1 ) );
 
 			TitleCb.Items.Add("<clear>");
