@@ -723,12 +723,12 @@ namespace Ethos
 					{
 						if (entity is Track)
 						{
-							int zcid = Ethos.GetAudioIdFromPath(((Track)entity).Path);
+							int codecId = Ethos.GetAudioIdFromPath(((Track)entity).Path);
 							// A codec ID that audioFormats does not know is shown as "Unknown"
 							// instead of throwing.
-							if (Ethos.audioFormats.ContainsKey(zcid))
+							if (Ethos.audioFormats.ContainsKey(codecId))
 							{
-								result = Ethos.audioFormats[zcid].Name;
+								result = Ethos.audioFormats[codecId].Name;
 							}
 							else result = "Unknown";
 						}
@@ -753,10 +753,10 @@ namespace Ethos
 		/// Catalog-wide totals for headers and footers. Sizes use 1024 steps, so 1 610 612 736
 		/// bytes gives 1.5 GB. An unknown ID gives "".
 		/// </summary>
-		public string GetStringFromHFMeta(long hrMeta)
+		public string GetStringFromHFMeta(long hfMeta)
 		{
 			string result = "";
-			switch(hrMeta)
+			switch(hfMeta)
 			{
 				case HF_TRACKS :        { result = (Ethos.TheCatalog.Nbtracks).ToString(); }; break;
 				case HF_ALBUMS :        { result = (Ethos.TheCatalog.NbAlbums).ToString(); }; break;
@@ -992,7 +992,7 @@ namespace Ethos
         /// Replaces every field placeholder found in the input with the entity's value. Presence is
         /// tested on the original input, while replacements are made on the running result.
         /// </summary>
-        public string TransformMetas1(string iString, Object entity)
+        public string TransformMetas(string iString, Object entity)
         // ---------------------------------
         {
 			string replaceResult = iString;
@@ -1026,7 +1026,7 @@ namespace Ethos
         }
 
         /// <summary>
-        /// Same substitution as TransformMetas1, using the catalog totals in hfTags.
+        /// Same substitution as TransformMetas, using the catalog totals in hfTags.
         /// </summary>
         public string TransformMetasHF(string iString)
         // -----------------------------------

@@ -53,7 +53,7 @@ public class TextExporter : Exporter
 			
 			//	Header
 			string banner = Settings.GetString("export|txt|albumBanner");
-			banner = Meta.TransformMetas1(banner, album);
+			banner = Meta.TransformMetas(banner, album);
 			if (banner.Length > 0 && !banner.EndsWith("\n"))
 				banner += "\n";
 			

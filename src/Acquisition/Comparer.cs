@@ -30,7 +30,7 @@ namespace Ethos.Acquisition
             IList<Diff> results = new List<Diff>();
 
             // Map cat2 keys/tracks
-            IDictionary<String, Track> cat1Dix = new Dictionary<String, Track>();
+            IDictionary<String, Track> cat2Tracks = new Dictionary<String, Track>();
             ICollection<String> matchedKeys = new HashSet<String>();
             String key;
             foreach (Album a in cat2)
@@ -38,7 +38,7 @@ namespace Ethos.Acquisition
                 foreach (Track t in a)
                 {
                     key = Ethos.Meta.GetMetaIdentifier(t, TRACK_ID_BASE);
-                    if (!cat1Dix.ContainsKey(key)) cat1Dix.Add(key, t);
+                    if (!cat2Tracks.ContainsKey(key)) cat2Tracks.Add(key, t);
                 }
             }
 
@@ -48,10 +48,10 @@ namespace Ethos.Acquisition
                 foreach (Track t in a)
                 {
                     key = Ethos.Meta.GetMetaIdentifier(t, TRACK_ID_BASE);
-                    if (cat1Dix.ContainsKey(key))
+                    if (cat2Tracks.ContainsKey(key))
                     {
                         matchedKeys.Add(key);
-                        Track t2 = cat1Dix[key];
+                        Track t2 = cat2Tracks[key];
                         if (t2 != null)
                         {
                             foreach (Diff diff in GetTrackDiff(t, t2, TRACK_ID_BASE)) results.Add(diff);
@@ -60,12 +60,12 @@ namespace Ethos.Acquisition
                     else results.Add(new Diff { objectKey = t.Path, diff = "removed" });
                 }
             }
-            foreach (KeyValuePair<String, Track> pair in cat1Dix)
+            foreach (KeyValuePair<String, Track> pair in cat2Tracks)
             {
                 if (!matchedKeys.Contains(pair.Key)) results.Add(new Diff { objectKey = pair.Value.Path, diff = "added" });
             }
-            cat1Dix.Clear();
-            cat1Dix = null;
+            cat2Tracks.Clear();
+            cat2Tracks = null;
 
             return results;
         }

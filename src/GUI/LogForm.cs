@@ -273,8 +273,8 @@ namespace Ethos.GUI
 		{	
 			// The mask is read again on every call, so a changed setting applies to the very next
 			// item.
-			int lolevel = Settings.GetInt32("general|logLevel");
-			if ((anItem.Level & lolevel) >0)
+			int logLevel = Settings.GetInt32("general|logLevel");
+			if ((anItem.Level & logLevel) >0)
 			{
 				ListViewItem cur = LogView.Items.Add(formatTime(anItem.When));
 				// Only the four single-bit levels get an icon. Any other value is added without

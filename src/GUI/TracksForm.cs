@@ -621,14 +621,14 @@ namespace Ethos.GUI
 
 			TracksView.Items.Clear();
 			ListViewItem LI;
-			foreach( Album LVI in theAlbumsForm.SelectedAlbums )
+			foreach( Album anAlbum in theAlbumsForm.SelectedAlbums )
 			{
-				foreach( Track i in LVI )
+				foreach( Track aTrack in anAlbum )
 				{
 					// The row text starts empty; RefreshItem fills every column from the track in
 					// Tag.
 					LI = new ListViewItem("");
-					LI.Tag = i;
+					LI.Tag = aTrack;
 					RefreshItem( LI );
 					TracksView.Items.Add(LI);
 				}
