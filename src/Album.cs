@@ -192,7 +192,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Album;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					albums.Add(wObj);
 				}
@@ -211,7 +211,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Artist;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					artists.Add(wObj);
 				}
@@ -230,7 +230,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Composer;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					composers.Add(wObj);
 				}
@@ -250,7 +250,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Year;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					years.Add(wObj);
 				}
@@ -269,7 +269,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Genre;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					genres.Add(wObj);
 				}

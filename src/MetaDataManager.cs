@@ -676,9 +676,9 @@ namespace Ethos
 				case ID_DURATION :
 					{
 						if (entity is Track)
-							result = Commons.Utils.FormatTime((long)((Track)entity).Duration);
+							result = Commons.Utils.FormatTime(((Track)entity).Duration);
 						if (entity is Album)
-							result = Commons.Utils.FormatTime((long)((Album)entity).TotalDuration);
+							result = Commons.Utils.FormatTime(((Album)entity).TotalDuration);
 					}; break;
 				case ID_B_SIZE :
 					{
@@ -746,7 +746,7 @@ namespace Ethos
 		public IComparable GetContentFromMeta(long ID, Object entity)
 		{
 			if (GetDataType(ID) == MetaInfo.DT_STRING) return GetStringFromMeta(ID, entity);
-			else return (IComparable)GetLongFromMeta(ID, entity);
+			else return GetLongFromMeta(ID, entity);
 		}
 
 		/// <summary>

@@ -109,8 +109,7 @@ namespace Ethos
             {
                 // A parent ID of 0 marks a track without an album. This only works while no album
                 // in the catalogue has ID 0.
-                Int64 zero = 0;
-                w.Write(zero);
+                w.Write(0L);
             }
         }
 

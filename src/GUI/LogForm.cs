@@ -261,11 +261,7 @@ namespace Ethos.GUI
 
 		private String formatTime(DateTime aTime) 
 		{
-			String result = "";
-			
-			result = aTime.ToLongTimeString();
-						
-			return result;
+			return aTime.ToLongTimeString();
 		}
 
 		#region ILogDevice Members
