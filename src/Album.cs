@@ -52,7 +52,7 @@ namespace Ethos {
 			ResetData();
 		}
 
-		public Album(string iNom, string iPath) : base(iNom, iPath) {
+		public Album(string iName, string iPath) : base(iName, iPath) {
 			ResetData();
 		}
 
@@ -418,11 +418,11 @@ namespace Ethos {
 			TotalDuration = r.ReadInt32();
 			Category = r.ReadInt32();
 			Rating = r.ReadInt32();
-			int i = r.ReadInt32();
+			int nbTracks = r.ReadInt32();
 			// The count is read before clearing so the tracks that follow in the stream can be
 			// appended directly.
 			tracks.Clear();
-			for (int n = 0; n < i; n++) {
+			for (int n = 0; n < nbTracks; n++) {
 				Track t = new Track();
 				t.LoadFromStream(version, r, ref theCatalog);
 				tracks.Add(t);

@@ -419,17 +419,17 @@ namespace Ethos
 			// the Title width to 40. Int32.Parse throws if the remainder is not a plain integer.
 			// The number is read from right after the placeholder's length, so the placeholder
 			// must start the entry.
-			String metaLabel;
+			String placeholder;
 			foreach (String s in trimConfig)
 			{
 				// Walks the shared Ethos.Meta instance rather than this one, in ascending ID
 				// order, and stops at the first placeholder found in the entry.
 				foreach (long metaID in Ethos.Meta)
 				{
-					metaLabel = Ethos.Meta.GetMeta(metaID);
-					if (s.IndexOf(metaLabel) > -1)
+					placeholder = Ethos.Meta.GetMeta(metaID);
+					if (s.IndexOf(placeholder) > -1)
 					{
-						SetTrimLength(metaID, Int32.Parse(s.Substring(metaLabel.Length)));
+						SetTrimLength(metaID, Int32.Parse(s.Substring(placeholder.Length)));
 						break;
 					}
 				}

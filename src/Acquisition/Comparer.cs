@@ -75,19 +75,19 @@ namespace Ethos.Acquisition
             IList<Diff> results = new List<Diff>();
 
             // Enumerates the metadata field ids of Ethos.Meta.
-            foreach (long l in Ethos.Meta)
+            foreach (long meta in Ethos.Meta)
             {
                 // These three field ids are never compared.
-                if (MetaDataManager.ID_ID != l && MetaDataManager.ID_KB_SIZE != l && MetaDataManager.ID_MB_SIZE != l)
+                if (MetaDataManager.ID_ID != meta && MetaDataManager.ID_KB_SIZE != meta && MetaDataManager.ID_MB_SIZE != meta)
                 {
-                    String value1 = Ethos.Meta.GetStringFromMeta(l, t1);
-                    String value2 = Ethos.Meta.GetStringFromMeta(l, t2);
+                    String value1 = Ethos.Meta.GetStringFromMeta(meta, t1);
+                    String value2 = Ethos.Meta.GetStringFromMeta(meta, t2);
 
                     if (value1 != value2)
                     {
                         Diff diff = new Diff();
                         diff.objectKey = t1.Path;
-                        diff.objectField = Ethos.Meta.GetLabel(l);
+                        diff.objectField = Ethos.Meta.GetLabel(meta);
                         // Written as "old=>new", with t1's value first.
                         diff.diff = value1 + "=>" + value2;
                         results.Add(diff);

@@ -70,7 +70,7 @@ namespace Ethos.GUI
 		System.Windows.Forms.MenuItem ReorderColumnsMI;
 		/// <summary>
 		/// Each entry is one bit that DoRefresh turns into a column. Its position must match the
-		/// Show Fields submenu, since TitleMI_Click looks the bit up by the clicked item's Index.
+		/// Show Fields submenu, since ShowFieldMI_Click looks the bit up by the clicked item's Index.
 		/// </summary>
 		static long[] menuItemsMapping =
 									new long[] 
@@ -109,7 +109,7 @@ namespace Ethos.GUI
 			foreach( long meta in menuItemsMapping )
 			{
 				System.Windows.Forms.MenuItem mi = ShowFieldsMI.MenuItems.Add( Meta.GetLabel( meta ) );
-				mi.Click += new System.EventHandler(this.TitleMI_Click);
+				mi.Click += new System.EventHandler(this.ShowFieldMI_Click);
 			}
 			System.EventHandler eh;
 
@@ -947,7 +947,7 @@ namespace Ethos.GUI
 			ColumnsPopup.Show( SortBtn, new Point( 0, SortBtn.Height ));
 		}
 
-		private void TitleMI_Click(object sender, System.EventArgs e)
+		private void ShowFieldMI_Click(object sender, System.EventArgs e)
 		{
 			bool state = !((System.Windows.Forms.MenuItem)sender).Checked;
 			((System.Windows.Forms.MenuItem)sender).Checked = state;
