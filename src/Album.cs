@@ -429,7 +429,7 @@ namespace Ethos {
 			}
 		}
 
-		public void Sorttracks() {
+		public void SortTracks() {
 			tracks.Sort(new EntityComparer());
 		}
 

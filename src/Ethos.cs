@@ -50,7 +50,7 @@ namespace Ethos
 		/// <summary>
 		/// Retrieves the number of tracks in this catalog
 		/// </summary>
-		public int Nbtracks
+		public int NbTracks
 		{
 			get 
 			{
@@ -112,7 +112,7 @@ namespace Ethos
 		/// <summary>
 		/// Retrieves the number of tracks marked for export in this catalog
 		/// </summary>
-		public int Nbtracks_Exp
+		public int NbTracks_Exp
 		{
 			get 
 			{

@@ -758,13 +758,13 @@ namespace Ethos
 			string result = "";
 			switch(hfMeta)
 			{
-				case HF_TRACKS :        { result = (Ethos.TheCatalog.Nbtracks).ToString(); }; break;
+				case HF_TRACKS :        { result = (Ethos.TheCatalog.NbTracks).ToString(); }; break;
 				case HF_ALBUMS :        { result = (Ethos.TheCatalog.NbAlbums).ToString(); }; break;
 				case HF_DURATION :      { result = Commons.Utils.FormatTime(Ethos.TheCatalog.TotalDuration); }; break;
 				case HF_MB_SIZE :       { double mbSize = Math.Round(Ethos.TheCatalog.TotalSize/(1024.0 * 1024.0),2); result = mbSize.ToString(); }; break;
 				case HF_GB_SIZE :       { double gbSize = Math.Round(Ethos.TheCatalog.TotalSize/(1024.0 * 1024.0 * 1024.0),2); result = gbSize.ToString(); }; break;
 				case HF_TB_SIZE :       { double tbSize = Math.Round(Ethos.TheCatalog.TotalSize/Math.Pow(1024.0,4),2); result = tbSize.ToString(); }; break;
-				case HF_EXP_TRACKS :    { result = (Ethos.TheCatalog.Nbtracks_Exp).ToString(); }; break;
+				case HF_EXP_TRACKS :    { result = (Ethos.TheCatalog.NbTracks_Exp).ToString(); }; break;
                 case HF_EXP_ALBUMS:     { result = (Ethos.TheCatalog.NbAlbums_Exp).ToString(); }; break;
                 case HF_EXP_DURATION:   { result = Commons.Utils.FormatTime(Ethos.TheCatalog.TotalDuration_Exp); }; break;
                 case HF_EXP_MB_SIZE:    { double mbSize = Math.Round(Ethos.TheCatalog.TotalSize_Exp / 1048576.0, 2); result = mbSize.ToString(); }; break;

@@ -507,7 +507,7 @@ namespace Ethos.GUI
 							Album exported = myAlbum;
 							// Sorting happens on the catalogue album itself, before any copy is
 							// made, so the live catalogue is reordered too.
-							exported.Sorttracks();
+							exported.SortTracks();
 							if(articleBusterChk.Checked)
 							{
 								// Article busting works on a copy so the catalogue entries keep
@@ -641,7 +641,7 @@ namespace Ethos.GUI
 				// Selecting tracks enables export only when the query returned at least one track.
 				// A copy, as the dialog refills its list on the next query
 				selectedTracks  = new ArrayList(theQueryDialog.GetSelectedEntities());
-				trackQueryLbl.Text = selectedTracks.Count + " / " + Ethos.TheCatalog.Nbtracks + " tracks selected";
+				trackQueryLbl.Text = selectedTracks.Count + " / " + Ethos.TheCatalog.NbTracks + " tracks selected";
 				exportBtn.Enabled = selectedTracks.Count > 0 ;
 				considerTracks = true;
 				

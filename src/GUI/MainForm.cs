@@ -105,7 +105,7 @@ namespace Ethos.GUI {
 			}			
 
 			this.AlbumsNfoLbl.Text=Ethos.TheCatalog.NbAlbums+" albums";
-			this.tracksNfoLbl.Text=Ethos.TheCatalog.Nbtracks+" tracks";
+			this.tracksNfoLbl.Text=Ethos.TheCatalog.NbTracks+" tracks";
 
 			SaveDDMItem.Enabled=Ethos.CurrentFile!="";
 
@@ -119,7 +119,7 @@ namespace Ethos.GUI {
 				}			
 			}			
 			if(!sender.Equals(theTracksForm) && theTracksForm!=null) {
-				if(Ethos.TheCatalog.Nbtracks>0) {
+				if(Ethos.TheCatalog.NbTracks>0) {
 					theTracksForm.DoRefresh();
 				}
 				else {

@@ -65,7 +65,7 @@ namespace Ethos.Tests
 			loaded.Cleanup();
 
 			Assert.Equal(album.Name, loaded.Cast<Album>().Single().Name);
-			Assert.Equal(1, loaded.Nbtracks);
+			Assert.Equal(1, loaded.NbTracks);
 			Assert.Equal(album.TotalDuration, loaded.TotalDuration);
 		}
 	}

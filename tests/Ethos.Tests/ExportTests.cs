@@ -85,7 +85,7 @@ namespace Ethos.Tests
 			foreach (Album album in Ethos.TheCatalog)
 				if (list.GetItemChecked(i++))
 				{
-					album.Sorttracks();
+					album.SortTracks();
 					Album exported = album;
 					if (Find<CheckBox>(form, "articleBusterChk").Checked)
 					{

@@ -70,7 +70,7 @@ namespace Ethos.Tests
 			Ethos.Meta.RetrieveConfig(type, 0xFFFF);
 
 			albums = catalog.Cast<Album>().ToList();
-			albums.ForEach(a => a.Sorttracks());
+			albums.ForEach(a => a.SortTracks());
 			ArrayList asked = new ArrayList(albums);
 			asked.Sort(new EntityComparer());
 			ArrayList askedTracks = new ArrayList();

@@ -98,7 +98,7 @@ namespace Ethos.Tests
 			Assert.Equal(new[] { "A1", "A3 again", "A4" }, TestEnv.Tracks(a).Select(t => t.Title).OrderBy(n => n));
 			Assert.Equal("Cid", AlbumOf("C").Artist);
 			Assert.Equal(TestEnv.Tracks(a).Sum(t => t.Duration), a.TotalDuration);
-			Assert.Equal(4, Ethos.TheCatalog.Nbtracks);
+			Assert.Equal(4, Ethos.TheCatalog.NbTracks);
 			Assert.True(Ethos.TheCatalog.HasBeenModified);
 		}
 
