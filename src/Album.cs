@@ -52,7 +52,7 @@ namespace Ethos {
 			ResetData();
 		}
 
-		public Album(string iNom, string iPath) : base(iNom, iPath) {
+		public Album(string iName, string iPath) : base(iName, iPath) {
 			ResetData();
 		}
 
@@ -192,7 +192,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Album;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					albums.Add(wObj);
 				}
@@ -211,7 +211,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Artist;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					artists.Add(wObj);
 				}
@@ -230,7 +230,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Composer;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					composers.Add(wObj);
 				}
@@ -250,7 +250,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Year;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					years.Add(wObj);
 				}
@@ -269,7 +269,7 @@ namespace Ethos {
 					if (wObj == null) {
 						wObj = new WeighedObject();
 						wObj.Obj = t.Genre;
-						wObj.Weight = (Int32)1;
+						wObj.Weight = 1;
 					}
 					genres.Add(wObj);
 				}
@@ -418,31 +418,31 @@ namespace Ethos {
 			TotalDuration = r.ReadInt32();
 			Category = r.ReadInt32();
 			Rating = r.ReadInt32();
-			int i = r.ReadInt32();
+			int nbTracks = r.ReadInt32();
 			// The count is read before clearing so the tracks that follow in the stream can be
 			// appended directly.
 			tracks.Clear();
-			for (int n = 0; n < i; n++) {
+			for (int n = 0; n < nbTracks; n++) {
 				Track t = new Track();
 				t.LoadFromStream(version, r, ref theCatalog);
 				tracks.Add(t);
 			}
 		}
 
-		public void Sorttracks() {
+		public void SortTracks() {
 			tracks.Sort(new EntityComparer());
 		}
 
 		public void BustArticles() {
 			// Each sort key is compared as an exact value, so only the single configured field has
 			// its articles moved.
-			if (2L == Settings.GetLong("export|meta|albumsSortBy1"))
+			if (MetaDataManager.ID_ALBUM == Settings.GetLong("export|meta|albumsSortBy1"))
 				Name = Articles.BustArticles(Name);
-			if (4L == Settings.GetLong("export|meta|albumsSortBy1"))
+			if (MetaDataManager.ID_ARTIST == Settings.GetLong("export|meta|albumsSortBy1"))
 				Artist = Articles.BustArticles(Artist);
-			if (1048576L == Settings.GetLong("export|meta|albumsSortBy1"))
+			if (MetaDataManager.ID_COMPOSER == Settings.GetLong("export|meta|albumsSortBy1"))
 				Composer = Articles.BustArticles(Composer);
-			if (64L == Settings.GetLong("export|meta|albumsSortBy1"))
+			if (MetaDataManager.ID_COMMENT == Settings.GetLong("export|meta|albumsSortBy1"))
 				Comment = Articles.BustArticles(Comment);
 		}
 

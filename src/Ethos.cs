@@ -50,7 +50,7 @@ namespace Ethos
 		/// <summary>
 		/// Retrieves the number of tracks in this catalog
 		/// </summary>
-		public int Nbtracks
+		public int NbTracks
 		{
 			get 
 			{
@@ -112,7 +112,7 @@ namespace Ethos
 		/// <summary>
 		/// Retrieves the number of tracks marked for export in this catalog
 		/// </summary>
-		public int Nbtracks_Exp
+		public int NbTracks_Exp
 		{
 			get 
 			{
@@ -450,7 +450,7 @@ namespace Ethos
 				// each folder's LoadFromStream so it can adapt how it reads.
 				if (fileVersion != Ethos.EthFileVersion)
                 {
-                    LogDelegator.GetLogDelegate()(4, "Reading collection file from an older version : " + fileVersion);
+                    LogDelegator.GetLogDelegate()(Log.LV_INFO, "Reading collection file from an older version : " + fileVersion);
                 }
 				Name = r.ReadString();
 				CatLabel = r.ReadString();
@@ -669,7 +669,7 @@ namespace Ethos
 	}
 
 	/// <summary>
-	/// Export type codes, one bit each; ExportModes and ExportTypes are other names for them
+	/// Export type codes, one bit each
 	/// </summary>
 	public static class ExportManager
 	{
@@ -679,18 +679,6 @@ namespace Ethos
 		public const int TYPE_PHP = 8;
 		public const int TYPE_XML = 16;
 		public const int TYPE_CSV = 32;
-	}
-
-	public static class ExportModes
-	{
-		public const int TEXT = ExportManager.TYPE_TEXT, HMTLMONO = ExportManager.TYPE_HTMLMONO, HTMLMULTI = ExportManager.TYPE_HTMLMULTI;
-		public const int SQLPHP = ExportManager.TYPE_PHP, XML = ExportManager.TYPE_XML, CSV = ExportManager.TYPE_CSV;
-	}
-
-	public static class ExportTypes
-	{
-		public const int txt = ExportManager.TYPE_TEXT, htmlMono = ExportManager.TYPE_HTMLMONO, htmlMulti = ExportManager.TYPE_HTMLMULTI;
-		public const int php = ExportManager.TYPE_PHP, xml = ExportManager.TYPE_XML, csv = ExportManager.TYPE_CSV;
 	}
 
 	public enum PHPSQLMode { Replace = 0, Append = 1 }
@@ -764,7 +752,7 @@ namespace Ethos
 
 			Meta = new MetaDataManager();
 			CSS = new CSSManager();
-			CSS.RetrieveConfig(ExportModes.HMTLMONO);
+			CSS.RetrieveConfig(ExportManager.TYPE_HTMLMONO);
 			Articles = new Article(Settings.GetStringsList("scan|articles"));
 
 			audioFormats.Clear();
@@ -1007,18 +995,18 @@ namespace Ethos
 			Settings.CheckParameter("scan|articles", new List<string>(new string[] { "The", "A", "An", "Le", "La", "Les" }));
 
 			// export, common: type is 1 txt, 2 htmlMono, 4 htmlMulti, 8 php, 16 xml, 32 csv
-			Settings.CheckParameter("export|type", "1");
+			Settings.CheckParameter("export|type", ExportManager.TYPE_TEXT.ToString());
 			Settings.CheckParameter("export|exportTracks", "True");
 			Settings.CheckParameter("export|innerData", "0");
 			Settings.CheckParameter("export|albumPicsPriority", "0");
 
 			// export|meta: sort keys are ID_* values offered by ExportForm (-1 = none); attributes OR the ids of the default field lists below
-			Settings.CheckParameter("export|meta|albumsSortBy1", "4");
-			Settings.CheckParameter("export|meta|albumsSortBy2", "2");
+			Settings.CheckParameter("export|meta|albumsSortBy1", MetaDataManager.ID_ARTIST.ToString());
+			Settings.CheckParameter("export|meta|albumsSortBy2", MetaDataManager.ID_ALBUM.ToString());
 			Settings.CheckParameter("export|meta|albumsInverse1", "False");
 			Settings.CheckParameter("export|meta|albumsInverse2", "False");
-			Settings.CheckParameter("export|meta|tracksSortBy1", "2097152");
-			Settings.CheckParameter("export|meta|tracksSortBy2", "4096");
+			Settings.CheckParameter("export|meta|tracksSortBy1", MetaDataManager.ID_DISC.ToString());
+			Settings.CheckParameter("export|meta|tracksSortBy2", MetaDataManager.ID_TRACK.ToString());
 			Settings.CheckParameter("export|meta|tracksInverse1", "False");
 			Settings.CheckParameter("export|meta|tracksInverse2", "False");
 			Settings.CheckParameter("export|meta|tracksNumLeadingZeroes", "True");

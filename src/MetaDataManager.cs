@@ -419,17 +419,17 @@ namespace Ethos
 			// the Title width to 40. Int32.Parse throws if the remainder is not a plain integer.
 			// The number is read from right after the placeholder's length, so the placeholder
 			// must start the entry.
-			String metaLabel;
+			String placeholder;
 			foreach (String s in trimConfig)
 			{
 				// Walks the shared Ethos.Meta instance rather than this one, in ascending ID
 				// order, and stops at the first placeholder found in the entry.
 				foreach (long metaID in Ethos.Meta)
 				{
-					metaLabel = Ethos.Meta.GetMeta(metaID);
-					if (s.IndexOf(metaLabel) > -1)
+					placeholder = Ethos.Meta.GetMeta(metaID);
+					if (s.IndexOf(placeholder) > -1)
 					{
-						SetTrimLength(metaID, Int32.Parse(s.Substring(metaLabel.Length)));
+						SetTrimLength(metaID, Int32.Parse(s.Substring(placeholder.Length)));
 						break;
 					}
 				}
@@ -676,9 +676,9 @@ namespace Ethos
 				case ID_DURATION :
 					{
 						if (entity is Track)
-							result = Commons.Utils.FormatTime((long)((Track)entity).Duration);
+							result = Commons.Utils.FormatTime(((Track)entity).Duration);
 						if (entity is Album)
-							result = Commons.Utils.FormatTime((long)((Album)entity).TotalDuration);
+							result = Commons.Utils.FormatTime(((Album)entity).TotalDuration);
 					}; break;
 				case ID_B_SIZE :
 					{
@@ -723,12 +723,12 @@ namespace Ethos
 					{
 						if (entity is Track)
 						{
-							int zcid = Ethos.GetAudioIdFromPath(((Track)entity).Path);
+							int codecId = Ethos.GetAudioIdFromPath(((Track)entity).Path);
 							// A codec ID that audioFormats does not know is shown as "Unknown"
 							// instead of throwing.
-							if (Ethos.audioFormats.ContainsKey(zcid))
+							if (Ethos.audioFormats.ContainsKey(codecId))
 							{
-								result = Ethos.audioFormats[zcid].Name;
+								result = Ethos.audioFormats[codecId].Name;
 							}
 							else result = "Unknown";
 						}
@@ -746,25 +746,25 @@ namespace Ethos
 		public IComparable GetContentFromMeta(long ID, Object entity)
 		{
 			if (GetDataType(ID) == MetaInfo.DT_STRING) return GetStringFromMeta(ID, entity);
-			else return (IComparable)GetLongFromMeta(ID, entity);
+			else return GetLongFromMeta(ID, entity);
 		}
 
 		/// <summary>
 		/// Catalog-wide totals for headers and footers. Sizes use 1024 steps, so 1 610 612 736
 		/// bytes gives 1.5 GB. An unknown ID gives "".
 		/// </summary>
-		public string GetStringFromHFMeta(long hrMeta)
+		public string GetStringFromHFMeta(long hfMeta)
 		{
 			string result = "";
-			switch(hrMeta)
+			switch(hfMeta)
 			{
-				case HF_TRACKS :        { result = (Ethos.TheCatalog.Nbtracks).ToString(); }; break;
+				case HF_TRACKS :        { result = (Ethos.TheCatalog.NbTracks).ToString(); }; break;
 				case HF_ALBUMS :        { result = (Ethos.TheCatalog.NbAlbums).ToString(); }; break;
 				case HF_DURATION :      { result = Commons.Utils.FormatTime(Ethos.TheCatalog.TotalDuration); }; break;
 				case HF_MB_SIZE :       { double mbSize = Math.Round(Ethos.TheCatalog.TotalSize/(1024.0 * 1024.0),2); result = mbSize.ToString(); }; break;
 				case HF_GB_SIZE :       { double gbSize = Math.Round(Ethos.TheCatalog.TotalSize/(1024.0 * 1024.0 * 1024.0),2); result = gbSize.ToString(); }; break;
 				case HF_TB_SIZE :       { double tbSize = Math.Round(Ethos.TheCatalog.TotalSize/Math.Pow(1024.0,4),2); result = tbSize.ToString(); }; break;
-				case HF_EXP_TRACKS :    { result = (Ethos.TheCatalog.Nbtracks_Exp).ToString(); }; break;
+				case HF_EXP_TRACKS :    { result = (Ethos.TheCatalog.NbTracks_Exp).ToString(); }; break;
                 case HF_EXP_ALBUMS:     { result = (Ethos.TheCatalog.NbAlbums_Exp).ToString(); }; break;
                 case HF_EXP_DURATION:   { result = Commons.Utils.FormatTime(Ethos.TheCatalog.TotalDuration_Exp); }; break;
                 case HF_EXP_MB_SIZE:    { double mbSize = Math.Round(Ethos.TheCatalog.TotalSize_Exp / 1048576.0, 2); result = mbSize.ToString(); }; break;
@@ -992,7 +992,7 @@ namespace Ethos
         /// Replaces every field placeholder found in the input with the entity's value. Presence is
         /// tested on the original input, while replacements are made on the running result.
         /// </summary>
-        public string TransformMetas1(string iString, Object entity)
+        public string TransformMetas(string iString, Object entity)
         // ---------------------------------
         {
 			string replaceResult = iString;
@@ -1026,7 +1026,7 @@ namespace Ethos
         }
 
         /// <summary>
-        /// Same substitution as TransformMetas1, using the catalog totals in hfTags.
+        /// Same substitution as TransformMetas, using the catalog totals in hfTags.
         /// </summary>
         public string TransformMetasHF(string iString)
         // -----------------------------------

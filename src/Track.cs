@@ -109,8 +109,7 @@ namespace Ethos
             {
                 // A parent ID of 0 marks a track without an album. This only works while no album
                 // in the catalogue has ID 0.
-                Int64 zero = 0;
-                w.Write(zero);
+                w.Write(0L);
             }
         }
 
@@ -297,12 +296,12 @@ namespace Ethos
         {
             int rc;
 
-            // Data type 1 is compared numerically, so "10" sorts after "9". Everything else is an
+            // DT_NUMERIC fields are compared numerically, so "10" sorts after "9". Everything else is an
             // ordinal-culture string comparison. The default meta of 0 uses whatever field meta 0
             // maps to.
             switch (Meta.GetDataType(meta))
             {
-                case 1:
+                case MetaInfo.DT_NUMERIC:
                     rc = decimal.Compare((decimal) Meta.GetLongFromMeta(meta, ((ListViewItem) x).Tag),
                                          (decimal) Meta.GetLongFromMeta(meta, ((ListViewItem) y).Tag));
                     break;

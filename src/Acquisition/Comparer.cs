@@ -11,7 +11,7 @@ namespace Ethos.Acquisition
         /// <summary>
         /// Metadata fields that, together, form a track's matching key.
         /// </summary>
-        public static long[] TRACK_ID_BASE = new long[] { 512L, 32768L };
+        public static long[] TRACK_ID_BASE = new long[] { MetaDataManager.ID_B_SIZE, MetaDataManager.ID_FILENAME };
         
         public class Diff
         {
@@ -30,7 +30,7 @@ namespace Ethos.Acquisition
             IList<Diff> results = new List<Diff>();
 
             // Map cat2 keys/tracks
-            IDictionary<String, Track> cat1Dix = new Dictionary<String, Track>();
+            IDictionary<String, Track> cat2Tracks = new Dictionary<String, Track>();
             ICollection<String> matchedKeys = new HashSet<String>();
             String key;
             foreach (Album a in cat2)
@@ -38,7 +38,7 @@ namespace Ethos.Acquisition
                 foreach (Track t in a)
                 {
                     key = Ethos.Meta.GetMetaIdentifier(t, TRACK_ID_BASE);
-                    if (!cat1Dix.ContainsKey(key)) cat1Dix.Add(key, t);
+                    if (!cat2Tracks.ContainsKey(key)) cat2Tracks.Add(key, t);
                 }
             }
 
@@ -48,10 +48,10 @@ namespace Ethos.Acquisition
                 foreach (Track t in a)
                 {
                     key = Ethos.Meta.GetMetaIdentifier(t, TRACK_ID_BASE);
-                    if (cat1Dix.ContainsKey(key))
+                    if (cat2Tracks.ContainsKey(key))
                     {
                         matchedKeys.Add(key);
-                        Track t2 = cat1Dix[key];
+                        Track t2 = cat2Tracks[key];
                         if (t2 != null)
                         {
                             foreach (Diff diff in GetTrackDiff(t, t2, TRACK_ID_BASE)) results.Add(diff);
@@ -60,12 +60,12 @@ namespace Ethos.Acquisition
                     else results.Add(new Diff { objectKey = t.Path, diff = "removed" });
                 }
             }
-            foreach (KeyValuePair<String, Track> pair in cat1Dix)
+            foreach (KeyValuePair<String, Track> pair in cat2Tracks)
             {
                 if (!matchedKeys.Contains(pair.Key)) results.Add(new Diff { objectKey = pair.Value.Path, diff = "added" });
             }
-            cat1Dix.Clear();
-            cat1Dix = null;
+            cat2Tracks.Clear();
+            cat2Tracks = null;
 
             return results;
         }
@@ -75,19 +75,19 @@ namespace Ethos.Acquisition
             IList<Diff> results = new List<Diff>();
 
             // Enumerates the metadata field ids of Ethos.Meta.
-            foreach (long l in Ethos.Meta)
+            foreach (long meta in Ethos.Meta)
             {
                 // These three field ids are never compared.
-                if (131072L != l && 1024L != l && 2048L != l)
+                if (MetaDataManager.ID_ID != meta && MetaDataManager.ID_KB_SIZE != meta && MetaDataManager.ID_MB_SIZE != meta)
                 {
-                    String value1 = Ethos.Meta.GetStringFromMeta(l, t1);
-                    String value2 = Ethos.Meta.GetStringFromMeta(l, t2);
+                    String value1 = Ethos.Meta.GetStringFromMeta(meta, t1);
+                    String value2 = Ethos.Meta.GetStringFromMeta(meta, t2);
 
                     if (value1 != value2)
                     {
                         Diff diff = new Diff();
                         diff.objectKey = t1.Path;
-                        diff.objectField = Ethos.Meta.GetLabel(l);
+                        diff.objectField = Ethos.Meta.GetLabel(meta);
                         // Written as "old=>new", with t1's value first.
                         diff.diff = value1 + "=>" + value2;
                         results.Add(diff);
