@@ -80,7 +80,7 @@ namespace Ethos.Config
 
         public override bool SaveToStream(BinaryWriter w)
         {
-            w.Write("6");
+            w.Write(EntryFactory.CSSENTRY_BORDER_SIG_KEY);
             Val.SaveToStream(w);
             DefaultVal.SaveToStream(w);
             return true;

@@ -6,8 +6,8 @@ using ATL;
 namespace Ethos.Config
 {
     /// <summary>
-    /// Maps values and stored signature strings to Entry types. The signature constants must match
-    /// the literals each entry writes in SaveToStream.
+    /// Maps values and stored signature strings to Entry types. Each entry writes its signature
+    /// constant first in SaveToStream; the values are stored in settings files and must not change.
     /// </summary>
     public class EntryFactory
     {

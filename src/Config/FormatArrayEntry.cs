@@ -122,7 +122,7 @@ namespace Ethos.Config
 
         public override bool SaveToStream(BinaryWriter w)
         {
-            w.Write("4");
+            w.Write(EntryFactory.FORMATARRAYENTRY_SIG_KEY);
 
             w.Write(Val.Count);
             for (int i = 0; i < Val.Count; i++) Val[i].SaveToStream(w);

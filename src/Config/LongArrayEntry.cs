@@ -84,7 +84,7 @@ namespace Ethos.Config {
 		public override bool SaveToStream(BinaryWriter w) {
 			// Type tag written before the payload; the reader is expected to consume it before
 			// calling LoadFromStream.
-			w.Write("5");
+			w.Write(EntryFactory.LONGARRAYENTRY_SIG_KEY);
 			w.Write(Val.Count);
 			for (int i = 0; i < Val.Count; i++)
 				w.Write(Val[i]);

@@ -80,7 +80,7 @@ namespace Ethos.Config {
 
 		public override bool SaveToStream(BinaryWriter w) {
 			// Type tag written ahead of the payload; LoadFromStream does not read it back itself.
-			w.Write("2");
+			w.Write(EntryFactory.STRINGARRAYENTRY_SIG_KEY);
 			w.Write(Val.Count);
 			for (int i = 0; i < Val.Count; i++)
 				w.Write(Val[i]);

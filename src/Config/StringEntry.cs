@@ -42,7 +42,7 @@ namespace Ethos.Config {
 		public override bool SaveToStream(BinaryWriter w) {
 			// Type tag precedes the payload; BinaryWriter throws on null strings, so Val and
 			// DefaultVal must be non-null when saving.
-			w.Write("1");
+			w.Write(EntryFactory.STRINGENTRY_SIG_KEY);
 			w.Write(Val);
 			w.Write(DefaultVal);
 			return true;
