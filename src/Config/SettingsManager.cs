@@ -124,8 +124,7 @@ namespace Ethos.Config
                     w.Write(entryIt.Current.Key);
                     // Each entry writes its own signature string before its data, so order
                     // matters: key, then signature, then payload.
-                    if (entryIt.Current.Value is SettingsManager) ((SettingsManager)entryIt.Current.Value).SaveToStream(w);
-                    else entryIt.Current.Value.SaveToStream(w);
+                    entryIt.Current.Value.SaveToStream(w);
                 }
             }
             catch
@@ -184,9 +183,9 @@ namespace Ethos.Config
                     recKey = r.ReadString();
                     if (SettingsManager_SIG_KEY == recKey)
                     {
-                        Entry newEntry = new SettingsManager();
+                        SettingsManager newEntry = new SettingsManager();
                         entries[subKey] = newEntry;
-                        result = result && ((SettingsManager)newEntry).LoadFromStream("", r, false); // Recursive call with the right reader's position
+                        result = result && newEntry.LoadFromStream("", r, false); // Recursive call with the right reader's position
                     }
                     else
                     {
