@@ -1525,22 +1525,22 @@ namespace Ethos.GUI
 			refreshing = true;
 
 			// -------- Select the current displayed section -------- //
-			GeneralRB.Checked=(0==currentSection);
+			GeneralRB.Checked=(TI_GENERAL==currentSection);
 			ExportRB.Checked=(TI_EXPORT==currentSection);
 			AcqRB.Checked=(TI_ACQUISITION==currentSection);
 
-			GeneralPanel.Visible=(0==currentSection);
+			GeneralPanel.Visible=(TI_GENERAL==currentSection);
 			ExportPanel.Visible=(TI_EXPORT==currentSection);
 			AcqPanel.Visible=(TI_ACQUISITION==currentSection);
 
-			if (0==currentSection && sectionVisited[TI_GENERAL] == false) {
+			if (TI_GENERAL==currentSection && sectionVisited[TI_GENERAL] == false) {
 				// Categories colors
 				CatColorCb.SelectedIndex = Settings.GetInt32( "layout|catColorMethod" );
 				sectionVisited[TI_GENERAL]=true;
 				RecentUd.Value=(decimal)Settings.GetLong("general|numberRecentFiles");
 			}
 
-			if (1==currentSection && sectionVisited[TI_ACQUISITION] == false) {
+			if (TI_ACQUISITION==currentSection && sectionVisited[TI_ACQUISITION] == false) {
 				// Scan
 				albumCreationCb.SelectedIndex=Settings.GetInt32("scan|albumCreation");
 				playlistScanCb.SelectedIndex=Settings.GetInt32("scan|playlist");
