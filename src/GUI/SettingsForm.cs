@@ -422,7 +422,7 @@ namespace Ethos.GUI
 			this.ExportRB.TabIndex = 22;
 			this.ExportRB.Text = "Export  ";
 			this.ExportRB.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.ExportRB.CheckedChanged += new System.EventHandler(this.GeneralRB_CheckedChanged);
+			this.ExportRB.CheckedChanged += new System.EventHandler(this.SectionRB_CheckedChanged);
 			// 
 			// AcqRB
 			// 
@@ -435,7 +435,7 @@ namespace Ethos.GUI
 			this.AcqRB.TabIndex = 21;
 			this.AcqRB.Text = "Scan  ";
 			this.AcqRB.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.AcqRB.CheckedChanged += new System.EventHandler(this.GeneralRB_CheckedChanged);
+			this.AcqRB.CheckedChanged += new System.EventHandler(this.SectionRB_CheckedChanged);
 			// 
 			// GeneralRB
 			// 
@@ -450,7 +450,7 @@ namespace Ethos.GUI
 			this.GeneralRB.TabStop = true;
 			this.GeneralRB.Text = "General  ";
 			this.GeneralRB.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.GeneralRB.CheckedChanged += new System.EventHandler(this.GeneralRB_CheckedChanged);
+			this.GeneralRB.CheckedChanged += new System.EventHandler(this.SectionRB_CheckedChanged);
 			// 
 			// GeneralPanel
 			// 
@@ -1128,7 +1128,7 @@ namespace Ethos.GUI
 			this.DelArticleBtn.Size = new System.Drawing.Size(96, 24);
 			this.DelArticleBtn.TabIndex = 46;
 			this.DelArticleBtn.Text = "Remove";
-			this.DelArticleBtn.Click += new System.EventHandler(this.button1_Click);
+			this.DelArticleBtn.Click += new System.EventHandler(this.DelArticleBtn_Click);
 			// 
 			// AddArticleBtn
 			// 
@@ -1259,7 +1259,7 @@ namespace Ethos.GUI
 			this.AddAudioFmtBtn.Size = new System.Drawing.Size(96, 23);
 			this.AddAudioFmtBtn.TabIndex = 27;
 			this.AddAudioFmtBtn.Text = "Add New...";
-			this.AddAudioFmtBtn.Click += new System.EventHandler(this.AdFmtBtn_Click);
+			this.AddAudioFmtBtn.Click += new System.EventHandler(this.AddFmtBtn_Click);
 			// 
 			// ToggleAudioFmtBtn
 			// 
@@ -1390,7 +1390,7 @@ namespace Ethos.GUI
 			this.AddArchiveFmtBtn.Size = new System.Drawing.Size(96, 23);
 			this.AddArchiveFmtBtn.TabIndex = 40;
 			this.AddArchiveFmtBtn.Text = "Add New...";
-			this.AddArchiveFmtBtn.Click += new System.EventHandler(this.AdFmtBtn_Click);
+			this.AddArchiveFmtBtn.Click += new System.EventHandler(this.AddFmtBtn_Click);
 			// 
 			// ToggleArchiveFormatBtn
 			// 
@@ -1839,7 +1839,7 @@ namespace Ethos.GUI
 		/// Shared by the three section buttons. Only the button becoming checked acts, so the one
 		/// being unchecked does not trigger a second refresh.
 		/// </summary>
-		private void GeneralRB_CheckedChanged(object sender, System.EventArgs e)
+		private void SectionRB_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (!refreshing)
 			{			
@@ -1896,7 +1896,7 @@ namespace Ethos.GUI
 			}
 		}
 
-		private void AdFmtBtn_Click(object sender, System.EventArgs e)
+		private void AddFmtBtn_Click(object sender, System.EventArgs e)
 		{
 			ListView localList=null;
 
@@ -1920,7 +1920,7 @@ namespace Ethos.GUI
 			}
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void DelArticleBtn_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
 			while (i<ArticleList.Items.Count)
