@@ -1537,7 +1537,7 @@ namespace Ethos.GUI
 				// Categories colors
 				CatColorCb.SelectedIndex = Settings.GetInt32( "layout|catColorMethod" );
 				sectionVisited[TI_GENERAL]=true;
-				RecentUd.Value=(decimal)Settings.GetLong("general|numberRecentFiles");
+				RecentUd.Value=Settings.GetLong("general|numberRecentFiles");
 			}
 
 			if (TI_ACQUISITION==currentSection && sectionVisited[TI_ACQUISITION] == false) {
@@ -1740,7 +1740,7 @@ namespace Ethos.GUI
 				// s still holds the picture patterns from above, so it is emptied before it is
 				// reused for tagging IDs.
 				s.Clear();
-				foreach( ListViewItem item in TaggingsList.Items ) s.Add((string)item.Tag.ToString());
+				foreach( ListViewItem item in TaggingsList.Items ) s.Add(item.Tag.ToString());
 				Settings.SetParameter("scan|taggingPriorities", s);
 				
 				MetaReaderFactory.GetInstance().CrossReading=TaggingsRB2.Checked;
@@ -1955,7 +1955,7 @@ namespace Ethos.GUI
 			{
 				// trimUd only accepts 1 to 256, so a stored length outside that range makes this
 				// assignment throw.
-				trimUd.Value=(decimal)Int32.Parse(trimView.SelectedItems[0].SubItems[1].Text);
+				trimUd.Value=Int32.Parse(trimView.SelectedItems[0].SubItems[1].Text);
 			}
 		}
 
