@@ -1589,10 +1589,8 @@ namespace Ethos.GUI
 				// List : audio format
 				AudioFmtView.BeginUpdate();
 				AudioFmtView.Items.Clear();
-				Format audioFormat;
-				foreach (Format f in Ethos.audioFormats.Values)
+				foreach (Format audioFormat in Ethos.audioFormats.Values)
 				{
-					audioFormat=f;
 					ListViewItem item=AudioFmtView.Items.Add(audioFormat.Name);
 					item.SubItems.Add(audioFormat.GetExtensionList());
 					if (audioFormat.Readable==false) item.SubItems.Add(LABEL_NO);
@@ -1609,7 +1607,7 @@ namespace Ethos.GUI
 				ArchiveFmtView.Items.Clear();
 				for (int i=0;i<Ethos.archiveFormats.Count;i++)
 				{
-					audioFormat=Ethos.archiveFormats[i];
+					Format audioFormat=Ethos.archiveFormats[i];
 					ListViewItem item=ArchiveFmtView.Items.Add(audioFormat.Name);
 					item.SubItems.Add(audioFormat.GetExtensionList());
 					if (audioFormat.Readable==false) item.SubItems.Add(LABEL_NO);
