@@ -422,7 +422,7 @@ namespace Ethos.GUI
 			this.ExportRB.TabIndex = 22;
 			this.ExportRB.Text = "Export  ";
 			this.ExportRB.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.ExportRB.CheckedChanged += new System.EventHandler(this.GeneralRB_CheckedChanged);
+			this.ExportRB.CheckedChanged += new System.EventHandler(this.SectionRB_CheckedChanged);
 			// 
 			// AcqRB
 			// 
@@ -435,7 +435,7 @@ namespace Ethos.GUI
 			this.AcqRB.TabIndex = 21;
 			this.AcqRB.Text = "Scan  ";
 			this.AcqRB.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.AcqRB.CheckedChanged += new System.EventHandler(this.GeneralRB_CheckedChanged);
+			this.AcqRB.CheckedChanged += new System.EventHandler(this.SectionRB_CheckedChanged);
 			// 
 			// GeneralRB
 			// 
@@ -450,7 +450,7 @@ namespace Ethos.GUI
 			this.GeneralRB.TabStop = true;
 			this.GeneralRB.Text = "General  ";
 			this.GeneralRB.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.GeneralRB.CheckedChanged += new System.EventHandler(this.GeneralRB_CheckedChanged);
+			this.GeneralRB.CheckedChanged += new System.EventHandler(this.SectionRB_CheckedChanged);
 			// 
 			// GeneralPanel
 			// 
@@ -1128,7 +1128,7 @@ namespace Ethos.GUI
 			this.DelArticleBtn.Size = new System.Drawing.Size(96, 24);
 			this.DelArticleBtn.TabIndex = 46;
 			this.DelArticleBtn.Text = "Remove";
-			this.DelArticleBtn.Click += new System.EventHandler(this.button1_Click);
+			this.DelArticleBtn.Click += new System.EventHandler(this.DelArticleBtn_Click);
 			// 
 			// AddArticleBtn
 			// 
@@ -1259,7 +1259,7 @@ namespace Ethos.GUI
 			this.AddAudioFmtBtn.Size = new System.Drawing.Size(96, 23);
 			this.AddAudioFmtBtn.TabIndex = 27;
 			this.AddAudioFmtBtn.Text = "Add New...";
-			this.AddAudioFmtBtn.Click += new System.EventHandler(this.AdFmtBtn_Click);
+			this.AddAudioFmtBtn.Click += new System.EventHandler(this.AddFmtBtn_Click);
 			// 
 			// ToggleAudioFmtBtn
 			// 
@@ -1390,7 +1390,7 @@ namespace Ethos.GUI
 			this.AddArchiveFmtBtn.Size = new System.Drawing.Size(96, 23);
 			this.AddArchiveFmtBtn.TabIndex = 40;
 			this.AddArchiveFmtBtn.Text = "Add New...";
-			this.AddArchiveFmtBtn.Click += new System.EventHandler(this.AdFmtBtn_Click);
+			this.AddArchiveFmtBtn.Click += new System.EventHandler(this.AddFmtBtn_Click);
 			// 
 			// ToggleArchiveFormatBtn
 			// 
@@ -1525,22 +1525,22 @@ namespace Ethos.GUI
 			refreshing = true;
 
 			// -------- Select the current displayed section -------- //
-			GeneralRB.Checked=(0==currentSection);
+			GeneralRB.Checked=(TI_GENERAL==currentSection);
 			ExportRB.Checked=(TI_EXPORT==currentSection);
 			AcqRB.Checked=(TI_ACQUISITION==currentSection);
 
-			GeneralPanel.Visible=(0==currentSection);
+			GeneralPanel.Visible=(TI_GENERAL==currentSection);
 			ExportPanel.Visible=(TI_EXPORT==currentSection);
 			AcqPanel.Visible=(TI_ACQUISITION==currentSection);
 
-			if (0==currentSection && sectionVisited[TI_GENERAL] == false) {
+			if (TI_GENERAL==currentSection && sectionVisited[TI_GENERAL] == false) {
 				// Categories colors
 				CatColorCb.SelectedIndex = Settings.GetInt32( "layout|catColorMethod" );
 				sectionVisited[TI_GENERAL]=true;
-				RecentUd.Value=(decimal)Settings.GetLong("general|numberRecentFiles");
+				RecentUd.Value=Settings.GetLong("general|numberRecentFiles");
 			}
 
-			if (1==currentSection && sectionVisited[TI_ACQUISITION] == false) {
+			if (TI_ACQUISITION==currentSection && sectionVisited[TI_ACQUISITION] == false) {
 				// Scan
 				albumCreationCb.SelectedIndex=Settings.GetInt32("scan|albumCreation");
 				playlistScanCb.SelectedIndex=Settings.GetInt32("scan|playlist");
@@ -1589,10 +1589,8 @@ namespace Ethos.GUI
 				// List : audio format
 				AudioFmtView.BeginUpdate();
 				AudioFmtView.Items.Clear();
-				Format audioFormat;
-				foreach (Format f in Ethos.audioFormats.Values)
+				foreach (Format audioFormat in Ethos.audioFormats.Values)
 				{
-					audioFormat=f;
 					ListViewItem item=AudioFmtView.Items.Add(audioFormat.Name);
 					item.SubItems.Add(audioFormat.GetExtensionList());
 					if (audioFormat.Readable==false) item.SubItems.Add(LABEL_NO);
@@ -1609,7 +1607,7 @@ namespace Ethos.GUI
 				ArchiveFmtView.Items.Clear();
 				for (int i=0;i<Ethos.archiveFormats.Count;i++)
 				{
-					audioFormat=Ethos.archiveFormats[i];
+					Format audioFormat=Ethos.archiveFormats[i];
 					ListViewItem item=ArchiveFmtView.Items.Add(audioFormat.Name);
 					item.SubItems.Add(audioFormat.GetExtensionList());
 					if (audioFormat.Readable==false) item.SubItems.Add(LABEL_NO);
@@ -1740,7 +1738,7 @@ namespace Ethos.GUI
 				// s still holds the picture patterns from above, so it is emptied before it is
 				// reused for tagging IDs.
 				s.Clear();
-				foreach( ListViewItem item in TaggingsList.Items ) s.Add((string)item.Tag.ToString());
+				foreach( ListViewItem item in TaggingsList.Items ) s.Add(item.Tag.ToString());
 				Settings.SetParameter("scan|taggingPriorities", s);
 				
 				MetaReaderFactory.GetInstance().CrossReading=TaggingsRB2.Checked;
@@ -1839,7 +1837,7 @@ namespace Ethos.GUI
 		/// Shared by the three section buttons. Only the button becoming checked acts, so the one
 		/// being unchecked does not trigger a second refresh.
 		/// </summary>
-		private void GeneralRB_CheckedChanged(object sender, System.EventArgs e)
+		private void SectionRB_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (!refreshing)
 			{			
@@ -1896,7 +1894,7 @@ namespace Ethos.GUI
 			}
 		}
 
-		private void AdFmtBtn_Click(object sender, System.EventArgs e)
+		private void AddFmtBtn_Click(object sender, System.EventArgs e)
 		{
 			ListView localList=null;
 
@@ -1920,7 +1918,7 @@ namespace Ethos.GUI
 			}
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void DelArticleBtn_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
 			while (i<ArticleList.Items.Count)
@@ -1955,7 +1953,7 @@ namespace Ethos.GUI
 			{
 				// trimUd only accepts 1 to 256, so a stored length outside that range makes this
 				// assignment throw.
-				trimUd.Value=(decimal)Int32.Parse(trimView.SelectedItems[0].SubItems[1].Text);
+				trimUd.Value=Int32.Parse(trimView.SelectedItems[0].SubItems[1].Text);
 			}
 		}
 
