@@ -20,7 +20,7 @@ namespace Ethos.GUI {
     public void Show() {
       fromConfig(EV_ALL);
       leftMenu.currentItem = albumsMenuIndex;
-      leftMenu_OnItemClicked(1);
+      leftMenu_OnItemClicked(EV_ALBUMS);
       // This is cleared only after the controls have been filled and the first menu item clicked,
       // so changes made while loading do not count as user edits.
       modif = false;
@@ -69,7 +69,7 @@ namespace Ethos.GUI {
       }
 
       // format-independant options
-      if ((1 & idSection) > 0) {
+      if ((EV_ALBUMS & idSection) > 0) {
         exportBtn.Enabled = false;
         albumList.BeginUpdate();
         albumList.Items.Clear();
@@ -116,7 +116,7 @@ namespace Ethos.GUI {
       exportTracksChk.Checked = Ethos.Settings.GetBool("export|exportTracks");
       trackFieldsBox.Enabled = exportTracksChk.Checked;
       trackSortByBox.Enabled = exportTracksChk.Checked;
-      if ((2 & idSection) > 0) {
+      if ((EV_TRACKS & idSection) > 0) {
         trackFieldsCb.Items.Clear();
         trackSortBy1Cb.Items.Clear();
         trackSortBy2Cb.Items.Clear();
@@ -147,7 +147,7 @@ namespace Ethos.GUI {
       }
 
       // General
-      if ((4 & idSection) > 0) {
+      if ((EV_HF & idSection) > 0) {
         HeaderEdit.Clear();
         // Lines are joined with '\n', with none after the last one, so an empty header or footer
         // leaves the box empty.
@@ -163,7 +163,7 @@ namespace Ethos.GUI {
       }
 
       // Format-dependant options
-      if ((8 & idSection) > 0) {
+      if ((EV_FORMAT & idSection) > 0) {
         // Maps the export flag to its position in formatCb: 1→0, 2→1, 4→2, 8→3, 16→4, 32→5. The
         // layout menu items are shown only for the two HTML formats and PHP, and only those
         // formats load their CSS settings.
@@ -250,7 +250,7 @@ namespace Ethos.GUI {
       }
 
       if ((EV_LAYOUT & idSection) > 0) {
-        if ((16 & idSection) > 0) {
+        if ((EV_LAYOUT_GENERAL & idSection) > 0) {
           switch (Ethos.Settings.GetInt32("export|type")) {
             case 2:
               IndexChk.Checked = Ethos.Settings.GetBool("export|htmlMono|indexMarks");
@@ -274,7 +274,7 @@ namespace Ethos.GUI {
           for (int j = 0; j < albumFieldsList.Items.Count; j++) {
             // The category panel below is shown only if some album field text contains the label
             // of meta 32. This reads albumFieldsList as it stands now, which is filled only when
-            // bit 1 is part of idSection.
+            // EV_ALBUMS is part of idSection.
             if (albumFieldsList.Items[j].Text.IndexOf(Ethos.Meta.GetMeta(32L)) > -1) {
               found = true;
               break;

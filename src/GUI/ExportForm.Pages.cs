@@ -391,17 +391,17 @@ namespace Ethos.GUI
     /// </summary>
     private void leftMenu_OnItemClicked( int ID ) {
       if ( ID != -1 ) {
-        albumPanel.Visible = ID == 1;
-        trackPanel.Visible = ID == 2;
-        hfPanel.Visible = ID == 4;
-        formatPanel.Visible = ID == 8;
+        albumPanel.Visible = ID == EV_ALBUMS;
+        trackPanel.Visible = ID == EV_TRACKS;
+        hfPanel.Visible = ID == EV_HF;
+        formatPanel.Visible = ID == EV_FORMAT;
         layoutPanel_Fonts.Visible = ID == EV_LAYOUT_FONTCOLOR;
-        layoutPanel_General.Visible = ID == 16;
+        layoutPanel_General.Visible = ID == EV_LAYOUT_GENERAL;
         layoutPanel_Images.Visible = ID == EV_LAYOUT_IMAGES;
         // The category panel on the general layout page is shown only for HTML and PHP, and only
         // when an album field contains the name of meta 32. For txt and xml it stays hidden
         // because of the reset just below.
-        if ( ID == 16 ) {
+        if ( ID == EV_LAYOUT_GENERAL ) {
           CatPanel.Visible = false;
           bool groupingCat = false;
           for ( int i = 0; i < albumFieldsList.Items.Count; i++ )
@@ -416,7 +416,7 @@ namespace Ethos.GUI
             case (int)ExportTypes.php: CatPanel.Visible = groupingCat; break;
           }
         }
-        if ( ID == 8 ) {
+        if ( ID == EV_FORMAT ) {
           refreshDataMode();
         }
       }
@@ -487,7 +487,7 @@ namespace Ethos.GUI
         // lists are then loaded; the album checks are kept across the reload.
         ArrayList checkedAlbums = new ArrayList( albumList.CheckedIndices );
         toConfig();
-        fromConfig( EV_ALBUMS | EV_TRACKS | 120 );
+        fromConfig( EV_ALBUMS | EV_TRACKS | EV_FORMAT | EV_LAYOUT );
         foreach ( int i in checkedAlbums )
           albumList.SetItemChecked( i, true );
       }
