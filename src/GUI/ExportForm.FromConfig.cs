@@ -335,12 +335,10 @@ namespace Ethos.GUI {
 
           BodyBgPicEdit.Text = Ethos.CSS.MainBGPic;
           BodyBgPicLayoutCb.SelectedIndex = Ethos.CSS.MainBGPicLayout;
-          // The first argument chooses which preview to update: 0 for the body picture and 1 for
-          // the header picture.
-          updatePreviewPic(0, Ethos.CSS.MainBGPicLayout);
+          updatePreviewPic(BG_MAINBODY, Ethos.CSS.MainBGPicLayout);
           HeaderBgPicEdit.Text = Ethos.CSS.HeaderBGPic;
           HeaderBgPicLayoutCb.SelectedIndex = Ethos.CSS.HeaderBGPicLayout;
-          updatePreviewPic(1, Ethos.CSS.HeaderBGPicLayout);
+          updatePreviewPic(BG_HEADER, Ethos.CSS.HeaderBGPicLayout);
 
           // A transparent area shows transparentPic in its swatch and previews on the panel
           // colour. This replaces the BackColor set above, so it must come after those lines.

@@ -374,13 +374,12 @@ namespace Ethos.GUI
     }
 
     private void updatePreviewPic( int type, int index ) {
-      // type 0 = body bg, type 1 = header bg
       switch ( type ) {
-        case 0:
+        case BG_MAINBODY:
           // index must be a layout code from 0 to 4, or the list lookup throws.
           BodyPreviewPicBox.Image = (Image)htmlSamplePics[index];
           break;
-        case 1:
+        case BG_HEADER:
           HeaderPreviewPicBox.Image = (Image)htmlSamplePics[index];
           break;
       }
@@ -704,11 +703,11 @@ namespace Ethos.GUI
     }
 
     private void HeaderBGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 1; // 1 = header
+      currentBgPopup = BG_HEADER;
       BgPopup.Show( HeaderBGColorBox, new Point(HeaderBGColorBox.Width, 0) );
     }
     private void FooterBGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 2; // 2 = footer
+      currentBgPopup = BG_FOOTER;
       BgPopup.Show( FooterBGColorBox, new Point(FooterBGColorBox.Width, 0) );
     }
     private void IndexBGColorBox_Click(object sender, System.EventArgs e) {
@@ -720,30 +719,28 @@ namespace Ethos.GUI
       }
     }
     private void BGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 0; // 0 = body background
+      currentBgPopup = BG_MAINBODY;
       BgPopup.Show( BGColorBox, new Point(BGColorBox.Width, 0) );
     }
     private void TracklistBGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 3; // 3 = tracklist
+      currentBgPopup = BG_TRACKLIST;
       BgPopup.Show( TracklistBGColorBox, new Point(TracklistBGColorBox.Width, 0) );
     }
     private void TracklistAlternateBGColorBox_Click(object sender, System.EventArgs e) {
-      // Code 6 marks the alternate tracklist row. Codes 0 to 4 cover body, header, footer,
-      // tracklist and album detail.
-      currentBgPopup = 6;
+      currentBgPopup = BG_ALTERNATETRACKLIST;
       BgPopup.Show( TracklistAlternateBGColorBox, new Point(TracklistAlternateBGColorBox.Width, 0) );
     }
     private void AlbumsDetailBGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 4; // 4 = album detail
+      currentBgPopup = BG_ALBUM_HEADER; // album detail
       BgPopup.Show( AlbumsDetailBGColorBox, new Point(AlbumsDetailBGColorBox.Width, 0) );
     }
 
     private void HeaderBgPicBtn_Click(object sender, System.EventArgs e) {
       if ( sender.Equals(BodyBgPicBtn) )
-        picLoad = 0;
+        picLoad = BG_MAINBODY;
       if ( sender.Equals(HeaderBgPicBtn) )
-        picLoad = 1;
-      // picLoad 0 means body and 1 means header. Any other sender leaves picLoad unchanged.
+        picLoad = BG_HEADER;
+      // Any other sender leaves picLoad unchanged.
       LoadPicDLG.ShowDialog();
     }
   }

@@ -29,9 +29,9 @@ namespace Ethos.GUI
 		#region EVENT HANDLERS
 		private void LoadPicDLG_FileOk(object sender, CancelEventArgs e)
 		{
-			if(0 == picLoad)
+			if(BG_MAINBODY == picLoad)
 				BodyBgPicEdit.Text = LoadPicDLG.FileName;
-			if(1 == picLoad)
+			if(BG_HEADER == picLoad)
 				HeaderBgPicEdit.Text = LoadPicDLG.FileName;
 		}
 
@@ -57,7 +57,7 @@ namespace Ethos.GUI
 
 		private void PicBorderColorBox_Click(object sender, System.EventArgs e)
 		{
-			currentBgPopup = 5;
+			currentBgPopup = BG_PICBORDER;
 			BgPopup.Show(PicBorderColorBox,new Point(PicBorderColorBox.Width,0));
 		}
 		
@@ -68,31 +68,31 @@ namespace Ethos.GUI
 					
 			switch(currentBgPopup)
 			{
-				case 0:
+				case BG_MAINBODY:
 					colorBox		= BGColorBox;
 					sample			= AlbumsDataSample;
 					break;
-				case 1:
+				case BG_HEADER:
 					colorBox		= HeaderBGColorBox;
 					sample			= HeaderSample;
 					break;
-				case 2:
+				case BG_FOOTER:
 					colorBox		= FooterBGColorBox;
 					sample			= FooterSample;
 					break;
-				case 4:
+				case BG_ALBUM_HEADER:
 					colorBox		= AlbumsDetailBGColorBox;
 					sample			= AlbumsDetailDataSample;
 					break;
-				case 3:
+				case BG_TRACKLIST:
 					colorBox		= TracklistBGColorBox;
 					sample			= TracklistDataSample;
 					break;
-				case 6:
+				case BG_ALTERNATETRACKLIST:
 					colorBox		= TracklistAlternateBGColorBox;
 					sample			= TracklistAlternateDataSample;
 					break;
-                case 5:
+                case BG_PICBORDER:
                     colorBox = PicBorderColorBox;
                     sample = null;
                     break;
@@ -112,15 +112,15 @@ namespace Ethos.GUI
 						
 					// Only the body (0) and header (1) colours have a background-picture preview
 					// to redraw.
-					if((0 == currentBgPopup)||(1 == currentBgPopup))
+					if((BG_MAINBODY == currentBgPopup)||(BG_HEADER == currentBgPopup))
 					{
 						int	 currentLayout = 0;
-						if(0 == currentBgPopup)
+						if(BG_MAINBODY == currentBgPopup)
 						{
 							BodyPreviewPicBox.BackColor = ColorDLG.Color;
 							currentLayout = BodyBgPicLayoutCb.SelectedIndex;
 						}
-						if(1 == currentBgPopup)
+						if(BG_HEADER == currentBgPopup)
 						{
 							HeaderPreviewPicBox.BackColor = ColorDLG.Color;
 							currentLayout = HeaderBgPicLayoutCb.SelectedIndex;
@@ -143,31 +143,31 @@ namespace Ethos.GUI
 					
 			switch(currentBgPopup)
 			{
-				case 0:
+				case BG_MAINBODY:
 					colorBox		= BGColorBox;
 					sample			= AlbumsDataSample;
 					break;
-				case 1:
+				case BG_HEADER:
 					colorBox		= HeaderBGColorBox;
 					sample			= HeaderSample;
 					break;
-				case 2:
+				case BG_FOOTER:
 					colorBox		= FooterBGColorBox;
 					sample			= FooterSample;
 					break;
-				case 4:
+				case BG_ALBUM_HEADER:
 					colorBox		= AlbumsDetailBGColorBox;
 					sample			= AlbumsDetailDataSample;
 					break;
-				case 3:
+				case BG_TRACKLIST:
 					colorBox		= TracklistBGColorBox;
 					sample			= TracklistDataSample;
 					break;
-				case 6:
+				case BG_ALTERNATETRACKLIST:
 					colorBox		= TracklistAlternateBGColorBox;
 					sample			= TracklistAlternateDataSample;
 					break;
-                case 5:
+                case BG_PICBORDER:
                     colorBox = PicBorderColorBox;
                     sample = null;
                     break;
@@ -213,9 +213,9 @@ namespace Ethos.GUI
 		private void BodyBgPicLayoutCb_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			if(sender.Equals(BodyBgPicLayoutCb))
-				updatePreviewPic(0,((ComboBox)sender).SelectedIndex);
+				updatePreviewPic(BG_MAINBODY,((ComboBox)sender).SelectedIndex);
 			if(sender.Equals(HeaderBgPicLayoutCb))
-				updatePreviewPic(1,((ComboBox)sender).SelectedIndex);
+				updatePreviewPic(BG_HEADER,((ComboBox)sender).SelectedIndex);
 		}
 
 		private void SavePresetBtn_Click(object sender, System.EventArgs e)
