@@ -60,12 +60,12 @@ namespace Ethos.GUI {
       // The export type is a single flag value. Any other value leaves type empty, and the
       // field-list keys below then read "export||albumMeta" and "export||trackMeta".
       switch (Ethos.Settings.GetInt32("export|type")) {
-        case 1: type = "txt"; break;
-        case 2: type = "htmlMono"; break;
-        case 4: type = "htmlMulti"; break;
-        case 8: type = "php"; break;
-        case 16: type = "xml"; break;
-        case 32: type = "csv"; break;
+        case ExportManager.TYPE_TEXT: type = "txt"; break;
+        case ExportManager.TYPE_HTMLMONO: type = "htmlMono"; break;
+        case ExportManager.TYPE_HTMLMULTI: type = "htmlMulti"; break;
+        case ExportManager.TYPE_PHP: type = "php"; break;
+        case ExportManager.TYPE_XML: type = "xml"; break;
+        case ExportManager.TYPE_CSV: type = "csv"; break;
       }
 
       // format-independant options
@@ -168,45 +168,45 @@ namespace Ethos.GUI {
         // layout menu items are shown only for the two HTML formats and PHP, and only those
         // formats load their CSS settings.
         switch (Ethos.Settings.GetInt32("export|type")) {
-          case 1:
+          case ExportManager.TYPE_TEXT:
             formatCb.SelectedIndex = 0;
             leftMenu.HideItem(layoutMenuIndex);
             leftMenu.HideItem(layoutGenMenuIndex);
             leftMenu.HideItem(layoutFontMenuIndex);
             leftMenu.HideItem(layoutImgMenuIndex);
             break;
-          case 2:
+          case ExportManager.TYPE_HTMLMONO:
             formatCb.SelectedIndex = 1;
-            Ethos.CSS.RetrieveConfig(2);
+            Ethos.CSS.RetrieveConfig(ExportManager.TYPE_HTMLMONO);
             leftMenu.ShowItem(layoutMenuIndex);
             leftMenu.ShowItem(layoutGenMenuIndex);
             leftMenu.ShowItem(layoutFontMenuIndex);
             leftMenu.ShowItem(layoutImgMenuIndex);
             break;
-          case 4:
+          case ExportManager.TYPE_HTMLMULTI:
             formatCb.SelectedIndex = 2;
-            Ethos.CSS.RetrieveConfig(4);
+            Ethos.CSS.RetrieveConfig(ExportManager.TYPE_HTMLMULTI);
             leftMenu.ShowItem(layoutMenuIndex);
             leftMenu.ShowItem(layoutGenMenuIndex);
             leftMenu.ShowItem(layoutFontMenuIndex);
             leftMenu.ShowItem(layoutImgMenuIndex);
             break;
-          case 8:
+          case ExportManager.TYPE_PHP:
             formatCb.SelectedIndex = 3;
-            Ethos.CSS.RetrieveConfig(8);
+            Ethos.CSS.RetrieveConfig(ExportManager.TYPE_PHP);
             leftMenu.ShowItem(layoutMenuIndex);
             leftMenu.ShowItem(layoutGenMenuIndex);
             leftMenu.ShowItem(layoutFontMenuIndex);
             leftMenu.ShowItem(layoutImgMenuIndex);
             break;
-          case 16:
+          case ExportManager.TYPE_XML:
             formatCb.SelectedIndex = 4;
             leftMenu.HideItem(layoutMenuIndex);
             leftMenu.HideItem(layoutGenMenuIndex);
             leftMenu.HideItem(layoutFontMenuIndex);
             leftMenu.HideItem(layoutImgMenuIndex);
             break;
-          case 32:
+          case ExportManager.TYPE_CSV:
             formatCb.SelectedIndex = 5;
             leftMenu.HideItem(layoutMenuIndex);
             leftMenu.HideItem(layoutGenMenuIndex);
@@ -252,20 +252,20 @@ namespace Ethos.GUI {
       if ((EV_LAYOUT & idSection) > 0) {
         if ((EV_LAYOUT_GENERAL & idSection) > 0) {
           switch (Ethos.Settings.GetInt32("export|type")) {
-            case 2:
+            case ExportManager.TYPE_HTMLMONO:
               IndexChk.Checked = Ethos.Settings.GetBool("export|htmlMono|indexMarks");
               break;
-            case 4:
+            case ExportManager.TYPE_HTMLMULTI:
               IndexChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|indexMarks");
               break;
-            case 8:
+            case ExportManager.TYPE_PHP:
               IndexChk.Checked = Ethos.Settings.GetBool("export|php|indexMarks");
               break;
           }
           // The multi-page panels are shown only for type 4, while the header-on-main and
           // footer-on-main options are loaded for every type.
-          HTMLMultiPanelFonts.Visible     = (4 == Ethos.Settings.GetInt32("export|type"));
-          HTMLMultiPanelSettings.Visible  = (4 == Ethos.Settings.GetInt32("export|type"));
+          HTMLMultiPanelFonts.Visible     = (ExportManager.TYPE_HTMLMULTI == Ethos.Settings.GetInt32("export|type"));
+          HTMLMultiPanelSettings.Visible  = (ExportManager.TYPE_HTMLMULTI == Ethos.Settings.GetInt32("export|type"));
           IndexHeaderChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|headerOnMainOnly");
           IndexFooterChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|footerOnMainOnly");
 
@@ -281,15 +281,15 @@ namespace Ethos.GUI {
             }
           }
           switch (Ethos.Settings.GetInt32("export|type")) {
-            case 2:
+            case ExportManager.TYPE_HTMLMONO:
               CatPanel.Visible = found;
               CatRB2.Checked = Ethos.Settings.GetBool("export|htmlMono|displayCatNames");
               break;
-            case 4:
+            case ExportManager.TYPE_HTMLMULTI:
               CatPanel.Visible = found;
               CatRB2.Checked = Ethos.Settings.GetBool("export|htmlMulti|displayCatNames");
               break;
-            case 8:
+            case ExportManager.TYPE_PHP:
               CatPanel.Visible = found;
               CatRB2.Checked = Ethos.Settings.GetBool("export|php|displayCatNames");
               break;
@@ -299,7 +299,7 @@ namespace Ethos.GUI {
           CatColorCB.SelectedIndex = Ethos.CSS.CategoriesColorMode;
           // The search bar option is offered only for PHP, but its checked state is loaded for
           // every type.
-          SearchBarChk.Visible = (8 == Ethos.Settings.GetInt32("export|type"));
+          SearchBarChk.Visible = (ExportManager.TYPE_PHP == Ethos.Settings.GetInt32("export|type"));
           SearchBarChk.Checked = Ethos.Settings.GetBool("export|php|doSearchBar");
         }
         if ((EV_LAYOUT_FONTCOLOR & idSection) > 0) {
@@ -365,7 +365,7 @@ namespace Ethos.GUI {
         }
         if ((EV_LAYOUT_IMAGES & idSection) > 0) {
           switch (Ethos.Settings.GetInt32("export|type")) {
-            case 2:
+            case ExportManager.TYPE_HTMLMONO:
               withPicsChk.Checked = !Ethos.Settings.GetBool("export|htmlMono|withoutPics");
               PicsChk.Checked = Ethos.Settings.GetBool("export|htmlMono|albumPics");
               // NumericUpDown throws if the stored size lies outside its Minimum and Maximum.
@@ -374,7 +374,7 @@ namespace Ethos.GUI {
               PicFormatLbl.Tag = Ethos.Settings.GetInt32("export|htmlMono|albumPicFormat");
               BorderChk.Checked = Ethos.Settings.GetBool("export|htmlMono|picsBorder");
               break;
-            case 4:
+            case ExportManager.TYPE_HTMLMULTI:
               withPicsChk.Checked = !Ethos.Settings.GetBool("export|htmlMulti|withoutPics");
               PicsChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|albumPics");
               PicWidthUd.Value = Ethos.Settings.GetInt32("export|htmlMulti|albumPicWidth");
@@ -382,7 +382,7 @@ namespace Ethos.GUI {
               PicFormatLbl.Tag = Ethos.Settings.GetInt32("export|htmlMulti|albumPicFormat");
               BorderChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|picsBorder");
               break;
-            case 8:
+            case ExportManager.TYPE_PHP:
               withPicsChk.Checked = !Ethos.Settings.GetBool("export|php|withoutPics");
               PicsChk.Checked = Ethos.Settings.GetBool("export|php|albumPics");
               PicWidthUd.Value = Ethos.Settings.GetInt32("export|php|albumPicWidth");

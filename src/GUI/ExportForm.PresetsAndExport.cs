@@ -291,17 +291,17 @@ namespace Ethos.GUI
 			// as "export|", which saves under the bare prefix.
 			switch(Ethos.Settings.GetInt32("export|type"))
 			{
-				case 1:
+				case ExportManager.TYPE_TEXT:
 					mode += "txt";break;
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					mode += "htmlMono";break;
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					mode += "htmlMulti";break;
-				case 8:
+				case ExportManager.TYPE_PHP:
 					mode += "php";break;
-				case 16:
+				case ExportManager.TYPE_XML:
 					mode += "xml";break;
-				case 32:
+				case ExportManager.TYPE_CSV:
 					mode += "csv";break;
 			}
 			
@@ -413,17 +413,17 @@ namespace Ethos.GUI
 			
 			switch(Ethos.Settings.GetInt32("export|type"))
 			{
-				case 1:
+				case ExportManager.TYPE_TEXT:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastTXTExport");break;
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastHTMLMonoExport");break;
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastHTMLMultiExport");break;
-				case 8:
+				case ExportManager.TYPE_PHP:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastPHPExport");break;
-				case 16:
+				case ExportManager.TYPE_XML:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastXMLExport");break;
-				case 32:
+				case ExportManager.TYPE_CSV:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastCSVExport");break;
 				default:
 					break;
@@ -448,7 +448,7 @@ namespace Ethos.GUI
 			// during ShowDialog. By the next line the file exists only if the user confirmed.
 			doExport();
 			// PHP exports (type 8) open the containing folder instead of the file.
-			if(8 != Ethos.Settings.GetInt32("export|type"))
+			if(ExportManager.TYPE_PHP != Ethos.Settings.GetInt32("export|type"))
 			{
 				if(System.IO.File.Exists(SaveExportDLG.FileName))
 				{
@@ -531,17 +531,17 @@ namespace Ethos.GUI
 				string exportDirectory = Path.GetDirectoryName(SaveExportDLG.FileName);
 				switch(Ethos.Settings.GetInt32("export|type"))
 				{
-					case 1:
+					case ExportManager.TYPE_TEXT:
 						Ethos.Settings.SetParameter("dirs|lastTXTExport",exportDirectory);break;
-					case 2:
+					case ExportManager.TYPE_HTMLMONO:
 						Ethos.Settings.SetParameter("dirs|lastHTMLMonoExport",exportDirectory);break;
-					case 4:
+					case ExportManager.TYPE_HTMLMULTI:
 						Ethos.Settings.SetParameter("dirs|lastHTMLMultiExport",exportDirectory);break;
-					case 8:
+					case ExportManager.TYPE_PHP:
 						Ethos.Settings.SetParameter("dirs|lastPHPExport",exportDirectory);break;
-					case 16:
+					case ExportManager.TYPE_XML:
 						Ethos.Settings.SetParameter("dirs|lastXMLExport",exportDirectory);break;
-					case 32:
+					case ExportManager.TYPE_CSV:
 						Ethos.Settings.SetParameter("dirs|lastCSVExport",exportDirectory);break;
 				}
 				Exporter myExporter	= ExporterFactory.CreateExporter(Ethos.Settings.GetInt32("export|type"),SaveExportDLG.FileName);
