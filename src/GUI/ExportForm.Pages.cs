@@ -43,7 +43,7 @@ namespace Ethos.GUI
       }
 
       // formatCb indexes map one-to-one to export types in this order: txt, htmlMono, htmlMulti,
-      // php, xml, then index 5. Reordering the combo items without changing this switch stores the
+      // php, xml, csv. Reordering the combo items without changing this switch stores the
       // wrong type.
       switch ( formatCb.SelectedIndex ) {
         case 0:
@@ -62,10 +62,7 @@ namespace Ethos.GUI
           Settings.SetParameter( "export|type", (int)ExportTypes.xml );
           break;
         case 5:
-          // Index 5 stores EV_LAYOUT_IMAGES rather than an ExportTypes member, and
-          // toDefaultLayoutGenBtn_Click does the same. Both must stay in step, because later
-          // switches compare this stored value against ExportTypes members.
-          Settings.SetParameter( "export|type", EV_LAYOUT_IMAGES );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_CSV );
           break;
       }
 
@@ -624,8 +621,7 @@ namespace Ethos.GUI
           pfx += "xml";
           break;
         case 5:
-          Settings.SetParameter( "export|type", EV_LAYOUT_IMAGES );
-          // Index 5 resets the csv subtree, while export|type is set to EV_LAYOUT_IMAGES.
+          Settings.SetParameter( "export|type", ExportManager.TYPE_CSV );
           pfx += "csv";
           break;
       }
