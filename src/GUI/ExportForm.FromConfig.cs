@@ -273,9 +273,9 @@ namespace Ethos.GUI {
           bool found = false;
           for (int j = 0; j < albumFieldsList.Items.Count; j++) {
             // The category panel below is shown only if some album field text contains the label
-            // of meta 32. This reads albumFieldsList as it stands now, which is filled only when
+            // of meta ID_CAT. This reads albumFieldsList as it stands now, which is filled only when
             // EV_ALBUMS is part of idSection.
-            if (albumFieldsList.Items[j].Text.IndexOf(Ethos.Meta.GetMeta(32L)) > -1) {
+            if (albumFieldsList.Items[j].Text.IndexOf(Ethos.Meta.GetMeta(MetaDataManager.ID_CAT)) > -1) {
               found = true;
               break;
             }

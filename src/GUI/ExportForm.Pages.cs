@@ -269,7 +269,7 @@ namespace Ethos.GUI
       
       // Must run last, after export|type and the meta keys above are written, so Meta reloads from
       // the values just stored.
-      Ethos.Meta.RetrieveConfig( Settings.GetInt32("export|type"), 0xFFFF );
+      Ethos.Meta.RetrieveConfig( Settings.GetInt32("export|type"), MetaDataManager.EN_ALL );
     }
 
     private void fmtPopupClick(object sender, System.EventArgs e) {
@@ -395,13 +395,13 @@ namespace Ethos.GUI
         layoutPanel_General.Visible = ID == EV_LAYOUT_GENERAL;
         layoutPanel_Images.Visible = ID == EV_LAYOUT_IMAGES;
         // The category panel on the general layout page is shown only for HTML and PHP, and only
-        // when an album field contains the name of meta 32. For txt and xml it stays hidden
+        // when an album field contains the name of meta ID_CAT. For txt and xml it stays hidden
         // because of the reset just below.
         if ( ID == EV_LAYOUT_GENERAL ) {
           CatPanel.Visible = false;
           bool groupingCat = false;
           for ( int i = 0; i < albumFieldsList.Items.Count; i++ )
-            if ( albumFieldsList.Items[i].Text.IndexOf( Ethos.Meta.GetMeta(32L) ) > -1 ) {
+            if ( albumFieldsList.Items[i].Text.IndexOf( Ethos.Meta.GetMeta(MetaDataManager.ID_CAT) ) > -1 ) {
               groupingCat = true;
               break;
             }

@@ -303,7 +303,7 @@ namespace Ethos.GUI
 			layoutFontMenuIndex = leftMenu.AddSubItem( layoutMenuIndex, "Fonts & Colors", EV_LAYOUT_FONTCOLOR, true, -1 );
 			
 			// add export picture format choices in the popup menu
-			for ( int i = 0; i < 4; i++ )
+			for ( int i = 0; i < ImageFormatHelper.MaxFormats; i++ )
 				PicFmtPopup.MenuItems.Add(ImageFormatHelper.GetExtensionFromID(i).ToUpper(),
                                           new System.EventHandler(this.fmtPopupClick));	
 										
