@@ -18,12 +18,19 @@ namespace Ethos.GUI
 		/// field list the flags are used with, so inserting or reordering an entry shifts every
 		/// field after it.
 		/// </summary>
-		private static long[] AlbumsMetaCorresp	= {131072, 2, 4, 8, 16, 32, 64, 128, 256, 65536, 512, 1024, 2048, 8192, 16384};
+		private static long[] AlbumsMetaCorresp	= {MetaDataManager.ID_ID, MetaDataManager.ID_ALBUM, MetaDataManager.ID_ARTIST, MetaDataManager.ID_YEAR,
+			MetaDataManager.ID_GENRE, MetaDataManager.ID_CAT, MetaDataManager.ID_COMMENT, MetaDataManager.ID_BITRATE,
+			MetaDataManager.ID_DURATION, MetaDataManager.ID_RATING, MetaDataManager.ID_B_SIZE, MetaDataManager.ID_KB_SIZE,
+			MetaDataManager.ID_MB_SIZE, MetaDataManager.ID_CATALOG, MetaDataManager.ID_NUM_CDS};
 		/// <summary>
 		/// Same mapping for track fields. The values are single bits that are not in ascending
 		/// order, so an entry's position and its flag cannot be derived from each other.
 		/// </summary>
-		private static long[] TracksMetaCorresp	= {131072, 1, 4, 1048576, 8, 16, 64, 128, 256, 512, 1024, 2048, 4096, 2097152, 65536, 32768, 262144};
+		private static long[] TracksMetaCorresp	= {MetaDataManager.ID_ID, MetaDataManager.ID_TITLE, MetaDataManager.ID_ARTIST, MetaDataManager.ID_COMPOSER,
+			MetaDataManager.ID_YEAR, MetaDataManager.ID_GENRE, MetaDataManager.ID_COMMENT, MetaDataManager.ID_BITRATE,
+			MetaDataManager.ID_DURATION, MetaDataManager.ID_B_SIZE, MetaDataManager.ID_KB_SIZE, MetaDataManager.ID_MB_SIZE,
+			MetaDataManager.ID_TRACK, MetaDataManager.ID_DISC, MetaDataManager.ID_RATING, MetaDataManager.ID_FILENAME,
+			MetaDataManager.ID_CODEC};
 		#endregion
 			
 		#region EVENT HANDLERS

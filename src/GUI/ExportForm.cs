@@ -45,11 +45,13 @@ namespace Ethos.GUI
 
 		/// <summary>
 		/// Item i of HFQuickKeywordsPopup is built from hfTags[i] in the constructor, so this array
-		/// fixes the menu order. The order is not ascending (128 comes before 64). Each value is a
-		/// single bit, so tags can be combined without overlapping.
+		/// fixes the menu order. The order is not ascending (HF_EXP_ALBUMS comes before
+		/// HF_EXP_TRACKS). Each value is a single bit, so tags can be combined without overlapping.
 		/// </summary>
-		private long[] hfTags = new long[] { 2L, 1L, 4L, 8L, 16L, 32L, 128L, 64L,
-                256L, 512L, 1024L, 2048L };
+		private long[] hfTags = new long[] { MetaDataManager.HF_ALBUMS, MetaDataManager.HF_TRACKS, MetaDataManager.HF_DURATION,
+                MetaDataManager.HF_MB_SIZE, MetaDataManager.HF_GB_SIZE, MetaDataManager.HF_TB_SIZE,
+                MetaDataManager.HF_EXP_ALBUMS, MetaDataManager.HF_EXP_TRACKS, MetaDataManager.HF_EXP_DURATION,
+                MetaDataManager.HF_EXP_MB_SIZE, MetaDataManager.HF_EXP_GB_SIZE, MetaDataManager.HF_EXP_TB_SIZE };
 		private System.Collections.ArrayList selectedTracks;
 		private bool considerTracks;
 		private System.Windows.Forms.RichTextBox currentBox;
