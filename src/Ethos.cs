@@ -695,11 +695,6 @@ namespace Ethos
 
 	public enum PHPSQLMode { Replace = 0, Append = 1 }
 
-	public static class SettingsSections
-	{
-		public const int ArticleBuster = SettingsForm.TI_ACQUISITION;
-	}
-
 	/// <summary>
 	/// The application : global services, formats and entry point
 	/// </summary>

@@ -531,7 +531,7 @@ namespace Ethos.GUI
 
 
     private void articleBusterBtn_Click(object sender, EventArgs e) {
-      Ethos.ShowSettings( SettingsSections.ArticleBuster );
+      Ethos.ShowSettings( SettingsForm.TI_ACQUISITION );
     }
 
     private void albumAddFieldBtn_Click(object sender, System.EventArgs e) {
