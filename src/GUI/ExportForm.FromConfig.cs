@@ -243,7 +243,7 @@ namespace Ethos.GUI {
         dbNameEdit.Text = Ethos.Settings.GetString("export|php|dbName");
         dbmsCb.SelectedIndex = Ethos.Settings.GetInt32("export|php|dbms");
         // Only the append button is set from the stored mode. Any value other than 1 unchecks it.
-        appendRB.Checked = (1 == Ethos.Settings.GetInt32("export|php|sqlMode"));
+        appendRB.Checked = ((int)PHPSQLMode.Append == Ethos.Settings.GetInt32("export|php|sqlMode"));
 
         CSVFieldSeparatorEdit.Text = Ethos.Settings.GetString("export|csv|fieldSeparator");
         CSVFieldDelimiterEdit.Text = Ethos.Settings.GetString("export|csv|fieldDelimiter");
