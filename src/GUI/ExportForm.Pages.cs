@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using System.Collections.Generic;
 using Ethos;
 using Ethos.Config;
+using Ethos.GUI.Dialogs;
 using static Ethos.Ethos;
 
 namespace Ethos.GUI
@@ -510,7 +511,7 @@ namespace Ethos.GUI
       foreach ( Album album in Ethos.TheCatalog )
         albums.Add(album);
       theQueryDialog.SetAlbumsList(albums);
-      theQueryDialog.SetMode(0);
+      theQueryDialog.SetMode(QueryDialog.QM_ALBUMS);
       if ( DialogResult.OK == theQueryDialog.ShowDialog() ) {
         int i = 0;
         resetSelectedTracks();

@@ -642,7 +642,7 @@ namespace Ethos.GUI
 			}
 			
 			theQueryDialog.SetAlbumsList(selectedAlbums);
-			theQueryDialog.SetMode(1);
+			theQueryDialog.SetMode(QueryDialog.QM_TRACKS);
 			if(DialogResult.OK == theQueryDialog.ShowDialog())
 			{
 				// Selecting tracks enables export only when the query returned at least one track.
