@@ -74,7 +74,7 @@ namespace Ethos.GUI {
         albumList.BeginUpdate();
         albumList.Items.Clear();
         foreach (Album album in Ethos.TheCatalog)
-          i = albumList.Items.Add(album.Name);
+          albumList.Items.Add(album.Name);
         albumList.EndUpdate();
         albumFieldsCb.Items.Clear();
         albumSortBy1Cb.Items.Clear();
