@@ -18,20 +18,27 @@ namespace Ethos.GUI
 		/// field list the flags are used with, so inserting or reordering an entry shifts every
 		/// field after it.
 		/// </summary>
-		private static long[] AlbumsMetaCorresp	= {131072, 2, 4, 8, 16, 32, 64, 128, 256, 65536, 512, 1024, 2048, 8192, 16384};
+		private static long[] AlbumsMetaCorresp	= {MetaDataManager.ID_ID, MetaDataManager.ID_ALBUM, MetaDataManager.ID_ARTIST, MetaDataManager.ID_YEAR,
+			MetaDataManager.ID_GENRE, MetaDataManager.ID_CAT, MetaDataManager.ID_COMMENT, MetaDataManager.ID_BITRATE,
+			MetaDataManager.ID_DURATION, MetaDataManager.ID_RATING, MetaDataManager.ID_B_SIZE, MetaDataManager.ID_KB_SIZE,
+			MetaDataManager.ID_MB_SIZE, MetaDataManager.ID_CATALOG, MetaDataManager.ID_NUM_CDS};
 		/// <summary>
 		/// Same mapping for track fields. The values are single bits that are not in ascending
 		/// order, so an entry's position and its flag cannot be derived from each other.
 		/// </summary>
-		private static long[] TracksMetaCorresp	= {131072, 1, 4, 1048576, 8, 16, 64, 128, 256, 512, 1024, 2048, 4096, 2097152, 65536, 32768, 262144};
+		private static long[] TracksMetaCorresp	= {MetaDataManager.ID_ID, MetaDataManager.ID_TITLE, MetaDataManager.ID_ARTIST, MetaDataManager.ID_COMPOSER,
+			MetaDataManager.ID_YEAR, MetaDataManager.ID_GENRE, MetaDataManager.ID_COMMENT, MetaDataManager.ID_BITRATE,
+			MetaDataManager.ID_DURATION, MetaDataManager.ID_B_SIZE, MetaDataManager.ID_KB_SIZE, MetaDataManager.ID_MB_SIZE,
+			MetaDataManager.ID_TRACK, MetaDataManager.ID_DISC, MetaDataManager.ID_RATING, MetaDataManager.ID_FILENAME,
+			MetaDataManager.ID_CODEC};
 		#endregion
 			
 		#region EVENT HANDLERS
 		private void LoadPicDLG_FileOk(object sender, CancelEventArgs e)
 		{
-			if(0 == picLoad)
+			if(BG_MAINBODY == picLoad)
 				BodyBgPicEdit.Text = LoadPicDLG.FileName;
-			if(1 == picLoad)
+			if(BG_HEADER == picLoad)
 				HeaderBgPicEdit.Text = LoadPicDLG.FileName;
 		}
 
@@ -57,7 +64,7 @@ namespace Ethos.GUI
 
 		private void PicBorderColorBox_Click(object sender, System.EventArgs e)
 		{
-			currentBgPopup = 5;
+			currentBgPopup = BG_PICBORDER;
 			BgPopup.Show(PicBorderColorBox,new Point(PicBorderColorBox.Width,0));
 		}
 		
@@ -68,31 +75,31 @@ namespace Ethos.GUI
 					
 			switch(currentBgPopup)
 			{
-				case 0:
+				case BG_MAINBODY:
 					colorBox		= BGColorBox;
 					sample			= AlbumsDataSample;
 					break;
-				case 1:
+				case BG_HEADER:
 					colorBox		= HeaderBGColorBox;
 					sample			= HeaderSample;
 					break;
-				case 2:
+				case BG_FOOTER:
 					colorBox		= FooterBGColorBox;
 					sample			= FooterSample;
 					break;
-				case 4:
+				case BG_ALBUM_HEADER:
 					colorBox		= AlbumsDetailBGColorBox;
 					sample			= AlbumsDetailDataSample;
 					break;
-				case 3:
+				case BG_TRACKLIST:
 					colorBox		= TracklistBGColorBox;
 					sample			= TracklistDataSample;
 					break;
-				case 6:
+				case BG_ALTERNATETRACKLIST:
 					colorBox		= TracklistAlternateBGColorBox;
 					sample			= TracklistAlternateDataSample;
 					break;
-                case 5:
+                case BG_PICBORDER:
                     colorBox = PicBorderColorBox;
                     sample = null;
                     break;
@@ -112,15 +119,15 @@ namespace Ethos.GUI
 						
 					// Only the body (0) and header (1) colours have a background-picture preview
 					// to redraw.
-					if((0 == currentBgPopup)||(1 == currentBgPopup))
+					if((BG_MAINBODY == currentBgPopup)||(BG_HEADER == currentBgPopup))
 					{
 						int	 currentLayout = 0;
-						if(0 == currentBgPopup)
+						if(BG_MAINBODY == currentBgPopup)
 						{
 							BodyPreviewPicBox.BackColor = ColorDLG.Color;
 							currentLayout = BodyBgPicLayoutCb.SelectedIndex;
 						}
-						if(1 == currentBgPopup)
+						if(BG_HEADER == currentBgPopup)
 						{
 							HeaderPreviewPicBox.BackColor = ColorDLG.Color;
 							currentLayout = HeaderBgPicLayoutCb.SelectedIndex;
@@ -143,31 +150,31 @@ namespace Ethos.GUI
 					
 			switch(currentBgPopup)
 			{
-				case 0:
+				case BG_MAINBODY:
 					colorBox		= BGColorBox;
 					sample			= AlbumsDataSample;
 					break;
-				case 1:
+				case BG_HEADER:
 					colorBox		= HeaderBGColorBox;
 					sample			= HeaderSample;
 					break;
-				case 2:
+				case BG_FOOTER:
 					colorBox		= FooterBGColorBox;
 					sample			= FooterSample;
 					break;
-				case 4:
+				case BG_ALBUM_HEADER:
 					colorBox		= AlbumsDetailBGColorBox;
 					sample			= AlbumsDetailDataSample;
 					break;
-				case 3:
+				case BG_TRACKLIST:
 					colorBox		= TracklistBGColorBox;
 					sample			= TracklistDataSample;
 					break;
-				case 6:
+				case BG_ALTERNATETRACKLIST:
 					colorBox		= TracklistAlternateBGColorBox;
 					sample			= TracklistAlternateDataSample;
 					break;
-                case 5:
+                case BG_PICBORDER:
                     colorBox = PicBorderColorBox;
                     sample = null;
                     break;
@@ -213,9 +220,9 @@ namespace Ethos.GUI
 		private void BodyBgPicLayoutCb_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			if(sender.Equals(BodyBgPicLayoutCb))
-				updatePreviewPic(0,((ComboBox)sender).SelectedIndex);
+				updatePreviewPic(BG_MAINBODY,((ComboBox)sender).SelectedIndex);
 			if(sender.Equals(HeaderBgPicLayoutCb))
-				updatePreviewPic(1,((ComboBox)sender).SelectedIndex);
+				updatePreviewPic(BG_HEADER,((ComboBox)sender).SelectedIndex);
 		}
 
 		private void SavePresetBtn_Click(object sender, System.EventArgs e)
@@ -291,17 +298,17 @@ namespace Ethos.GUI
 			// as "export|", which saves under the bare prefix.
 			switch(Ethos.Settings.GetInt32("export|type"))
 			{
-				case 1:
+				case ExportManager.TYPE_TEXT:
 					mode += "txt";break;
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					mode += "htmlMono";break;
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					mode += "htmlMulti";break;
-				case 8:
+				case ExportManager.TYPE_PHP:
 					mode += "php";break;
-				case 16:
+				case ExportManager.TYPE_XML:
 					mode += "xml";break;
-				case 32:
+				case ExportManager.TYPE_CSV:
 					mode += "csv";break;
 			}
 			
@@ -413,17 +420,17 @@ namespace Ethos.GUI
 			
 			switch(Ethos.Settings.GetInt32("export|type"))
 			{
-				case 1:
+				case ExportManager.TYPE_TEXT:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastTXTExport");break;
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastHTMLMonoExport");break;
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastHTMLMultiExport");break;
-				case 8:
+				case ExportManager.TYPE_PHP:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastPHPExport");break;
-				case 16:
+				case ExportManager.TYPE_XML:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastXMLExport");break;
-				case 32:
+				case ExportManager.TYPE_CSV:
 					SaveExportDLG.InitialDirectory = Ethos.Settings.GetString("dirs|lastCSVExport");break;
 				default:
 					break;
@@ -448,7 +455,7 @@ namespace Ethos.GUI
 			// during ShowDialog. By the next line the file exists only if the user confirmed.
 			doExport();
 			// PHP exports (type 8) open the containing folder instead of the file.
-			if(8 != Ethos.Settings.GetInt32("export|type"))
+			if(ExportManager.TYPE_PHP != Ethos.Settings.GetInt32("export|type"))
 			{
 				if(System.IO.File.Exists(SaveExportDLG.FileName))
 				{
@@ -531,17 +538,17 @@ namespace Ethos.GUI
 				string exportDirectory = Path.GetDirectoryName(SaveExportDLG.FileName);
 				switch(Ethos.Settings.GetInt32("export|type"))
 				{
-					case 1:
+					case ExportManager.TYPE_TEXT:
 						Ethos.Settings.SetParameter("dirs|lastTXTExport",exportDirectory);break;
-					case 2:
+					case ExportManager.TYPE_HTMLMONO:
 						Ethos.Settings.SetParameter("dirs|lastHTMLMonoExport",exportDirectory);break;
-					case 4:
+					case ExportManager.TYPE_HTMLMULTI:
 						Ethos.Settings.SetParameter("dirs|lastHTMLMultiExport",exportDirectory);break;
-					case 8:
+					case ExportManager.TYPE_PHP:
 						Ethos.Settings.SetParameter("dirs|lastPHPExport",exportDirectory);break;
-					case 16:
+					case ExportManager.TYPE_XML:
 						Ethos.Settings.SetParameter("dirs|lastXMLExport",exportDirectory);break;
-					case 32:
+					case ExportManager.TYPE_CSV:
 						Ethos.Settings.SetParameter("dirs|lastCSVExport",exportDirectory);break;
 				}
 				Exporter myExporter	= ExporterFactory.CreateExporter(Ethos.Settings.GetInt32("export|type"),SaveExportDLG.FileName);
@@ -635,7 +642,7 @@ namespace Ethos.GUI
 			}
 			
 			theQueryDialog.SetAlbumsList(selectedAlbums);
-			theQueryDialog.SetMode(1);
+			theQueryDialog.SetMode(QueryDialog.QM_TRACKS);
 			if(DialogResult.OK == theQueryDialog.ShowDialog())
 			{
 				// Selecting tracks enables export only when the query returned at least one track.

@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using System.Collections.Generic;
 using Ethos;
 using Ethos.Config;
+using Ethos.GUI.Dialogs;
 using static Ethos.Ethos;
 
 namespace Ethos.GUI
@@ -43,7 +44,7 @@ namespace Ethos.GUI
       }
 
       // formatCb indexes map one-to-one to export types in this order: txt, htmlMono, htmlMulti,
-      // php, xml, then index 5. Reordering the combo items without changing this switch stores the
+      // php, xml, csv. Reordering the combo items without changing this switch stores the
       // wrong type.
       switch ( formatCb.SelectedIndex ) {
         case 0:
@@ -62,10 +63,7 @@ namespace Ethos.GUI
           Settings.SetParameter( "export|type", ExportManager.TYPE_XML );
           break;
         case 5:
-          // Index 5 stores EV_LAYOUT_IMAGES rather than an ExportManager code, and
-          // toDefaultLayoutGenBtn_Click does the same. Both must stay in step, because later
-          // switches compare this stored value against ExportManager codes.
-          Settings.SetParameter( "export|type", EV_LAYOUT_IMAGES );
+          Settings.SetParameter( "export|type", ExportManager.TYPE_CSV );
           break;
       }
 
@@ -272,7 +270,7 @@ namespace Ethos.GUI
       
       // Must run last, after export|type and the meta keys above are written, so Meta reloads from
       // the values just stored.
-      Ethos.Meta.RetrieveConfig( Settings.GetInt32("export|type"), 0xFFFF );
+      Ethos.Meta.RetrieveConfig( Settings.GetInt32("export|type"), MetaDataManager.EN_ALL );
     }
 
     private void fmtPopupClick(object sender, System.EventArgs e) {
@@ -374,13 +372,12 @@ namespace Ethos.GUI
     }
 
     private void updatePreviewPic( int type, int index ) {
-      // type 0 = body bg, type 1 = header bg
       switch ( type ) {
-        case 0:
+        case BG_MAINBODY:
           // index must be a layout code from 0 to 4, or the list lookup throws.
           BodyPreviewPicBox.Image = (Image)htmlSamplePics[index];
           break;
-        case 1:
+        case BG_HEADER:
           HeaderPreviewPicBox.Image = (Image)htmlSamplePics[index];
           break;
       }
@@ -391,21 +388,21 @@ namespace Ethos.GUI
     /// </summary>
     private void leftMenu_OnItemClicked( int ID ) {
       if ( ID != -1 ) {
-        albumPanel.Visible = ID == 1;
-        trackPanel.Visible = ID == 2;
-        hfPanel.Visible = ID == 4;
-        formatPanel.Visible = ID == 8;
+        albumPanel.Visible = ID == EV_ALBUMS;
+        trackPanel.Visible = ID == EV_TRACKS;
+        hfPanel.Visible = ID == EV_HF;
+        formatPanel.Visible = ID == EV_FORMAT;
         layoutPanel_Fonts.Visible = ID == EV_LAYOUT_FONTCOLOR;
-        layoutPanel_General.Visible = ID == 16;
+        layoutPanel_General.Visible = ID == EV_LAYOUT_GENERAL;
         layoutPanel_Images.Visible = ID == EV_LAYOUT_IMAGES;
         // The category panel on the general layout page is shown only for HTML and PHP, and only
-        // when an album field contains the name of meta 32. For txt and xml it stays hidden
+        // when an album field contains the name of meta ID_CAT. For txt and xml it stays hidden
         // because of the reset just below.
-        if ( ID == 16 ) {
+        if ( ID == EV_LAYOUT_GENERAL ) {
           CatPanel.Visible = false;
           bool groupingCat = false;
           for ( int i = 0; i < albumFieldsList.Items.Count; i++ )
-            if ( albumFieldsList.Items[i].Text.IndexOf( Ethos.Meta.GetMeta(32L) ) > -1 ) {
+            if ( albumFieldsList.Items[i].Text.IndexOf( Ethos.Meta.GetMeta(MetaDataManager.ID_CAT) ) > -1 ) {
               groupingCat = true;
               break;
             }
@@ -416,7 +413,7 @@ namespace Ethos.GUI
             case ExportManager.TYPE_PHP: CatPanel.Visible = groupingCat; break;
           }
         }
-        if ( ID == 8 ) {
+        if ( ID == EV_FORMAT ) {
           refreshDataMode();
         }
       }
@@ -487,7 +484,7 @@ namespace Ethos.GUI
         // lists are then loaded; the album checks are kept across the reload.
         ArrayList checkedAlbums = new ArrayList( albumList.CheckedIndices );
         toConfig();
-        fromConfig( EV_ALBUMS | EV_TRACKS | 120 );
+        fromConfig( EV_ALBUMS | EV_TRACKS | EV_FORMAT | EV_LAYOUT );
         foreach ( int i in checkedAlbums )
           albumList.SetItemChecked( i, true );
       }
@@ -514,7 +511,7 @@ namespace Ethos.GUI
       foreach ( Album album in Ethos.TheCatalog )
         albums.Add(album);
       theQueryDialog.SetAlbumsList(albums);
-      theQueryDialog.SetMode(0);
+      theQueryDialog.SetMode(QueryDialog.QM_ALBUMS);
       if ( DialogResult.OK == theQueryDialog.ShowDialog() ) {
         int i = 0;
         resetSelectedTracks();
@@ -535,7 +532,7 @@ namespace Ethos.GUI
 
 
     private void articleBusterBtn_Click(object sender, EventArgs e) {
-      Ethos.ShowSettings( SettingsSections.ArticleBuster );
+      Ethos.ShowSettings( SettingsForm.TI_ACQUISITION );
     }
 
     private void albumAddFieldBtn_Click(object sender, System.EventArgs e) {
@@ -625,8 +622,7 @@ namespace Ethos.GUI
           pfx += "xml";
           break;
         case 5:
-          Settings.SetParameter( "export|type", EV_LAYOUT_IMAGES );
-          // Index 5 resets the csv subtree, while export|type is set to EV_LAYOUT_IMAGES.
+          Settings.SetParameter( "export|type", ExportManager.TYPE_CSV );
           pfx += "csv";
           break;
       }
@@ -704,11 +700,11 @@ namespace Ethos.GUI
     }
 
     private void HeaderBGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 1; // 1 = header
+      currentBgPopup = BG_HEADER;
       BgPopup.Show( HeaderBGColorBox, new Point(HeaderBGColorBox.Width, 0) );
     }
     private void FooterBGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 2; // 2 = footer
+      currentBgPopup = BG_FOOTER;
       BgPopup.Show( FooterBGColorBox, new Point(FooterBGColorBox.Width, 0) );
     }
     private void IndexBGColorBox_Click(object sender, System.EventArgs e) {
@@ -720,30 +716,28 @@ namespace Ethos.GUI
       }
     }
     private void BGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 0; // 0 = body background
+      currentBgPopup = BG_MAINBODY;
       BgPopup.Show( BGColorBox, new Point(BGColorBox.Width, 0) );
     }
     private void TracklistBGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 3; // 3 = tracklist
+      currentBgPopup = BG_TRACKLIST;
       BgPopup.Show( TracklistBGColorBox, new Point(TracklistBGColorBox.Width, 0) );
     }
     private void TracklistAlternateBGColorBox_Click(object sender, System.EventArgs e) {
-      // Code 6 marks the alternate tracklist row. Codes 0 to 4 cover body, header, footer,
-      // tracklist and album detail.
-      currentBgPopup = 6;
+      currentBgPopup = BG_ALTERNATETRACKLIST;
       BgPopup.Show( TracklistAlternateBGColorBox, new Point(TracklistAlternateBGColorBox.Width, 0) );
     }
     private void AlbumsDetailBGColorBox_Click(object sender, System.EventArgs e) {
-      currentBgPopup = 4; // 4 = album detail
+      currentBgPopup = BG_ALBUM_HEADER; // album detail
       BgPopup.Show( AlbumsDetailBGColorBox, new Point(AlbumsDetailBGColorBox.Width, 0) );
     }
 
     private void HeaderBgPicBtn_Click(object sender, System.EventArgs e) {
       if ( sender.Equals(BodyBgPicBtn) )
-        picLoad = 0;
+        picLoad = BG_MAINBODY;
       if ( sender.Equals(HeaderBgPicBtn) )
-        picLoad = 1;
-      // picLoad 0 means body and 1 means header. Any other sender leaves picLoad unchanged.
+        picLoad = BG_HEADER;
+      // Any other sender leaves picLoad unchanged.
       LoadPicDLG.ShowDialog();
     }
   }

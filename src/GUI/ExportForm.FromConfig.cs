@@ -20,7 +20,7 @@ namespace Ethos.GUI {
     public void Show() {
       fromConfig(EV_ALL);
       leftMenu.currentItem = albumsMenuIndex;
-      leftMenu_OnItemClicked(1);
+      leftMenu_OnItemClicked(EV_ALBUMS);
       // This is cleared only after the controls have been filled and the first menu item clicked,
       // so changes made while loading do not count as user edits.
       modif = false;
@@ -60,21 +60,21 @@ namespace Ethos.GUI {
       // The export type is a single flag value. Any other value leaves type empty, and the
       // field-list keys below then read "export||albumMeta" and "export||trackMeta".
       switch (Ethos.Settings.GetInt32("export|type")) {
-        case 1: type = "txt"; break;
-        case 2: type = "htmlMono"; break;
-        case 4: type = "htmlMulti"; break;
-        case 8: type = "php"; break;
-        case 16: type = "xml"; break;
-        case 32: type = "csv"; break;
+        case ExportManager.TYPE_TEXT: type = "txt"; break;
+        case ExportManager.TYPE_HTMLMONO: type = "htmlMono"; break;
+        case ExportManager.TYPE_HTMLMULTI: type = "htmlMulti"; break;
+        case ExportManager.TYPE_PHP: type = "php"; break;
+        case ExportManager.TYPE_XML: type = "xml"; break;
+        case ExportManager.TYPE_CSV: type = "csv"; break;
       }
 
       // format-independant options
-      if ((1 & idSection) > 0) {
+      if ((EV_ALBUMS & idSection) > 0) {
         exportBtn.Enabled = false;
         albumList.BeginUpdate();
         albumList.Items.Clear();
         foreach (Album album in Ethos.TheCatalog)
-          i = albumList.Items.Add(album.Name);
+          albumList.Items.Add(album.Name);
         albumList.EndUpdate();
         albumFieldsCb.Items.Clear();
         albumSortBy1Cb.Items.Clear();
@@ -116,7 +116,7 @@ namespace Ethos.GUI {
       exportTracksChk.Checked = Ethos.Settings.GetBool("export|exportTracks");
       trackFieldsBox.Enabled = exportTracksChk.Checked;
       trackSortByBox.Enabled = exportTracksChk.Checked;
-      if ((2 & idSection) > 0) {
+      if ((EV_TRACKS & idSection) > 0) {
         trackFieldsCb.Items.Clear();
         trackSortBy1Cb.Items.Clear();
         trackSortBy2Cb.Items.Clear();
@@ -147,7 +147,7 @@ namespace Ethos.GUI {
       }
 
       // General
-      if ((4 & idSection) > 0) {
+      if ((EV_HF & idSection) > 0) {
         HeaderEdit.Clear();
         // Lines are joined with '\n', with none after the last one, so an empty header or footer
         // leaves the box empty.
@@ -163,50 +163,50 @@ namespace Ethos.GUI {
       }
 
       // Format-dependant options
-      if ((8 & idSection) > 0) {
+      if ((EV_FORMAT & idSection) > 0) {
         // Maps the export flag to its position in formatCb: 1→0, 2→1, 4→2, 8→3, 16→4, 32→5. The
         // layout menu items are shown only for the two HTML formats and PHP, and only those
         // formats load their CSS settings.
         switch (Ethos.Settings.GetInt32("export|type")) {
-          case 1:
+          case ExportManager.TYPE_TEXT:
             formatCb.SelectedIndex = 0;
             leftMenu.HideItem(layoutMenuIndex);
             leftMenu.HideItem(layoutGenMenuIndex);
             leftMenu.HideItem(layoutFontMenuIndex);
             leftMenu.HideItem(layoutImgMenuIndex);
             break;
-          case 2:
+          case ExportManager.TYPE_HTMLMONO:
             formatCb.SelectedIndex = 1;
-            Ethos.CSS.RetrieveConfig(2);
+            Ethos.CSS.RetrieveConfig(ExportManager.TYPE_HTMLMONO);
             leftMenu.ShowItem(layoutMenuIndex);
             leftMenu.ShowItem(layoutGenMenuIndex);
             leftMenu.ShowItem(layoutFontMenuIndex);
             leftMenu.ShowItem(layoutImgMenuIndex);
             break;
-          case 4:
+          case ExportManager.TYPE_HTMLMULTI:
             formatCb.SelectedIndex = 2;
-            Ethos.CSS.RetrieveConfig(4);
+            Ethos.CSS.RetrieveConfig(ExportManager.TYPE_HTMLMULTI);
             leftMenu.ShowItem(layoutMenuIndex);
             leftMenu.ShowItem(layoutGenMenuIndex);
             leftMenu.ShowItem(layoutFontMenuIndex);
             leftMenu.ShowItem(layoutImgMenuIndex);
             break;
-          case 8:
+          case ExportManager.TYPE_PHP:
             formatCb.SelectedIndex = 3;
-            Ethos.CSS.RetrieveConfig(8);
+            Ethos.CSS.RetrieveConfig(ExportManager.TYPE_PHP);
             leftMenu.ShowItem(layoutMenuIndex);
             leftMenu.ShowItem(layoutGenMenuIndex);
             leftMenu.ShowItem(layoutFontMenuIndex);
             leftMenu.ShowItem(layoutImgMenuIndex);
             break;
-          case 16:
+          case ExportManager.TYPE_XML:
             formatCb.SelectedIndex = 4;
             leftMenu.HideItem(layoutMenuIndex);
             leftMenu.HideItem(layoutGenMenuIndex);
             leftMenu.HideItem(layoutFontMenuIndex);
             leftMenu.HideItem(layoutImgMenuIndex);
             break;
-          case 32:
+          case ExportManager.TYPE_CSV:
             formatCb.SelectedIndex = 5;
             leftMenu.HideItem(layoutMenuIndex);
             leftMenu.HideItem(layoutGenMenuIndex);
@@ -243,29 +243,29 @@ namespace Ethos.GUI {
         dbNameEdit.Text = Ethos.Settings.GetString("export|php|dbName");
         dbmsCb.SelectedIndex = Ethos.Settings.GetInt32("export|php|dbms");
         // Only the append button is set from the stored mode. Any value other than 1 unchecks it.
-        appendRB.Checked = (1 == Ethos.Settings.GetInt32("export|php|sqlMode"));
+        appendRB.Checked = ((int)PHPSQLMode.Append == Ethos.Settings.GetInt32("export|php|sqlMode"));
 
         CSVFieldSeparatorEdit.Text = Ethos.Settings.GetString("export|csv|fieldSeparator");
         CSVFieldDelimiterEdit.Text = Ethos.Settings.GetString("export|csv|fieldDelimiter");
       }
 
       if ((EV_LAYOUT & idSection) > 0) {
-        if ((16 & idSection) > 0) {
+        if ((EV_LAYOUT_GENERAL & idSection) > 0) {
           switch (Ethos.Settings.GetInt32("export|type")) {
-            case 2:
+            case ExportManager.TYPE_HTMLMONO:
               IndexChk.Checked = Ethos.Settings.GetBool("export|htmlMono|indexMarks");
               break;
-            case 4:
+            case ExportManager.TYPE_HTMLMULTI:
               IndexChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|indexMarks");
               break;
-            case 8:
+            case ExportManager.TYPE_PHP:
               IndexChk.Checked = Ethos.Settings.GetBool("export|php|indexMarks");
               break;
           }
           // The multi-page panels are shown only for type 4, while the header-on-main and
           // footer-on-main options are loaded for every type.
-          HTMLMultiPanelFonts.Visible     = (4 == Ethos.Settings.GetInt32("export|type"));
-          HTMLMultiPanelSettings.Visible  = (4 == Ethos.Settings.GetInt32("export|type"));
+          HTMLMultiPanelFonts.Visible     = (ExportManager.TYPE_HTMLMULTI == Ethos.Settings.GetInt32("export|type"));
+          HTMLMultiPanelSettings.Visible  = (ExportManager.TYPE_HTMLMULTI == Ethos.Settings.GetInt32("export|type"));
           IndexHeaderChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|headerOnMainOnly");
           IndexFooterChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|footerOnMainOnly");
 
@@ -273,23 +273,23 @@ namespace Ethos.GUI {
           bool found = false;
           for (int j = 0; j < albumFieldsList.Items.Count; j++) {
             // The category panel below is shown only if some album field text contains the label
-            // of meta 32. This reads albumFieldsList as it stands now, which is filled only when
-            // bit 1 is part of idSection.
-            if (albumFieldsList.Items[j].Text.IndexOf(Ethos.Meta.GetMeta(32L)) > -1) {
+            // of meta ID_CAT. This reads albumFieldsList as it stands now, which is filled only when
+            // EV_ALBUMS is part of idSection.
+            if (albumFieldsList.Items[j].Text.IndexOf(Ethos.Meta.GetMeta(MetaDataManager.ID_CAT)) > -1) {
               found = true;
               break;
             }
           }
           switch (Ethos.Settings.GetInt32("export|type")) {
-            case 2:
+            case ExportManager.TYPE_HTMLMONO:
               CatPanel.Visible = found;
               CatRB2.Checked = Ethos.Settings.GetBool("export|htmlMono|displayCatNames");
               break;
-            case 4:
+            case ExportManager.TYPE_HTMLMULTI:
               CatPanel.Visible = found;
               CatRB2.Checked = Ethos.Settings.GetBool("export|htmlMulti|displayCatNames");
               break;
-            case 8:
+            case ExportManager.TYPE_PHP:
               CatPanel.Visible = found;
               CatRB2.Checked = Ethos.Settings.GetBool("export|php|displayCatNames");
               break;
@@ -299,7 +299,7 @@ namespace Ethos.GUI {
           CatColorCB.SelectedIndex = Ethos.CSS.CategoriesColorMode;
           // The search bar option is offered only for PHP, but its checked state is loaded for
           // every type.
-          SearchBarChk.Visible = (8 == Ethos.Settings.GetInt32("export|type"));
+          SearchBarChk.Visible = (ExportManager.TYPE_PHP == Ethos.Settings.GetInt32("export|type"));
           SearchBarChk.Checked = Ethos.Settings.GetBool("export|php|doSearchBar");
         }
         if ((EV_LAYOUT_FONTCOLOR & idSection) > 0) {
@@ -335,12 +335,10 @@ namespace Ethos.GUI {
 
           BodyBgPicEdit.Text = Ethos.CSS.MainBGPic;
           BodyBgPicLayoutCb.SelectedIndex = Ethos.CSS.MainBGPicLayout;
-          // The first argument chooses which preview to update: 0 for the body picture and 1 for
-          // the header picture.
-          updatePreviewPic(0, Ethos.CSS.MainBGPicLayout);
+          updatePreviewPic(BG_MAINBODY, Ethos.CSS.MainBGPicLayout);
           HeaderBgPicEdit.Text = Ethos.CSS.HeaderBGPic;
           HeaderBgPicLayoutCb.SelectedIndex = Ethos.CSS.HeaderBGPicLayout;
-          updatePreviewPic(1, Ethos.CSS.HeaderBGPicLayout);
+          updatePreviewPic(BG_HEADER, Ethos.CSS.HeaderBGPicLayout);
 
           // A transparent area shows transparentPic in its swatch and previews on the panel
           // colour. This replaces the BackColor set above, so it must come after those lines.
@@ -367,7 +365,7 @@ namespace Ethos.GUI {
         }
         if ((EV_LAYOUT_IMAGES & idSection) > 0) {
           switch (Ethos.Settings.GetInt32("export|type")) {
-            case 2:
+            case ExportManager.TYPE_HTMLMONO:
               withPicsChk.Checked = !Ethos.Settings.GetBool("export|htmlMono|withoutPics");
               PicsChk.Checked = Ethos.Settings.GetBool("export|htmlMono|albumPics");
               // NumericUpDown throws if the stored size lies outside its Minimum and Maximum.
@@ -376,7 +374,7 @@ namespace Ethos.GUI {
               PicFormatLbl.Tag = Ethos.Settings.GetInt32("export|htmlMono|albumPicFormat");
               BorderChk.Checked = Ethos.Settings.GetBool("export|htmlMono|picsBorder");
               break;
-            case 4:
+            case ExportManager.TYPE_HTMLMULTI:
               withPicsChk.Checked = !Ethos.Settings.GetBool("export|htmlMulti|withoutPics");
               PicsChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|albumPics");
               PicWidthUd.Value = Ethos.Settings.GetInt32("export|htmlMulti|albumPicWidth");
@@ -384,7 +382,7 @@ namespace Ethos.GUI {
               PicFormatLbl.Tag = Ethos.Settings.GetInt32("export|htmlMulti|albumPicFormat");
               BorderChk.Checked = Ethos.Settings.GetBool("export|htmlMulti|picsBorder");
               break;
-            case 8:
+            case ExportManager.TYPE_PHP:
               withPicsChk.Checked = !Ethos.Settings.GetBool("export|php|withoutPics");
               PicsChk.Checked = Ethos.Settings.GetBool("export|php|albumPics");
               PicWidthUd.Value = Ethos.Settings.GetInt32("export|php|albumPicWidth");
