@@ -106,7 +106,7 @@ namespace Ethos.Entities.Query
             // The top level starts at true so that the first member, which is always ANDed in,
             // decides the result alone.
             eval.Add(true);
-            preop.Add(0);
+            preop.Add(Operator.PREOP_AND);
 
             // A group's slots are popped from eval and preop when it closes, so a later bracket at
             // the same depth starts afresh. Each member is evaluated against the entity in turn,
@@ -223,10 +223,10 @@ namespace Ethos.Entities.Query
             switch (m_operator)
             {
                 case Operator.OP_EQUALS:
-                    // Data type 0 is compared as text against a DOS-style wildcard pattern,
+                    // A DT_STRING field is compared as text against a DOS-style wildcard pattern,
                     // case-insensitive. Any other type is compared as a long, so m_value must hold
                     // a boxed long or the cast throws.
-                    if (Ethos.Meta.GetDataType(m_meta) == 0)
+                    if (Ethos.Meta.GetDataType(m_meta) == MetaInfo.DT_STRING)
                     {
                         res = System.Text.RegularExpressions.Regex.IsMatch(
                             Ethos.Meta.GetStringFromMeta(m_meta, entity),
@@ -239,7 +239,7 @@ namespace Ethos.Entities.Query
                     }
                     break;
                 case Operator.OP_NOT_EQUALS:
-                    if (Ethos.Meta.GetDataType(m_meta) == 0)
+                    if (Ethos.Meta.GetDataType(m_meta) == MetaInfo.DT_STRING)
                     {
                         res = !System.Text.RegularExpressions.Regex.IsMatch(
                             Ethos.Meta.GetStringFromMeta(m_meta, entity),

@@ -587,7 +587,7 @@ namespace Ethos.GUI.Dialogs
 						case MetaDataManager.ID_RATING:
 							currentOperators.Add(Operator.OP_AFTER);
 							currentOperators.Add(Operator.OP_BEFORE);
-							for (int i=0;i<5;i++)
+							for (int i=0;i<MetaDataManager.MAX_RATING;i++)
 								CatCb.Items.Add(MetaDataManager.BuildRatingString(i+1));
 							AddBtn.Enabled=true;
 							CatCb.Enabled=true;
@@ -700,7 +700,7 @@ namespace Ethos.GUI.Dialogs
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
 				// 0 means AND and 1 means OR. The same value is the icon index.
-				theMember.Preop=0;
+				theMember.Preop=Operator.PREOP_AND;
 				if(lvi.Index>0)
 					lvi.ImageIndex=0;
 			}
@@ -711,7 +711,7 @@ namespace Ethos.GUI.Dialogs
 			foreach(ListViewItem lvi in FormulaView.SelectedItems)
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
-				theMember.Preop=1;
+				theMember.Preop=Operator.PREOP_OR;
 				if(lvi.Index>0)
 					lvi.ImageIndex=1;
 			}
@@ -722,7 +722,7 @@ namespace Ethos.GUI.Dialogs
 			foreach(ListViewItem lvi in FormulaView.SelectedItems)
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
-				theMember.Bracket=1;
+				theMember.Bracket=Operator.BRACKET_LEFT;
 				DoRefresh();
 			}
 		}
@@ -732,7 +732,7 @@ namespace Ethos.GUI.Dialogs
 			foreach(ListViewItem lvi in FormulaView.SelectedItems)
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
-				theMember.Bracket=2;
+				theMember.Bracket=Operator.BRACKET_RIGHT;
 				DoRefresh();
 			}
 		}
@@ -746,7 +746,7 @@ namespace Ethos.GUI.Dialogs
 			foreach(ListViewItem lvi in FormulaView.SelectedItems)
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
-				theMember.Bracket=0;
+				theMember.Bracket=Operator.BRACKET_NONE;
 				DoRefresh();
 			}
 		}
