@@ -379,7 +379,7 @@ namespace Ethos.GUI.Dialogs
 			this.RemoveBracketBtn.Location = new System.Drawing.Point(408, 296);
 			this.RemoveBracketBtn.Name = "RemoveBracketBtn";
 			this.RemoveBracketBtn.TabIndex = 6;
-			this.RemoveBracketBtn.Click += new System.EventHandler(this.RemoveBtn_Click);
+			this.RemoveBracketBtn.Click += new System.EventHandler(this.RemoveBracketBtn_Click);
 			// 
 			// AndBtn
 			// 
@@ -427,7 +427,7 @@ namespace Ethos.GUI.Dialogs
 			this.RemoveBtn.Name = "RemoveBtn";
 			this.RemoveBtn.TabIndex = 12;
 			this.RemoveBtn.Text = "Remove";
-			this.RemoveBtn.Click += new System.EventHandler(this.button1_Click);
+			this.RemoveBtn.Click += new System.EventHandler(this.RemoveBtn_Click);
 			// 
 			// UpdateBtn
 			// 
@@ -738,10 +738,9 @@ namespace Ethos.GUI.Dialogs
 		}
 
 		/// <summary>
-		/// Wired to RemoveBracketBtn, not RemoveBtn; it clears the bracket marks on the selected
-		/// members.
+		/// Clears the bracket marks on the selected members.
 		/// </summary>
-		private void RemoveBtn_Click(object sender, System.EventArgs e)
+		private void RemoveBracketBtn_Click(object sender, System.EventArgs e)
 		{
 			foreach(ListViewItem lvi in FormulaView.SelectedItems)
 			{
@@ -756,7 +755,7 @@ namespace Ethos.GUI.Dialogs
 		/// two stay aligned. i only advances past kept rows because each removal shifts the later
 		/// ones down.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void RemoveBtn_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
 			while(i<FormulaView.Items.Count)
