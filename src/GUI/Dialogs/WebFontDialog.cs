@@ -196,7 +196,7 @@ namespace Ethos.GUI.Dialogs
 			this.BGColorBox.Size = new System.Drawing.Size(56, 24);
 			this.BGColorBox.TabIndex = 30;
 			this.BGColorBox.TabStop = false;
-			this.BGColorBox.Click += new System.EventHandler(this.FooterBGColorBox_Click);
+			this.BGColorBox.Click += new System.EventHandler(this.BGColorBox_Click);
 			// 
 			// ColorLbl
 			// 
@@ -212,7 +212,7 @@ namespace Ethos.GUI.Dialogs
 			this.BoldChk.Name = "BoldChk";
 			this.BoldChk.TabIndex = 3;
 			this.BoldChk.Text = "Bold";
-			this.BoldChk.CheckedChanged += new System.EventHandler(this.StrikeoutChk_CheckedChanged);
+			this.BoldChk.CheckedChanged += new System.EventHandler(this.EffectChk_CheckedChanged);
 			// 
 			// ItalicChk
 			// 
@@ -220,7 +220,7 @@ namespace Ethos.GUI.Dialogs
 			this.ItalicChk.Name = "ItalicChk";
 			this.ItalicChk.TabIndex = 2;
 			this.ItalicChk.Text = "Italic";
-			this.ItalicChk.CheckedChanged += new System.EventHandler(this.StrikeoutChk_CheckedChanged);
+			this.ItalicChk.CheckedChanged += new System.EventHandler(this.EffectChk_CheckedChanged);
 			// 
 			// UnderlineChk
 			// 
@@ -228,7 +228,7 @@ namespace Ethos.GUI.Dialogs
 			this.UnderlineChk.Name = "UnderlineChk";
 			this.UnderlineChk.TabIndex = 1;
 			this.UnderlineChk.Text = "Underlined";
-			this.UnderlineChk.CheckedChanged += new System.EventHandler(this.StrikeoutChk_CheckedChanged);
+			this.UnderlineChk.CheckedChanged += new System.EventHandler(this.EffectChk_CheckedChanged);
 			// 
 			// StrikeoutChk
 			// 
@@ -236,7 +236,7 @@ namespace Ethos.GUI.Dialogs
 			this.StrikeoutChk.Name = "StrikeoutChk";
 			this.StrikeoutChk.TabIndex = 0;
 			this.StrikeoutChk.Text = "Strikeout";
-			this.StrikeoutChk.CheckedChanged += new System.EventHandler(this.StrikeoutChk_CheckedChanged);
+			this.StrikeoutChk.CheckedChanged += new System.EventHandler(this.EffectChk_CheckedChanged);
 			// 
 			// groupBox2
 			// 
@@ -267,7 +267,7 @@ namespace Ethos.GUI.Dialogs
 			this.WebChk.Size = new System.Drawing.Size(184, 24);
 			this.WebChk.TabIndex = 13;
 			this.WebChk.Text = "Only show common web fonts";
-			this.WebChk.CheckedChanged += new System.EventHandler(this.checkBox3_CheckedChanged);
+			this.WebChk.CheckedChanged += new System.EventHandler(this.WebChk_CheckedChanged);
 			// 
 			// FontListbox
 			// 
@@ -287,7 +287,7 @@ namespace Ethos.GUI.Dialogs
 			this.FontListbox.Sorting = System.Windows.Forms.SortOrder.Ascending;
 			this.FontListbox.TabIndex = 14;
 			this.FontListbox.View = System.Windows.Forms.View.Details;
-			this.FontListbox.SelectedIndexChanged += new System.EventHandler(this.FontListbox_SelectedIndexChanged_1);
+			this.FontListbox.SelectedIndexChanged += new System.EventHandler(this.FontListbox_SelectedIndexChanged);
 			// 
 			// columnHeader1
 			// 
@@ -495,7 +495,7 @@ namespace Ethos.GUI.Dialogs
 		{
 		}
 
-		private void FontListbox_SelectedIndexChanged_1( object sender, System.EventArgs e)
+		private void FontListbox_SelectedIndexChanged( object sender, System.EventArgs e)
 		{
 			
 			if(FontListbox.SelectedItems.Count > 0)
@@ -505,7 +505,7 @@ namespace Ethos.GUI.Dialogs
 			}
 		}
 
-		private void FooterBGColorBox_Click(object sender, System.EventArgs e)
+		private void BGColorBox_Click(object sender, System.EventArgs e)
 		{
 			// Cancelling the colour picker leaves the colour unchanged.
 			if(DialogResult.OK == ColorDLG.ShowDialog())
@@ -515,12 +515,12 @@ namespace Ethos.GUI.Dialogs
 			}
 		}
 
-		private void StrikeoutChk_CheckedChanged(object sender, System.EventArgs e)
+		private void EffectChk_CheckedChanged(object sender, System.EventArgs e)
 		{
 			updatePreview();
 		}
 
-		private void checkBox3_CheckedChanged(object sender, System.EventArgs e)
+		private void WebChk_CheckedChanged(object sender, System.EventArgs e)
 		{
 			updateFontList(!WebChk.Checked);
 		}
