@@ -43,7 +43,6 @@ namespace ZTreeView
         #region Events, Delegates and Properties definitions
 
         public delegate void itemClicked(int ID);
-        private itemClicked onItemClicked = null;
 
         [Category("Layout"),
         Description("1st Level Font")]
@@ -209,37 +208,7 @@ namespace ZTreeView
             }
         }
 
-        /// <summary>
-        /// Lock-free add/remove: the swap retries until no other thread changed the delegate
-        /// between read and write.
-        /// </summary>
-        public event itemClicked OnItemClicked
-        {
-            add
-            {
-                itemClicked _myevent = onItemClicked;
-                itemClicked comparand;
-                do
-                {
-                    comparand = _myevent;
-                    itemClicked newevent = (itemClicked)Delegate.Combine(comparand, value);
-                    _myevent = System.Threading.Interlocked.CompareExchange(ref onItemClicked, newevent, comparand);
-                }
-                while (_myevent != comparand);
-            }
-            remove
-            {
-                itemClicked _myevent = onItemClicked;
-                itemClicked comparand;
-                do
-                {
-                    comparand = _myevent;
-                    itemClicked newevent = (itemClicked)Delegate.Remove(comparand, value);
-                    _myevent = System.Threading.Interlocked.CompareExchange(ref onItemClicked, newevent, comparand);
-                }
-                while (_myevent != comparand);
-            }
-        }
+        public event itemClicked OnItemClicked;
 
         #endregion
 
@@ -664,10 +633,10 @@ namespace ZTreeView
                     paintChildren();                    
 
                     // fire event
-                    if (onItemClicked != null)
+                    if (OnItemClicked != null)
                     {
                         // Reports the item's event number, not its node ID.
-                        onItemClicked(item.IDEvent);
+                        OnItemClicked(item.IDEvent);
                     }
                 }
             }
