@@ -367,8 +367,7 @@ namespace ZTreeView
 
             if (m_iconList != null)
             {
-                Size imageSize = m_iconList.ImageSize;
-                xStep = (int)Math.Round(imageSize.Width * ICON_MARGIN_RATIO);
+                xStep = (int)Math.Round(m_iconList.ImageSize.Width * ICON_MARGIN_RATIO);
             }
             else
             {
@@ -407,7 +406,7 @@ namespace ZTreeView
 
                 // Each extra level indents by 5 px; e.g. level 2 with 3 px padding and no shift
                 // sits at x = 8.
-                item.CacheCoords(m_xPadding + xOffset + (int)Math.Round((double)((itrNode.GetLevel() - 1) * 5)), m_yPadding + yBase);
+                item.CacheCoords(m_xPadding + xOffset + (itrNode.GetLevel() - 1) * 5, m_yPadding + yBase);
                 item.CacheDims(xSize, ySize, fontHeight);
                 item.CacheOrder(order);
                 order++;
