@@ -232,8 +232,8 @@ namespace ZTreeView
 
             m_iconList = null;
             m_xPadding = m_yPadding = 0;
-            // -1 matches no node ID, since IDs start at 0, so nothing is selected at first.
-            m_currentNode = -1;
+            // NO_ITEM matches no node ID, since IDs start at 0, so nothing is selected at first.
+            m_currentNode = NO_ITEM;
             m_hoverNode = null;
         }
 
