@@ -43,7 +43,6 @@ namespace ZTreeView
         #region Events, Delegates and Properties definitions
 
         public delegate void itemClicked(int ID);
-        private itemClicked onItemClicked = null;
 
         [Category("Layout"),
         Description("1st Level Font")]
@@ -209,37 +208,7 @@ namespace ZTreeView
             }
         }
 
-        /// <summary>
-        /// Lock-free add/remove: the swap retries until no other thread changed the delegate
-        /// between read and write.
-        /// </summary>
-        public event itemClicked OnItemClicked
-        {
-            add
-            {
-                itemClicked _myevent = onItemClicked;
-                itemClicked comparand;
-                do
-                {
-                    comparand = _myevent;
-                    itemClicked newevent = (itemClicked)Delegate.Combine(comparand, value);
-                    _myevent = System.Threading.Interlocked.CompareExchange(ref onItemClicked, newevent, comparand);
-                }
-                while (_myevent != comparand);
-            }
-            remove
-            {
-                itemClicked _myevent = onItemClicked;
-                itemClicked comparand;
-                do
-                {
-                    comparand = _myevent;
-                    itemClicked newevent = (itemClicked)Delegate.Remove(comparand, value);
-                    _myevent = System.Threading.Interlocked.CompareExchange(ref onItemClicked, newevent, comparand);
-                }
-                while (_myevent != comparand);
-            }
-        }
+        public event itemClicked OnItemClicked;
 
         #endregion
 
@@ -263,8 +232,8 @@ namespace ZTreeView
 
             m_iconList = null;
             m_xPadding = m_yPadding = 0;
-            // -1 matches no node ID, since IDs start at 0, so nothing is selected at first.
-            m_currentNode = -1;
+            // NO_ITEM matches no node ID, since IDs start at 0, so nothing is selected at first.
+            m_currentNode = NO_ITEM;
             m_hoverNode = null;
         }
 
@@ -398,8 +367,7 @@ namespace ZTreeView
 
             if (m_iconList != null)
             {
-                Size imageSize = m_iconList.ImageSize;
-                xStep = (int)Math.Round(imageSize.Width * ICON_MARGIN_RATIO);
+                xStep = (int)Math.Round(m_iconList.ImageSize.Width * ICON_MARGIN_RATIO);
             }
             else
             {
@@ -438,7 +406,7 @@ namespace ZTreeView
 
                 // Each extra level indents by 5 px; e.g. level 2 with 3 px padding and no shift
                 // sits at x = 8.
-                item.CacheCoords(m_xPadding + xOffset + (int)Math.Round((double)((itrNode.GetLevel() - 1) * 5)), m_yPadding + yBase);
+                item.CacheCoords(m_xPadding + xOffset + (itrNode.GetLevel() - 1) * 5, m_yPadding + yBase);
                 item.CacheDims(xSize, ySize, fontHeight);
                 item.CacheOrder(order);
                 order++;
@@ -664,10 +632,10 @@ namespace ZTreeView
                     paintChildren();                    
 
                     // fire event
-                    if (onItemClicked != null)
+                    if (OnItemClicked != null)
                     {
                         // Reports the item's event number, not its node ID.
-                        onItemClicked(item.IDEvent);
+                        OnItemClicked(item.IDEvent);
                     }
                 }
             }

@@ -20,34 +20,34 @@ namespace Ethos.GUI.Dialogs
 		/// changes which field a saved index means.
 		/// </summary>
 		private static long[] AlbumsMetas = new long[]{
-														  2L,
-														  4L,
-														  8L,
-														  16L,
+														  MetaDataManager.ID_ALBUM,
+														  MetaDataManager.ID_ARTIST,
+														  MetaDataManager.ID_YEAR,
+														  MetaDataManager.ID_GENRE,
 														  MetaDataManager.ID_CAT,
-														  64L,
-														  128L,
-														  256L,
+														  MetaDataManager.ID_COMMENT,
+														  MetaDataManager.ID_BITRATE,
+														  MetaDataManager.ID_DURATION,
 														  MetaDataManager.ID_RATING,
-														  512L,
-														  1024L,
-														  2048L,
-														  8192L,
-														  16384L,
+														  MetaDataManager.ID_B_SIZE,
+														  MetaDataManager.ID_KB_SIZE,
+														  MetaDataManager.ID_MB_SIZE,
+														  MetaDataManager.ID_CATALOG,
+														  MetaDataManager.ID_NUM_CDS,
 													  };
 
 		private static long[] TracksMetas = new long[]{
-														  1L,
-														  4L,
-														  8L,
-														  16L,
-														  64L,
-														  128L,
-														  256L,
+														  MetaDataManager.ID_TITLE,
+														  MetaDataManager.ID_ARTIST,
+														  MetaDataManager.ID_YEAR,
+														  MetaDataManager.ID_GENRE,
+														  MetaDataManager.ID_COMMENT,
+														  MetaDataManager.ID_BITRATE,
+														  MetaDataManager.ID_DURATION,
 														  MetaDataManager.ID_RATING,
-														  512L,
-														  1024L,
-														  2048L,
+														  MetaDataManager.ID_B_SIZE,
+														  MetaDataManager.ID_KB_SIZE,
+														  MetaDataManager.ID_MB_SIZE,
 														  MetaDataManager.ID_CODEC_FAMILY,
 														  MetaDataManager.ID_CODEC,
 													  };
@@ -379,7 +379,7 @@ namespace Ethos.GUI.Dialogs
 			this.RemoveBracketBtn.Location = new System.Drawing.Point(408, 296);
 			this.RemoveBracketBtn.Name = "RemoveBracketBtn";
 			this.RemoveBracketBtn.TabIndex = 6;
-			this.RemoveBracketBtn.Click += new System.EventHandler(this.RemoveBtn_Click);
+			this.RemoveBracketBtn.Click += new System.EventHandler(this.RemoveBracketBtn_Click);
 			// 
 			// AndBtn
 			// 
@@ -427,7 +427,7 @@ namespace Ethos.GUI.Dialogs
 			this.RemoveBtn.Name = "RemoveBtn";
 			this.RemoveBtn.TabIndex = 12;
 			this.RemoveBtn.Text = "Remove";
-			this.RemoveBtn.Click += new System.EventHandler(this.button1_Click);
+			this.RemoveBtn.Click += new System.EventHandler(this.RemoveBtn_Click);
 			// 
 			// UpdateBtn
 			// 
@@ -587,7 +587,7 @@ namespace Ethos.GUI.Dialogs
 						case MetaDataManager.ID_RATING:
 							currentOperators.Add(Operator.OP_AFTER);
 							currentOperators.Add(Operator.OP_BEFORE);
-							for (int i=0;i<5;i++)
+							for (int i=0;i<MetaDataManager.MAX_RATING;i++)
 								CatCb.Items.Add(MetaDataManager.BuildRatingString(i+1));
 							AddBtn.Enabled=true;
 							CatCb.Enabled=true;
@@ -700,7 +700,7 @@ namespace Ethos.GUI.Dialogs
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
 				// 0 means AND and 1 means OR. The same value is the icon index.
-				theMember.Preop=0;
+				theMember.Preop=Operator.PREOP_AND;
 				if(lvi.Index>0)
 					lvi.ImageIndex=0;
 			}
@@ -711,7 +711,7 @@ namespace Ethos.GUI.Dialogs
 			foreach(ListViewItem lvi in FormulaView.SelectedItems)
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
-				theMember.Preop=1;
+				theMember.Preop=Operator.PREOP_OR;
 				if(lvi.Index>0)
 					lvi.ImageIndex=1;
 			}
@@ -722,7 +722,7 @@ namespace Ethos.GUI.Dialogs
 			foreach(ListViewItem lvi in FormulaView.SelectedItems)
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
-				theMember.Bracket=1;
+				theMember.Bracket=Operator.BRACKET_LEFT;
 				DoRefresh();
 			}
 		}
@@ -732,21 +732,20 @@ namespace Ethos.GUI.Dialogs
 			foreach(ListViewItem lvi in FormulaView.SelectedItems)
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
-				theMember.Bracket=2;
+				theMember.Bracket=Operator.BRACKET_RIGHT;
 				DoRefresh();
 			}
 		}
 
 		/// <summary>
-		/// Wired to RemoveBracketBtn, not RemoveBtn; it clears the bracket marks on the selected
-		/// members.
+		/// Clears the bracket marks on the selected members.
 		/// </summary>
-		private void RemoveBtn_Click(object sender, System.EventArgs e)
+		private void RemoveBracketBtn_Click(object sender, System.EventArgs e)
 		{
 			foreach(ListViewItem lvi in FormulaView.SelectedItems)
 			{
 				FormulaMember theMember=(FormulaMember)lvi.Tag;
-				theMember.Bracket=0;
+				theMember.Bracket=Operator.BRACKET_NONE;
 				DoRefresh();
 			}
 		}
@@ -756,7 +755,7 @@ namespace Ethos.GUI.Dialogs
 		/// two stay aligned. i only advances past kept rows because each removal shifts the later
 		/// ones down.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void RemoveBtn_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
 			while(i<FormulaView.Items.Count)
