@@ -39,7 +39,7 @@ namespace Ethos.Exporters
             // Each field is wrapped in fieldDelimiter and followed by fieldSeparator. The pattern
             // therefore leaves a trailing separator, which the next line removes.
             string trackData = Meta.BuildMetaDataString(
-                32,
+                ExportManager.TYPE_CSV,
                 Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                 track);
 
@@ -58,7 +58,7 @@ namespace Ethos.Exporters
             if ("\\t" == fieldSeparator || "<tab>" == fieldSeparator.ToLower()) fieldSeparator = "\t";
 
             string albumData = Meta.BuildMetaDataString(
-                32,
+                ExportManager.TYPE_CSV,
                 Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                 album);
 
@@ -103,7 +103,7 @@ namespace Ethos.Exporters
                 {
                     // Album only header
                     headerRec = Meta.BuildHeader(
-                        32,
+                        ExportManager.TYPE_CSV,
                         Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                         "",
                         1);
@@ -112,7 +112,7 @@ namespace Ethos.Exporters
                 {
                     // Tracks only header
                     headerRec = Meta.BuildHeader(
-                        32,
+                        ExportManager.TYPE_CSV,
                         Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                         "",
                         65535);

@@ -35,11 +35,11 @@ namespace Ethos.Exporters
 		{
 			switch (exportType)
 			{
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					return Settings.GetInt32("export|htmlMono|albumPicWidth");
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					return Settings.GetInt32("export|htmlMulti|albumPicWidth");
-				case 8:
+				case ExportManager.TYPE_PHP:
 					return Settings.GetInt32("export|php|albumPicWidth");
 				default:
 					return 0;
@@ -51,11 +51,11 @@ namespace Ethos.Exporters
 		{
 			switch (exportType)
 			{
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					return Settings.GetInt32("export|htmlMono|albumPicHeight");
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					return Settings.GetInt32("export|htmlMulti|albumPicHeight");
-				case 8:
+				case ExportManager.TYPE_PHP:
 					return Settings.GetInt32("export|php|albumPicHeight");
 				default:
 					return 0;
@@ -67,11 +67,11 @@ namespace Ethos.Exporters
 		{
 			switch (exportType)
 			{
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					return Settings.GetInt32("export|htmlMono|albumPicFormat");
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					return Settings.GetInt32("export|htmlMulti|albumPicFormat");
-				case 8:
+				case ExportManager.TYPE_PHP:
 					return Settings.GetInt32("export|php|albumPicFormat");
 				default:
 					return 0;
@@ -83,11 +83,11 @@ namespace Ethos.Exporters
 		{
 			switch (exportType)
 			{
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					return Settings.GetBool("export|htmlMono|indexMarks");
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					return Settings.GetBool("export|htmlMulti|indexMarks");
-				case 8:
+				case ExportManager.TYPE_PHP:
 					return Settings.GetBool("export|php|indexMarks");
 				default:
 					return false;
@@ -511,7 +511,7 @@ namespace Ethos.Exporters
 			//We write the headers only if not exporting in dtree and not cover art mode
 			//- The dTree header are into the nodes because the dTree shows the header (a loosing of place)
 
-			if ( (!Settings.GetBool("export|exportTracks")) || (4==exportType))
+			if ( (!Settings.GetBool("export|exportTracks")) || (ExportManager.TYPE_HTMLMULTI==exportType))
 			{
 				w.Write(Meta.BuildHeader(exportType, "<TH CLASS=\"NOCAT\">#6516516a¡ìe98</TH>","",1));
 			}

@@ -25,7 +25,7 @@ namespace Ethos.Exporters
 		public HTMLMonoExporter(string iFileName)
 		{
 			mainFileName=iFileName;
-			commonCmds=new HTMLCommon(2);
+			commonCmds=new HTMLCommon(ExportManager.TYPE_HTMLMONO);
 		}
 
 		///<summary>Get the name of the desired main file</summary>
@@ -42,7 +42,7 @@ namespace Ethos.Exporters
 		{
 			string tmp ="";
 
-			tmp=Meta.BuildMetaDataString(2, "<TD>#6516516a¡ìe98</TD>", track);
+			tmp=Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, "<TD>#6516516a¡ìe98</TD>", track);
 
 			w.Write(tmp.Replace("'", "\\'"));
 		}//ExportTrack
@@ -122,7 +122,7 @@ namespace Ethos.Exporters
 			w.Write(ExportMedium);
 			ExportMedium.Remove(0,ExportMedium.Length);
 
-			ExportMedium.Append(Meta.BuildMetaDataString(2, lBALISE+"#6516516a¡ìe98"+rBALISE, album));
+			ExportMedium.Append(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, lBALISE+"#6516516a¡ìe98"+rBALISE, album));
 			
 			
 
@@ -148,7 +148,7 @@ namespace Ethos.Exporters
 				if (album.NbTracks>0)
 				{
 					w.Write(treeName+".add(1,0,'<DIV CLASS=\"TRACKLISTCONTAINER\">"+picTag+"<TABLE CELLSPACING=\"0\" CELLPADDING=\"0\" >");
-					w.Write(Meta.BuildHeader(2, "<TH>#6516516a¡ìe98</TH>","",2));
+					w.Write(Meta.BuildHeader(ExportManager.TYPE_HTMLMONO, "<TH>#6516516a¡ìe98</TH>","",2));
 		
 					int iTrack=0;
 					foreach ( Track theTrack in album)

@@ -22,7 +22,7 @@ namespace Ethos.Exporters
 		public HTMLMultiExporter(string iFileName)
 		{
 			mainFileName = iFileName;
-			commonCmds = new HTMLCommon(4);
+			commonCmds = new HTMLCommon(ExportManager.TYPE_HTMLMULTI);
 		}
 
 		public override string MainFile()
@@ -34,7 +34,7 @@ namespace Ethos.Exporters
 		private void exportTrack(StreamWriter w, Track track)
 		{
 			string currentLine = "";
-			currentLine = Ethos.Meta.BuildMetaDataString(4, "<TD>#6516516a¡ìe98</TD>", track);
+			currentLine = Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, "<TD>#6516516a¡ìe98</TD>", track);
 			w.Write(currentLine);
 		}
 
@@ -72,7 +72,7 @@ namespace Ethos.Exporters
 			w.Write(currentLine);
 
 			currentLine = "";
-			currentLine += Ethos.Meta.BuildMetaDataString(4, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album);
+			currentLine += Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album);
 			w.WriteLine(currentLine);
 			w.WriteLine ("</TR>");
 
@@ -111,13 +111,13 @@ namespace Ethos.Exporters
 					sw.Write("<IMG CLASS=\"COVER\" SRC=\"thumbs/" + album.ID + "." + ImageFormatHelper.GetExtensionFromID(Settings.GetInt32("export|htmlMulti|albumPicFormat")) + "\">");
 					sw.WriteLine("</TD></TR>");
 				}
-				sw.WriteLine(Ethos.Meta.BuildMetaDataString(4, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album));
+				sw.WriteLine(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album));
 				sw.WriteLine("</TABLE><br/><br/>");
 
 				sw.WriteLine("<TABLE CELLSPACING=\"0\" CELLPADDING=\"0\" CLASS=\"TRACKLISTCONTAINER\">");
 
 				// header
-				sw.Write(Ethos.Meta.BuildHeader(4, "<TH>#6516516a¡ìe98</TH>", "", 2));
+				sw.Write(Ethos.Meta.BuildHeader(ExportManager.TYPE_HTMLMULTI, "<TH>#6516516a¡ìe98</TH>", "", 2));
 
 				int c = 0;
 				foreach (Track track in album)

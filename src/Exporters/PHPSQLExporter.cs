@@ -270,7 +270,7 @@ namespace Ethos.Exporters
         private void exportPHPCatalog( StreamWriter w, ref ArrayList askedAlbums )
         {
             string destDirectory= Path.GetDirectoryName( mainFileName ) ;
-            HTMLCommon base_   = new HTMLCommon( 8 ) ;
+            HTMLCommon base_   = new HTMLCommon( ExportManager.TYPE_PHP ) ;
 
             // Templates are read from the "php" folder beside the running executable.
             int pos			= Application.ExecutablePath.LastIndexOf( Path.DirectorySeparatorChar  ) ;
@@ -318,9 +318,9 @@ namespace Ethos.Exporters
             Album target_   = new Album() ;
             // The first string uses "$album->" references and the second bare labels. They fill
             // %ALBUM_ATTRIBUTES and %ALBUM_FIELDS respectively.
-            string albumCat = Meta.BuildMetaMetaDataString( 8,
+            string albumCat = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, true, "$album->" ) ;
-            string albumData    = Meta.BuildMetaMetaDataString( 8,
+            string albumData    = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, false, "" ) ;
             string timeMeta = "$album->" + Meta.GetLabel( MetaDataManager.ID_DURATION ) ;
             // The template is a PHP double-quoted string, so the time column is cut out of it and
@@ -351,7 +351,7 @@ namespace Ethos.Exporters
         private void exportPHPAlbum( StreamWriter w )
         {
             string destDirectory    = Path.GetDirectoryName( mainFileName ) ;
-            HTMLCommon base_        = new HTMLCommon( 8 ) ;
+            HTMLCommon base_        = new HTMLCommon( ExportManager.TYPE_PHP ) ;
 
             base_.WriteDocumentHead( w, destDirectory,
                 Settings.GetInt32("export|innerData") == 1 ) ;
@@ -366,13 +366,13 @@ namespace Ethos.Exporters
             Album headerAlbum  = new Album() ;
             // The triple backslashes yield \" in the generated text, so the quotes stay escaped
             // inside the PHP double-quoted string the template builds.
-            string albCat = Meta.BuildMetaMetaDataString( 8,
+            string albCat = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "<TR CLASS=\\\"ALBUMDATA\\\"><TD CLASS=\\\"ALBUMLABEL\\\">" + MetaDataManager.LABEL_WILDCARD +" :</TD><TD VALIGN=\\\"middle\\\">$album->" + MetaDataManager.LABEL_WILDCARD + "</TD></TR>", headerAlbum, false, "" ) ;
 
             Track target_       = new Track() ;
-            string trackCat     = Meta.BuildMetaMetaDataString( 8,
+            string trackCat     = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "<TD> " + MetaDataManager.LABEL_WILDCARD + " </TD>", target_, true, "$track->" ) ;
-            string trackData    = Meta.BuildMetaMetaDataString( 8,
+            string trackData    = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, false, "" ) ;
 
             // Album and track strings use different prefixes, so each needs its own formatTime
@@ -409,7 +409,7 @@ namespace Ethos.Exporters
         private void exportPHPSearchResults( StreamWriter w )
         {
             string destDirectory= Path.GetDirectoryName( mainFileName ) ;
-            HTMLCommon base_   = new HTMLCommon( 8 ) ;
+            HTMLCommon base_   = new HTMLCommon( ExportManager.TYPE_PHP ) ;
 
             base_.WriteDocumentHead( w, destDirectory,
                 Settings.GetInt32("export|innerData") == 1 ) ;
@@ -436,14 +436,14 @@ namespace Ethos.Exporters
             w.Write("<BR/><BR/>" ) ;
 
             Album target_       = new Album() ;
-            string albCat       = Meta.BuildMetaMetaDataString( 8,
+            string albCat       = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, true, "$entity->" ) ;
-            string albData      = Meta.BuildMetaMetaDataString( 8,
+            string albData      = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, false, "" ) ;
             Track trgtTrck      = new Track() ;
-            string tracCat      = Meta.BuildMetaMetaDataString( 8,
+            string tracCat      = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "<TD> " + MetaDataManager.LABEL_WILDCARD + " </TD>", trgtTrck, true, "$entity->" ) ;
-            string tracData     = Meta.BuildMetaMetaDataString( 8,
+            string tracData     = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", trgtTrck, false, "" ) ;
 
             // Albums and tracks are both referenced as "$entity->" here, so one prefix serves both

@@ -39,7 +39,7 @@ public class TextExporter : Exporter
 	{
 		string s = "";
 		
-		s = Meta.BuildTrimmedMetaDataString(1, " #6516516a¡ìe98", track);
+		s = Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " #6516516a¡ìe98", track);
 		
 		w.WriteLine(s);
 	}
@@ -112,7 +112,7 @@ public class TextExporter : Exporter
 				banner = banner.Remove(0, j + 1);
 			}
 			w.WriteLine("");
-			w.WriteLine(Meta.BuildPaddedHeader(1, "#6516516a¡ìe98", "-", 2));
+			w.WriteLine(Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "-", 2));
 			// With considerTracks false every track of the album is written; otherwise only tracks
 			// also present in askedTracks.
 			foreach (Track t in album)
@@ -122,7 +122,7 @@ public class TextExporter : Exporter
 		else
 		{
 			string s = "";
-			s = Meta.BuildTrimmedMetaDataString(1, " #6516516a¡ìe98", album);
+			s = Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " #6516516a¡ìe98", album);
 			w.WriteLine(s);
 		}
 		w.WriteLine("");
@@ -164,7 +164,7 @@ public class TextExporter : Exporter
 			{
 				String s;
 				s = "";
-				s = Meta.BuildPaddedHeader(1, "#6516516a¡ìe98", "=", 1);
+				s = Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "=", 1);
 				w.WriteLine(s);
 				w.WriteLine("");
 			}
