@@ -97,8 +97,8 @@ namespace Ethos.Exporters
                 if ("\\t" == fieldSeparator || "<tab>" == fieldSeparator.ToLower()) fieldSeparator = "\t";
 
                 string headerRec = "";
-                // The last argument picks the header fields: 1 for album columns only, 65535 for
-                // album and track columns.
+                // The last argument picks the header fields: EN_ALBUM for album columns only, EN_ALL
+                // for album and track columns.
                 if (!Settings.GetBool("export|exportTracks"))
                 {
                     // Album only header
@@ -106,16 +106,16 @@ namespace Ethos.Exporters
                         ExportManager.TYPE_CSV,
                         Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                         "",
-                        1);
+                        MetaDataManager.EN_ALBUM);
                 }
                 else
                 {
-                    // Tracks only header
+                    // Album and track header
                     headerRec = Meta.BuildHeader(
                         ExportManager.TYPE_CSV,
                         Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                         "",
-                        65535);
+                        MetaDataManager.EN_ALL);
                 }
                 headerRec = headerRec.Substring(0, headerRec.Length - fieldSeparator.Length);
                 

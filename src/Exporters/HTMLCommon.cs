@@ -513,7 +513,7 @@ namespace Ethos.Exporters
 
 			if ( (!Settings.GetBool("export|exportTracks")) || (ExportManager.TYPE_HTMLMULTI==exportType))
 			{
-				w.Write(Meta.BuildHeader(exportType, "<TH CLASS=\"NOCAT\">#6516516a¡ìe98</TH>","",1));
+				w.Write(Meta.BuildHeader(exportType, "<TH CLASS=\"NOCAT\">#6516516a¡ìe98</TH>","",MetaDataManager.EN_ALBUM));
 			}
 
 			string lSorter="";

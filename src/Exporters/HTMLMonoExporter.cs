@@ -148,7 +148,7 @@ namespace Ethos.Exporters
 				if (album.NbTracks>0)
 				{
 					w.Write(treeName+".add(1,0,'<DIV CLASS=\"TRACKLISTCONTAINER\">"+picTag+"<TABLE CELLSPACING=\"0\" CELLPADDING=\"0\" >");
-					w.Write(Meta.BuildHeader(ExportManager.TYPE_HTMLMONO, "<TH>#6516516a¡ìe98</TH>","",2));
+					w.Write(Meta.BuildHeader(ExportManager.TYPE_HTMLMONO, "<TH>#6516516a¡ìe98</TH>","",MetaDataManager.EN_TRACK));
 		
 					int iTrack=0;
 					foreach ( Track theTrack in album)

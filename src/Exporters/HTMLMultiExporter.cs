@@ -117,7 +117,7 @@ namespace Ethos.Exporters
 				sw.WriteLine("<TABLE CELLSPACING=\"0\" CELLPADDING=\"0\" CLASS=\"TRACKLISTCONTAINER\">");
 
 				// header
-				sw.Write(Ethos.Meta.BuildHeader(ExportManager.TYPE_HTMLMULTI, "<TH>#6516516a¡ìe98</TH>", "", 2));
+				sw.Write(Ethos.Meta.BuildHeader(ExportManager.TYPE_HTMLMULTI, "<TH>#6516516a¡ìe98</TH>", "", MetaDataManager.EN_TRACK));
 
 				int c = 0;
 				foreach (Track track in album)

@@ -112,7 +112,7 @@ public class TextExporter : Exporter
 				banner = banner.Remove(0, j + 1);
 			}
 			w.WriteLine("");
-			w.WriteLine(Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "-", 2));
+			w.WriteLine(Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "-", MetaDataManager.EN_TRACK));
 			// With considerTracks false every track of the album is written; otherwise only tracks
 			// also present in askedTracks.
 			foreach (Track t in album)
@@ -164,7 +164,7 @@ public class TextExporter : Exporter
 			{
 				String s;
 				s = "";
-				s = Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "=", 1);
+				s = Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "=", MetaDataManager.EN_ALBUM);
 				w.WriteLine(s);
 				w.WriteLine("");
 			}
