@@ -323,7 +323,7 @@ namespace Ethos.Exporters
 			//Export the upper links (index) to the tracks (only if asked)
 			if (getExportIndexMarks())
 			{
-				sortAlpha = (2==Settings.GetLong("export|meta|albumsSortBy1") || 4==Settings.GetLong("export|meta|albumsSortBy1"));
+				sortAlpha = (MetaDataManager.ID_ALBUM==Settings.GetLong("export|meta|albumsSortBy1") || MetaDataManager.ID_ARTIST==Settings.GetLong("export|meta|albumsSortBy1"));
 				char firstChar;
 
 				if (sortAlpha)
@@ -344,7 +344,7 @@ namespace Ethos.Exporters
 					if (sortAlpha)
 					{
 						//Then we build the alpha dictionary
-						if (2==Settings.GetLong("export|meta|albumsSortBy1"))//sorted by name
+						if (MetaDataManager.ID_ALBUM==Settings.GetLong("export|meta|albumsSortBy1"))//sorted by name
 						{
 							//If no name we add at the end
 							if (album.Name.Trim().Length>0)
@@ -367,7 +367,7 @@ namespace Ethos.Exporters
 							//Then we set the hastable value to true to activate it
 							alphaActives[firstChar]=true;
 						}
-						if (4==Settings.GetLong("export|meta|albumsSortBy1"))
+						if (MetaDataManager.ID_ARTIST==Settings.GetLong("export|meta|albumsSortBy1"))
 						{
 							//If no name we add at the end
 							if (album.Artist.Trim().Length>0)
@@ -472,7 +472,7 @@ namespace Ethos.Exporters
 
 		
 			//if there is some categories displayed, we display the legend
-			if (0<(Settings.GetLong("export|meta|albumsAttributes") & 32L))
+			if (0<(Settings.GetLong("export|meta|albumsAttributes") & MetaDataManager.ID_CAT))
 			{
 				w.WriteLine("<br><br><TABLE BORDER=\"0\"><TR><TD><U>"+WebUtility.HtmlEncode(TheCatalog.CatLabel)+"</U></TD></TR>");
 				for(int i=0;i<TheCatalog.Categories.Count;i++)
@@ -504,7 +504,7 @@ namespace Ethos.Exporters
 			iProgressBar.Visible=true;
 			
 			//sort by name if asked
-			bool sortAlpha = (2==Settings.GetLong("export|meta|albumsSortBy1") || 4==Settings.GetLong("export|meta|albumsSortBy1"));
+			bool sortAlpha = (MetaDataManager.ID_ALBUM==Settings.GetLong("export|meta|albumsSortBy1") || MetaDataManager.ID_ARTIST==Settings.GetLong("export|meta|albumsSortBy1"));
 
 			//Start of the big table containing the library
 			w.WriteLine("<TABLE BORDER=0>");
@@ -531,7 +531,7 @@ namespace Ethos.Exporters
 					if (sortAlpha)
 					{
 						//By name
-						if (2==Settings.GetLong("export|meta|albumsSortBy1"))
+						if (MetaDataManager.ID_ALBUM==Settings.GetLong("export|meta|albumsSortBy1"))
 						{
 							if (album.Name.Trim().Length>0)//If no name we add at the end
 							{
@@ -555,7 +555,7 @@ namespace Ethos.Exporters
 						}
 
 						//4 : artist
-						if (4==Settings.GetLong("export|meta|albumsSortBy1"))
+						if (MetaDataManager.ID_ARTIST==Settings.GetLong("export|meta|albumsSortBy1"))
 						{
 							if (album.Artist.Trim().Length>0)//If no name we add at the end
 							{

@@ -75,7 +75,7 @@ namespace Ethos.Exporters
 				ExportMedium.Append("<TR CLASS=\"");
 				//Album class
 				//If not a known category
-				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&32L)))
+				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&MetaDataManager.ID_CAT)))
 				{
 					ExportMedium.Append("NOCAT");
 				}
@@ -105,7 +105,7 @@ namespace Ethos.Exporters
 				//Album class
 				ExportMedium.Append("<FONT CLASS=\"");
 				//If not a known category
-				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&32L)))
+				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&MetaDataManager.ID_CAT)))
 				{
 					ExportMedium.Append("NOCAT");
 				}

@@ -57,9 +57,9 @@ namespace Ethos.Exporters
 			string fileName = album.ID + ".html";
 
 			string mustShowTheCategories;
-			// Bit 32 of the album attributes setting turns category styling on; an album with
+			// The ID_CAT bit of the album attributes turns category styling on; an album with
 			// category -1 is always styled NOCAT.
-			if (-1 == album.Category || 0 == (Settings.GetLong("export|meta|albumsAttributes") & 32L))
+			if (-1 == album.Category || 0 == (Settings.GetLong("export|meta|albumsAttributes") & MetaDataManager.ID_CAT))
 				mustShowTheCategories = "NOCAT";
 			else
 				mustShowTheCategories = "CAT" + album.Category;

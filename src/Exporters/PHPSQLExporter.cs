@@ -108,10 +108,10 @@ namespace Ethos.Exporters
             albumAttributes      |= Settings.GetLong( "export|meta|albumsSortBy1" ) ;
             if( -1 != Settings.GetLong( "export|meta|albumsSortBy2" ) )
                 albumAttributes |= Settings.GetLong( "export|meta|albumsSortBy2" ) ;
-            // When the search bar is on, bit 4 is forced into the column set. The search pages
+            // When the search bar is on, ID_ARTIST is forced into the column set. The search pages
             // query columns from the same set.
             if( Settings.GetBool( "export|php|doSearchBar" ) )
-                albumAttributes     |= 4L ;
+                albumAttributes     |= MetaDataManager.ID_ARTIST ;
 
             // The columns are declared in Meta enumeration order. The INSERT loop below walks the
             // same order with the same mask, and that keeps the positional VALUES aligned with the
@@ -158,7 +158,7 @@ namespace Ethos.Exporters
             if( -1 != Settings.GetLong( "export|meta|tracksSortBy2" ) )
                 trackAttributes |= Settings.GetLong( "export|meta|tracksSortBy2" ) ;
             if( Settings.GetBool( "export|php|doSearchBar" ) )
-                trackAttributes |= 4L ;
+                trackAttributes |= MetaDataManager.ID_ARTIST ;
 
             // This is the same ordering rule as for albums: the declaration order here must match
             // the INSERT loop further down.

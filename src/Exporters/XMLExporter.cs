@@ -45,10 +45,10 @@ public class XMLExporter : Exporter
 		x.WriteEndAttribute();
 		
 		long exportedTracksAttrs = Settings.GetLong("export|meta|tracksAttributes");
-		// Bit 131072 is always cleared from the chosen track attributes, so that meta never
+		// The ID_ID bit is always cleared from the chosen track attributes, so that meta never
 		// becomes an element.
-		if ((exportedTracksAttrs & 131072L) > 0)
-			exportedTracksAttrs ^= 131072L;
+		if ((exportedTracksAttrs & MetaDataManager.ID_ID) > 0)
+			exportedTracksAttrs ^= MetaDataManager.ID_ID;
 		
 		// One child element per meta whose bit is set, named by its label and holding its content
 		// as text.
@@ -74,9 +74,9 @@ public class XMLExporter : Exporter
 		x.WriteEndAttribute();
 		
 		long exportedTracksAttrs = Settings.GetLong("export|meta|albumsAttributes");
-		// The same bit 131072 is always cleared from the album attribute mask as well.
-		if ((exportedTracksAttrs & 131072L) > 0)
-			exportedTracksAttrs ^= 131072L;
+		// The same ID_ID bit is always cleared from the album attribute mask as well.
+		if ((exportedTracksAttrs & MetaDataManager.ID_ID) > 0)
+			exportedTracksAttrs ^= MetaDataManager.ID_ID;
 		
 		foreach (long attr in Meta)
 			if ((attr & exportedTracksAttrs) > 0)
@@ -140,9 +140,9 @@ public class XMLExporter : Exporter
 				x.WriteString(line + "\n");
 			x.WriteEndElement();
 			
-			// Bit 32 of the album attribute mask decides whether the category label and category
+			// The album mask's ID_CAT bit decides whether the category label and category
 			// list are written.
-			if ((Settings.GetLong("export|meta|albumsAttributes") & 32L) > 0)
+			if ((Settings.GetLong("export|meta|albumsAttributes") & MetaDataManager.ID_CAT) > 0)
 			{
 				x.WriteStartElement("categoryLabel");
 				x.WriteString(TheCatalog.CatLabel);
