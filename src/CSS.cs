@@ -492,15 +492,15 @@ namespace Ethos
     		
         // A null path counts as a picture here, and Path.GetFileName then yields an empty name.
         bool existsBGPic = data.mainBGPic!="";
-        // Despite its name, this is true whenever the header is not transparent. In that case the
+        // True whenever the header is not transparent. In that case the
         // body picture moves from BODY to .MAINBODY.
-        bool existsHeaderBGPic = !data.headerTransparent;
+        bool headerOpaque = !data.headerTransparent;
         
         w.Write("BODY { COLOR:" + Utils.GetColorCodeFromColor(data.mainColor)+"; MARGIN:0;");
         w.Write(         " BACKGROUND:" + Utils.GetColorCodeFromColor(data.bodyColor));
         // The body picture goes on BODY only when the header is transparent. Otherwise .MAINBODY
         // carries it.
-        if (existsBGPic && !existsHeaderBGPic)
+        if (existsBGPic && !headerOpaque)
         {
           writeBgPic(w,data.mainBGPic,data.mainBGPicLayout);
         }
@@ -509,7 +509,7 @@ namespace Ethos
         w.WriteLine("TD { padding-left:8px; text-align:left; }");
         w.WriteLine("A { text-decoration:none; color:"+Utils.GetColorCodeFromColor(data.mainColor)+";}");
         w.Write(".MAINBODY { COLOR:" + Utils.GetColorCodeFromColor(data.mainColor)+"; MARGIN:0;");
-        if(existsHeaderBGPic)
+        if(headerOpaque)
         {
           w.Write(         " BACKGROUND:" + Utils.GetColorCodeFromColor(data.bodyColor));
           if (existsBGPic)

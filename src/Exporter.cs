@@ -15,7 +15,7 @@ namespace Ethos
             return "";
         }
 
-        public virtual Boolean Export(ref ProgressBar IProgressBar, ref ArrayList askedAlbums, ref ArrayList askedTracks, Boolean considerTracks)
+        public virtual Boolean Export(ref ProgressBar iProgressBar, ref ArrayList askedAlbums, ref ArrayList askedTracks, Boolean considerTracks)
         {
             return false;
         }

@@ -406,7 +406,7 @@ namespace Ethos.Exporters
 				
 				if (sortAlpha)
 				{
-					string CLASSLINK="";
+					string linkClass="";
 					string linkLabel="";
 
 					//We insert into an array list so we have a sorted set
@@ -435,7 +435,7 @@ namespace Ethos.Exporters
 						
 						if ((bool)alphaActives[key])
 						{
-							CLASSLINK="INDEXLINK";
+							linkClass="INDEXLINK";
 							lSorter=key.ToString();
 							if (MARKS_NUM_ID==key)
 							{
@@ -448,11 +448,11 @@ namespace Ethos.Exporters
 						}
 						else//Disactive the link if not set
 						{
-							CLASSLINK="INDEXDISABLED";
+							linkClass="INDEXDISABLED";
 							lSorter="";
 						}
 						
-						w.Write("<TD><A HREF=\"#"+WebUtility.HtmlEncode(lSorter)+"\" CLASS=\""+CLASSLINK+"\">"+WebUtility.HtmlEncode(linkLabel)+"</A></TD>");
+						w.Write("<TD><A HREF=\"#"+WebUtility.HtmlEncode(lSorter)+"\" CLASS=\""+linkClass+"\">"+WebUtility.HtmlEncode(linkLabel)+"</A></TD>");
 					}
 
 				}

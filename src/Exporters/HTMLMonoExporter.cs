@@ -58,7 +58,7 @@ namespace Ethos.Exporters
 			string lBALISE="<TD VALIGN=\"middle\">";
 			string rBALISE="</TD>";
 			string picTag="";
-			StringBuilder ExportMedium;
+			StringBuilder albumHtml;
 
 			//Export the album picture/folder
 			if (Settings.GetBool("export|htmlMono|albumPics") && album.HasPicture())
@@ -67,24 +67,24 @@ namespace Ethos.Exporters
 			}
 			
 			//If we don't export tracks, we display them a sort of Cover books if in HTMLMulti
-			ExportMedium=new StringBuilder("");
+			albumHtml=new StringBuilder("");
 		
 			if (!Settings.GetBool("export|exportTracks"))
 			{
 				//Start of the tag with the css name
-				ExportMedium.Append("<TR CLASS=\"");
+				albumHtml.Append("<TR CLASS=\"");
 				//Album class
 				//If not a known category
 				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&MetaDataManager.ID_CAT)))
 				{
-					ExportMedium.Append("NOCAT");
+					albumHtml.Append("NOCAT");
 				}
 				else
 				{
-					ExportMedium.Append("CAT"+album.Category);
+					albumHtml.Append("CAT"+album.Category);
 				}
-				ExportMedium.Append("\">");
-				ExportMedium.Append(picTag);
+				albumHtml.Append("\">");
+				albumHtml.Append(picTag);
 			}
 			else//Common header
 			{
@@ -103,38 +103,38 @@ namespace Ethos.Exporters
 			
 
 				//Album class
-				ExportMedium.Append("<FONT CLASS=\"");
+				albumHtml.Append("<FONT CLASS=\"");
 				//If not a known category
 				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&MetaDataManager.ID_CAT)))
 				{
-					ExportMedium.Append("NOCAT");
+					albumHtml.Append("NOCAT");
 				}
 				else
 				{
-					ExportMedium.Append("CAT").Append(album.Category);
+					albumHtml.Append("CAT").Append(album.Category);
 				}
-				ExportMedium.Append("\">");
+				albumHtml.Append("\">");
 
 			}//Else ! if not exportTracks
 
 
 			//We write the body of the node
-			w.Write(ExportMedium);
-			ExportMedium.Remove(0,ExportMedium.Length);
+			w.Write(albumHtml);
+			albumHtml.Remove(0,albumHtml.Length);
 
-			ExportMedium.Append(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, lBALISE+"#6516516a¡ìe98"+rBALISE, album));
+			albumHtml.Append(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, lBALISE+"#6516516a¡ìe98"+rBALISE, album));
 			
 			
 
 			//For standard exports (and MultiHTMLCoverBook exports)
 			if (!Settings.GetBool("export|exportTracks"))
 			{
-				w.WriteLine(ExportMedium);
+				w.WriteLine(albumHtml);
 			}
 			else//For dNodeTree exports
 			{
-				ExportMedium.Append("</FONT>");
-				w.Write(ExportMedium.Replace("'", "\\'"));
+				albumHtml.Append("</FONT>");
+				w.Write(albumHtml.Replace("'", "\\'"));
 		
 				w.Write("'");
 				//If we have an archive, we mark in the table

@@ -50,25 +50,25 @@ namespace Ethos.Exporters
 			string suffixLabel;
 			string currentLine;
 
-			FileStream mainStreaThumbnailm = null;
+			FileStream fs = null;
 			StreamWriter sw = null;
 
 			// Named after the album's ID, as its thumbnail: one page per album, whatever its name
 			string fileName = album.ID + ".html";
 
-			string mustShowTheCategories;
+			string catClass;
 			// The ID_CAT bit of the album attributes turns category styling on; an album with
 			// category -1 is always styled NOCAT.
 			if (-1 == album.Category || 0 == (Settings.GetLong("export|meta|albumsAttributes") & MetaDataManager.ID_CAT))
-				mustShowTheCategories = "NOCAT";
+				catClass = "NOCAT";
 			else
-				mustShowTheCategories = "CAT" + album.Category;
+				catClass = "CAT" + album.Category;
 
-			prefixLabel = "<TD VALIGN=\"middle\"><A CLASS=\"" + mustShowTheCategories + "\" HREF=\"" + fileName + "\">";
+			prefixLabel = "<TD VALIGN=\"middle\"><A CLASS=\"" + catClass + "\" HREF=\"" + fileName + "\">";
 			suffixLabel = "</A></TD>";
 			//Create the link in the main file
 			currentLine = "";
-			currentLine = "<TR CLASS=\"" + mustShowTheCategories + "\">";
+			currentLine = "<TR CLASS=\"" + catClass + "\">";
 			w.Write(currentLine);
 
 			currentLine = "";
@@ -80,8 +80,8 @@ namespace Ethos.Exporters
 			try
 			{
 				//first create the file for that current album
-				mainStreaThumbnailm = new FileStream(Path.GetDirectoryName(mainFileName) + Path.DirectorySeparatorChar + fileName, FileMode.Create);
-				sw = new StreamWriter(mainStreaThumbnailm);
+				fs = new FileStream(Path.GetDirectoryName(mainFileName) + Path.DirectorySeparatorChar + fileName, FileMode.Create);
+				sw = new StreamWriter(fs);
 
 				commonCmds.WriteDocumentHead(sw, Path.GetDirectoryName(mainFileName), Settings.GetInt32("export|innerData") == 1);
 
@@ -163,9 +163,9 @@ namespace Ethos.Exporters
 			{
 				sw.Close();
 			}
-			if (mainStreaThumbnailm != null)
+			if (fs != null)
 			{
-				mainStreaThumbnailm.Close();
+				fs.Close();
 			}
 		}
 
@@ -177,14 +177,14 @@ namespace Ethos.Exporters
 		{
 			string exportWorkDir = Path.GetDirectoryName(mainFileName);
 
-			FileStream mainStreaThumbnailm = null;
+			FileStream fs = null;
 			StreamWriter sw = null;
 
 			bool exportTerminated = true;
 			try
 			{
-				mainStreaThumbnailm = new FileStream(mainFileName, FileMode.Create);
-				sw = new StreamWriter(mainStreaThumbnailm);
+				fs = new FileStream(mainFileName, FileMode.Create);
+				sw = new StreamWriter(fs);
 
 				// Pictures and backgrounds are published before the list is written, so subpages
 				// referring to thumbs/ find their images.
@@ -237,9 +237,9 @@ namespace Ethos.Exporters
 			{
 				sw.Close();
 			}
-			if (mainStreaThumbnailm != null)
+			if (fs != null)
 			{
-				mainStreaThumbnailm.Close();
+				fs.Close();
 			}
 			iProgressBar.Visible = false;
 

@@ -93,7 +93,7 @@ namespace Ethos.Exporters
             return text.Replace( "\\", "\\\\" ).Replace( "'", "\\'" ) ;
         }
 
-        private void exportSQLALbums( StreamWriter w, ref ArrayList askedAlbums )
+        private void exportSQLAlbums( StreamWriter w, ref ArrayList askedAlbums )
         {
             // Mode 0 drops the table and rebuilds it. In any other mode an existing table and its
             // rows are kept, and the new rows are added to them.
@@ -240,7 +240,7 @@ namespace Ethos.Exporters
                 // Every statement that follows runs against the configured database name.
                 sw.WriteLine( "USE " + Settings.GetString( "export|php|dbName" ) + ";" ) ;
 
-                exportSQLALbums( sw, ref askedAlbums ) ;
+                exportSQLAlbums( sw, ref askedAlbums ) ;
                 sw.WriteLine( "" ) ;
 
                 exportSQLTracks( sw, ref askedAlbums, ref askedTracks, considerTracks ) ;

@@ -57,15 +57,15 @@ public class TextExporter : Exporter
 			if (banner.Length > 0 && !banner.EndsWith("\n"))
 				banner += "\n";
 			
-			string tmprest = banner;
+			string rest = banner;
 			// Finds the widest banner line so every row can be padded to the same width. This loop
 			// and the next assume each line, including the last, ends with '\n', which the lines
 			// above make sure of.
-			while (tmprest.Length > 0)
+			while (rest.Length > 0)
 			{
-				int j = tmprest.IndexOf('\n');
-				maxlen = Math.Max(tmprest.Substring(0, j).Length, maxlen);
-				tmprest = tmprest.Remove(0, j + 1);
+				int j = rest.IndexOf('\n');
+				maxlen = Math.Max(rest.Substring(0, j).Length, maxlen);
+				rest = rest.Remove(0, j + 1);
 			}
 			char c = 'x';
 			bool border = false;
@@ -73,23 +73,23 @@ public class TextExporter : Exporter
 			{
 				bool outputed = false;
 				int j = banner.IndexOf('\n');
-				string tmp = banner.Substring(0, j);
+				string line = banner.Substring(0, j);
 
-				i = tmp.IndexOf("%BORDER ");
+				i = line.IndexOf("%BORDER ");
 				if (i != -1)
 				{
 					outputed = true;
 					border = true;
 					// The border character is the one right after the "%BORDER " marker; border
 					// framing applies only to lines that come after it.
-					c = tmp[i + 8];
+					c = line[i + 8];
 				}
 
-				i = tmp.IndexOf("%HORZ_BAR ");
+				i = line.IndexOf("%HORZ_BAR ");
 				if (i != -1)
 				{
 					outputed = true;
-					char ch = tmp[i + 10];
+					char ch = line[i + 10];
 					// A bar spans the widest line plus four columns when bordered, matching "c "
 					// before and " c" after each padded row. Width 10 with a border gives 14
 					// characters.
@@ -102,7 +102,7 @@ public class TextExporter : Exporter
 				{
 					if (border)
 						w.Write(c + " ");
-					w.Write(tmp.PadRight(maxlen));
+					w.Write(line.PadRight(maxlen));
 					if (border)
 						w.WriteLine(" " + c);
 					else

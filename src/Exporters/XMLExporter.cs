@@ -73,13 +73,13 @@ public class XMLExporter : Exporter
 		x.WriteString(album.ID.ToString());
 		x.WriteEndAttribute();
 		
-		long exportedTracksAttrs = Settings.GetLong("export|meta|albumsAttributes");
+		long exportedAlbumsAttrs = Settings.GetLong("export|meta|albumsAttributes");
 		// The same ID_ID bit is always cleared from the album attribute mask as well.
-		if ((exportedTracksAttrs & MetaDataManager.ID_ID) > 0)
-			exportedTracksAttrs ^= MetaDataManager.ID_ID;
+		if ((exportedAlbumsAttrs & MetaDataManager.ID_ID) > 0)
+			exportedAlbumsAttrs ^= MetaDataManager.ID_ID;
 		
 		foreach (long attr in Meta)
-			if ((attr & exportedTracksAttrs) > 0)
+			if ((attr & exportedAlbumsAttrs) > 0)
 			{
 				String s = Meta.GetContentFromMeta(attr, album).ToString();
 				x.WriteStartElement(Meta.GetLabel(attr));
