@@ -128,12 +128,11 @@ namespace Ethos.Exporters
 		{
 			Image img=null;
 			
-			Track tmpImgTrk;
-			tmpImgTrk = anAlbum.getPicturedTrack();
+			Track picturedTrack = anAlbum.getPicturedTrack();
 
-			if (null!=tmpImgTrk && tmpImgTrk.Pictures.Count>0)
+			if (null!=picturedTrack && picturedTrack.Pictures.Count>0)
 			{
-				img = tmpImgTrk.GetEmbeddedPicture();
+				img = picturedTrack.GetEmbeddedPicture();
 			}
 			
 
@@ -535,8 +534,7 @@ namespace Ethos.Exporters
 						{
 							if (album.Name.Trim().Length>0)//If no name we add at the end
 							{
-								char tmpChar=album.Name.Trim().ToUpper()[0];
-								lSorter=tmpChar.ToString();
+								lSorter=album.Name.Trim().ToUpper()[0].ToString();
 							}
 							else 
 							{

@@ -40,11 +40,7 @@ namespace Ethos.Exporters
 		
 		private void exportTrack(Track track, string treeName, int nodeID, StreamWriter w)
 		{
-			string tmp ="";
-
-			tmp=Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, "<TD>#6516516a¡ìe98</TD>", track);
-
-			w.Write(tmp.Replace("'", "\\'"));
+			w.Write(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, "<TD>#6516516a¡ìe98</TD>", track).Replace("'", "\\'"));
 		}//ExportTrack
 
 		///<summary>Write the stuff in w for the album anAlbum</summary>

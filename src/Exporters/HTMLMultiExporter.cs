@@ -33,9 +33,7 @@ namespace Ethos.Exporters
 
 		private void exportTrack(StreamWriter w, Track track)
 		{
-			string currentLine = "";
-			currentLine = Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, "<TD>#6516516a¡ìe98</TD>", track);
-			w.Write(currentLine);
+			w.Write(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, "<TD>#6516516a¡ìe98</TD>", track));
 		}
 
 		/// <summary>
@@ -48,7 +46,6 @@ namespace Ethos.Exporters
 		{	//must generate the file name:
 			string prefixLabel;
 			string suffixLabel;
-			string currentLine;
 
 			FileStream fs = null;
 			StreamWriter sw = null;
@@ -67,13 +64,9 @@ namespace Ethos.Exporters
 			prefixLabel = "<TD VALIGN=\"middle\"><A CLASS=\"" + catClass + "\" HREF=\"" + fileName + "\">";
 			suffixLabel = "</A></TD>";
 			//Create the link in the main file
-			currentLine = "";
-			currentLine = "<TR CLASS=\"" + catClass + "\">";
-			w.Write(currentLine);
+			w.Write("<TR CLASS=\"" + catClass + "\">");
 
-			currentLine = "";
-			currentLine += Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album);
-			w.WriteLine(currentLine);
+			w.WriteLine(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album));
 			w.WriteLine ("</TR>");
 
 			//create subpage

@@ -37,11 +37,7 @@ public class TextExporter : Exporter
 	
 	private void exportTrack(Track track, StreamWriter w)
 	{
-		string s = "";
-		
-		s = Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " #6516516a¡ìe98", track);
-		
-		w.WriteLine(s);
+		w.WriteLine(Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " #6516516a¡ìe98", track));
 	}
 	
 	
@@ -121,9 +117,7 @@ public class TextExporter : Exporter
 		}
 		else
 		{
-			string s = "";
-			s = Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " #6516516a¡ìe98", album);
-			w.WriteLine(s);
+			w.WriteLine(Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " #6516516a¡ìe98", album));
 		}
 		w.WriteLine("");
 		w.WriteLine("");
@@ -162,10 +156,7 @@ public class TextExporter : Exporter
 			
 			if (!Settings.GetBool("export|exportTracks"))
 			{
-				String s;
-				s = "";
-				s = Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "=", MetaDataManager.EN_ALBUM);
-				w.WriteLine(s);
+				w.WriteLine(Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "=", MetaDataManager.EN_ALBUM));
 				w.WriteLine("");
 			}
 

@@ -103,7 +103,6 @@ public class XMLExporter : Exporter
 	
 	public override bool Export(ref ProgressBar iProgressBar, ref ArrayList askedAlbums, ref ArrayList askedTracks, bool considerTracks)
 	{
-		string dirName = Path.GetDirectoryName(mainFileName);
 		bool exitStatus = true;
 		FileStream f = null;
 		StreamWriter w = null;
