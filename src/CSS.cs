@@ -567,12 +567,12 @@ namespace Ethos
         {
           if(1 == data.catColorMode )
           {
-            w.Write(".CAT"+Convert.ToInt32(i)+" { "+GetCSSCodeFromFontNColor(data.mainFont,data.mainColor));
+            w.Write(".CAT"+i+" { "+GetCSSCodeFromFontNColor(data.mainFont,data.mainColor));
             w.Write("background-color:"+Utils.GetColorCodeFromColor(((Category)(TheCatalog.Categories[i])).Col)+"; ");
           }
           else
           {
-            w.Write(".CAT"+Convert.ToInt32(i)+" { "+GetCSSCodeFromFontNColor(data.mainFont,((Category)(TheCatalog.Categories[i])).Col));
+            w.Write(".CAT"+i+" { "+GetCSSCodeFromFontNColor(data.mainFont,((Category)(TheCatalog.Categories[i])).Col));
           }
           w.WriteLine(" } ");
         }

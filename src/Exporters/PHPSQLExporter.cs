@@ -65,7 +65,7 @@ namespace Ethos.Exporters
             DateTime date = DateTime.Today ;
             // The name is the sanitized catalog name, a space, the current date as month, day and
             // year separated by spaces, then ".sql".
-            return "" + Utils.SanitizeFileName( TheCatalog.Name ) + " " + date.ToString( "MM dd yyyy" ) + ".sql" ;
+            return Utils.SanitizeFileName( TheCatalog.Name ) + " " + date.ToString( "MM dd yyyy" ) + ".sql" ;
         }
 
         private string getSQLDefinition( long metaID )
@@ -82,7 +82,6 @@ namespace Ethos.Exporters
                 case 0 : ret += "varchar(" + Meta.GetTrimLength( metaID ) + ") NOT NULL default ''" ; break ;
                 case 2 : ret += "int(10) NOT NULL default '-1'" ; break ;
             }
-            ret = (ret == null      ) ? "" : ret ;
             return ret ;
         }
 
