@@ -75,12 +75,12 @@ namespace Ethos.Exporters
             int metaType = Meta.GetDataType( metaID ) ;
             switch( metaType )
             {
-                // This maps meta types to column types: 1 becomes an unsigned int defaulting to 0,
-                // 0 becomes a varchar sized by the trim length, and 2 becomes a signed int
+                // This maps meta types to column types: numeric gives an unsigned int defaulting to 0,
+                // string a varchar sized by the trim length, and category a signed int
                 // defaulting to -1. Any other type gets only its label.
-                case 1 : ret += "int(10) unsigned NOT NULL default '0'" ; break ;
-                case 0 : ret += "varchar(" + Meta.GetTrimLength( metaID ) + ") NOT NULL default ''" ; break ;
-                case 2 : ret += "int(10) NOT NULL default '-1'" ; break ;
+                case MetaInfo.DT_NUMERIC : ret += "int(10) unsigned NOT NULL default '0'" ; break ;
+                case MetaInfo.DT_STRING : ret += "varchar(" + Meta.GetTrimLength( metaID ) + ") NOT NULL default ''" ; break ;
+                case MetaInfo.DT_CATEGORY : ret += "int(10) NOT NULL default '-1'" ; break ;
             }
             return ret ;
         }
@@ -94,9 +94,9 @@ namespace Ethos.Exporters
 
         private void exportSQLAlbums( StreamWriter w, ref ArrayList askedAlbums )
         {
-            // Mode 0 drops the table and rebuilds it. In any other mode an existing table and its
+            // Replace mode drops and rebuilds the table. In any other mode an existing table and its
             // rows are kept, and the new rows are added to them.
-            if( Settings.GetInt32( "export|php|sqlMode" ) == 0 )
+            if( Settings.GetInt32( "export|php|sqlMode" ) == (int) PHPSQLMode.Replace )
                 w.WriteLine( "DROP TABLE IF EXISTS eth_albums;" ) ;
             w.WriteLine( "CREATE TABLE IF NOT EXISTS eth_albums (" ) ;
 
@@ -147,7 +147,7 @@ namespace Ethos.Exporters
 
         private void exportSQLTracks( StreamWriter w, ref ArrayList askedAlbums, ref ArrayList askedTracks, bool considerTracks )
         {
-            if( Settings.GetInt32( "export|php|sqlMode" ) == 0 )
+            if( Settings.GetInt32( "export|php|sqlMode" ) == (int) PHPSQLMode.Replace )
                 w.WriteLine( "DROP TABLE IF EXISTS eth_tracks;" ) ;
             w.WriteLine( "CREATE TABLE IF NOT EXISTS eth_tracks (" ) ;
 
@@ -198,7 +198,7 @@ namespace Ethos.Exporters
 
         private void exportSQLCats( StreamWriter w )
         {
-            if( Settings.GetInt32( "export|php|sqlMode" ) == 0 )
+            if( Settings.GetInt32( "export|php|sqlMode" ) == (int) PHPSQLMode.Replace )
                 w.WriteLine( "DROP TABLE	IF EXISTS eth_categories;") ;
             w.WriteLine( "CREATE TABLE IF NOT EXISTS eth_categories (" ) ;
 
