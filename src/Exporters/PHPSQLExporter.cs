@@ -164,7 +164,7 @@ namespace Ethos.Exporters
             foreach( long metaId in Meta )
                 if( (metaId & trackAttributes) > 0 )
                     w.WriteLine( getSQLDefinition( metaId ) + ", " ) ;
-            // ALBUM_ID is declared after every meta column, which matches line 169 appending the
+            // ALBUM_ID is declared after every meta column, as the INSERT loop below appends the
             // album ID last in each row.
             w.WriteLine( "ALBUM_ID int(10) unsigned NOT NULL default '0'," ) ;
             w.WriteLine( "PRIMARY KEY(" + Meta.GetLabel( MetaDataManager.ID_ID ) + ")" ) ;
