@@ -39,7 +39,7 @@ namespace Ethos.Exporters
             // Each field is wrapped in fieldDelimiter and followed by fieldSeparator. The pattern
             // therefore leaves a trailing separator, which the next line removes.
             string trackData = Meta.BuildMetaDataString(
-                32,
+                ExportManager.TYPE_CSV,
                 Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                 track);
 
@@ -58,7 +58,7 @@ namespace Ethos.Exporters
             if ("\\t" == fieldSeparator || "<tab>" == fieldSeparator.ToLower()) fieldSeparator = "\t";
 
             string albumData = Meta.BuildMetaDataString(
-                32,
+                ExportManager.TYPE_CSV,
                 Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                 album);
 
@@ -97,25 +97,25 @@ namespace Ethos.Exporters
                 if ("\\t" == fieldSeparator || "<tab>" == fieldSeparator.ToLower()) fieldSeparator = "\t";
 
                 string headerRec = "";
-                // The last argument picks the header fields: 1 for album columns only, 65535 for
-                // album and track columns.
+                // The last argument picks the header fields: EN_ALBUM for album columns only, EN_ALL
+                // for album and track columns.
                 if (!Settings.GetBool("export|exportTracks"))
                 {
                     // Album only header
                     headerRec = Meta.BuildHeader(
-                        32,
+                        ExportManager.TYPE_CSV,
                         Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                         "",
-                        1);
+                        MetaDataManager.EN_ALBUM);
                 }
                 else
                 {
-                    // Tracks only header
+                    // Album and track header
                     headerRec = Meta.BuildHeader(
-                        32,
+                        ExportManager.TYPE_CSV,
                         Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                         "",
-                        65535);
+                        MetaDataManager.EN_ALL);
                 }
                 headerRec = headerRec.Substring(0, headerRec.Length - fieldSeparator.Length);
                 

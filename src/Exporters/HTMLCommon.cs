@@ -35,11 +35,11 @@ namespace Ethos.Exporters
 		{
 			switch (exportType)
 			{
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					return Settings.GetInt32("export|htmlMono|albumPicWidth");
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					return Settings.GetInt32("export|htmlMulti|albumPicWidth");
-				case 8:
+				case ExportManager.TYPE_PHP:
 					return Settings.GetInt32("export|php|albumPicWidth");
 				default:
 					return 0;
@@ -51,11 +51,11 @@ namespace Ethos.Exporters
 		{
 			switch (exportType)
 			{
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					return Settings.GetInt32("export|htmlMono|albumPicHeight");
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					return Settings.GetInt32("export|htmlMulti|albumPicHeight");
-				case 8:
+				case ExportManager.TYPE_PHP:
 					return Settings.GetInt32("export|php|albumPicHeight");
 				default:
 					return 0;
@@ -67,11 +67,11 @@ namespace Ethos.Exporters
 		{
 			switch (exportType)
 			{
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					return Settings.GetInt32("export|htmlMono|albumPicFormat");
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					return Settings.GetInt32("export|htmlMulti|albumPicFormat");
-				case 8:
+				case ExportManager.TYPE_PHP:
 					return Settings.GetInt32("export|php|albumPicFormat");
 				default:
 					return 0;
@@ -83,11 +83,11 @@ namespace Ethos.Exporters
 		{
 			switch (exportType)
 			{
-				case 2:
+				case ExportManager.TYPE_HTMLMONO:
 					return Settings.GetBool("export|htmlMono|indexMarks");
-				case 4:
+				case ExportManager.TYPE_HTMLMULTI:
 					return Settings.GetBool("export|htmlMulti|indexMarks");
-				case 8:
+				case ExportManager.TYPE_PHP:
 					return Settings.GetBool("export|php|indexMarks");
 				default:
 					return false;
@@ -128,12 +128,11 @@ namespace Ethos.Exporters
 		{
 			Image img=null;
 			
-			Track tmpImgTrk;
-			tmpImgTrk = anAlbum.getPicturedTrack();
+			Track picturedTrack = anAlbum.getPicturedTrack();
 
-			if (null!=tmpImgTrk && tmpImgTrk.Pictures.Count>0)
+			if (null!=picturedTrack && picturedTrack.Pictures.Count>0)
 			{
-				img = tmpImgTrk.GetEmbeddedPicture();
+				img = picturedTrack.GetEmbeddedPicture();
 			}
 			
 
@@ -323,7 +322,7 @@ namespace Ethos.Exporters
 			//Export the upper links (index) to the tracks (only if asked)
 			if (getExportIndexMarks())
 			{
-				sortAlpha = (2==Settings.GetLong("export|meta|albumsSortBy1") || 4==Settings.GetLong("export|meta|albumsSortBy1"));
+				sortAlpha = (MetaDataManager.ID_ALBUM==Settings.GetLong("export|meta|albumsSortBy1") || MetaDataManager.ID_ARTIST==Settings.GetLong("export|meta|albumsSortBy1"));
 				char firstChar;
 
 				if (sortAlpha)
@@ -344,7 +343,7 @@ namespace Ethos.Exporters
 					if (sortAlpha)
 					{
 						//Then we build the alpha dictionary
-						if (2==Settings.GetLong("export|meta|albumsSortBy1"))//sorted by name
+						if (MetaDataManager.ID_ALBUM==Settings.GetLong("export|meta|albumsSortBy1"))//sorted by name
 						{
 							//If no name we add at the end
 							if (album.Name.Trim().Length>0)
@@ -367,7 +366,7 @@ namespace Ethos.Exporters
 							//Then we set the hastable value to true to activate it
 							alphaActives[firstChar]=true;
 						}
-						if (4==Settings.GetLong("export|meta|albumsSortBy1"))
+						if (MetaDataManager.ID_ARTIST==Settings.GetLong("export|meta|albumsSortBy1"))
 						{
 							//If no name we add at the end
 							if (album.Artist.Trim().Length>0)
@@ -406,7 +405,7 @@ namespace Ethos.Exporters
 				
 				if (sortAlpha)
 				{
-					string CLASSLINK="";
+					string linkClass="";
 					string linkLabel="";
 
 					//We insert into an array list so we have a sorted set
@@ -435,7 +434,7 @@ namespace Ethos.Exporters
 						
 						if ((bool)alphaActives[key])
 						{
-							CLASSLINK="INDEXLINK";
+							linkClass="INDEXLINK";
 							lSorter=key.ToString();
 							if (MARKS_NUM_ID==key)
 							{
@@ -448,11 +447,11 @@ namespace Ethos.Exporters
 						}
 						else//Disactive the link if not set
 						{
-							CLASSLINK="INDEXDISABLED";
+							linkClass="INDEXDISABLED";
 							lSorter="";
 						}
 						
-						w.Write("<TD><A HREF=\"#"+WebUtility.HtmlEncode(lSorter)+"\" CLASS=\""+CLASSLINK+"\">"+WebUtility.HtmlEncode(linkLabel)+"</A></TD>");
+						w.Write("<TD><A HREF=\"#"+WebUtility.HtmlEncode(lSorter)+"\" CLASS=\""+linkClass+"\">"+WebUtility.HtmlEncode(linkLabel)+"</A></TD>");
 					}
 
 				}
@@ -472,7 +471,7 @@ namespace Ethos.Exporters
 
 		
 			//if there is some categories displayed, we display the legend
-			if (0<(Settings.GetLong("export|meta|albumsAttributes") & 32L))
+			if (0<(Settings.GetLong("export|meta|albumsAttributes") & MetaDataManager.ID_CAT))
 			{
 				w.WriteLine("<br><br><TABLE BORDER=\"0\"><TR><TD><U>"+WebUtility.HtmlEncode(TheCatalog.CatLabel)+"</U></TD></TR>");
 				for(int i=0;i<TheCatalog.Categories.Count;i++)
@@ -504,16 +503,16 @@ namespace Ethos.Exporters
 			iProgressBar.Visible=true;
 			
 			//sort by name if asked
-			bool sortAlpha = (2==Settings.GetLong("export|meta|albumsSortBy1") || 4==Settings.GetLong("export|meta|albumsSortBy1"));
+			bool sortAlpha = (MetaDataManager.ID_ALBUM==Settings.GetLong("export|meta|albumsSortBy1") || MetaDataManager.ID_ARTIST==Settings.GetLong("export|meta|albumsSortBy1"));
 
 			//Start of the big table containing the library
 			w.WriteLine("<TABLE BORDER=0>");
 			//We write the headers only if not exporting in dtree and not cover art mode
 			//- The dTree header are into the nodes because the dTree shows the header (a loosing of place)
 
-			if ( (!Settings.GetBool("export|exportTracks")) || (4==exportType))
+			if ( (!Settings.GetBool("export|exportTracks")) || (ExportManager.TYPE_HTMLMULTI==exportType))
 			{
-				w.Write(Meta.BuildHeader(exportType, "<TH CLASS=\"NOCAT\">#6516516a¡ìe98</TH>","",1));
+				w.Write(Meta.BuildHeader(exportType, "<TH CLASS=\"NOCAT\">#6516516a¡ìe98</TH>","",MetaDataManager.EN_ALBUM));
 			}
 
 			string lSorter="";
@@ -531,12 +530,11 @@ namespace Ethos.Exporters
 					if (sortAlpha)
 					{
 						//By name
-						if (2==Settings.GetLong("export|meta|albumsSortBy1"))
+						if (MetaDataManager.ID_ALBUM==Settings.GetLong("export|meta|albumsSortBy1"))
 						{
 							if (album.Name.Trim().Length>0)//If no name we add at the end
 							{
-								char tmpChar=album.Name.Trim().ToUpper()[0];
-								lSorter=tmpChar.ToString();
+								lSorter=album.Name.Trim().ToUpper()[0].ToString();
 							}
 							else 
 							{
@@ -555,7 +553,7 @@ namespace Ethos.Exporters
 						}
 
 						//4 : artist
-						if (4==Settings.GetLong("export|meta|albumsSortBy1"))
+						if (MetaDataManager.ID_ARTIST==Settings.GetLong("export|meta|albumsSortBy1"))
 						{
 							if (album.Artist.Trim().Length>0)//If no name we add at the end
 							{

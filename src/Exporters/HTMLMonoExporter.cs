@@ -25,7 +25,7 @@ namespace Ethos.Exporters
 		public HTMLMonoExporter(string iFileName)
 		{
 			mainFileName=iFileName;
-			commonCmds=new HTMLCommon(2);
+			commonCmds=new HTMLCommon(ExportManager.TYPE_HTMLMONO);
 		}
 
 		///<summary>Get the name of the desired main file</summary>
@@ -40,11 +40,7 @@ namespace Ethos.Exporters
 		
 		private void exportTrack(Track track, string treeName, int nodeID, StreamWriter w)
 		{
-			string tmp ="";
-
-			tmp=Meta.BuildMetaDataString(2, "<TD>#6516516a¡ìe98</TD>", track);
-
-			w.Write(tmp.Replace("'", "\\'"));
+			w.Write(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, "<TD>#6516516a¡ìe98</TD>", track).Replace("'", "\\'"));
 		}//ExportTrack
 
 		///<summary>Write the stuff in w for the album anAlbum</summary>
@@ -58,7 +54,7 @@ namespace Ethos.Exporters
 			string lBALISE="<TD VALIGN=\"middle\">";
 			string rBALISE="</TD>";
 			string picTag="";
-			StringBuilder ExportMedium;
+			StringBuilder albumHtml;
 
 			//Export the album picture/folder
 			if (Settings.GetBool("export|htmlMono|albumPics") && album.HasPicture())
@@ -67,24 +63,24 @@ namespace Ethos.Exporters
 			}
 			
 			//If we don't export tracks, we display them a sort of Cover books if in HTMLMulti
-			ExportMedium=new StringBuilder("");
+			albumHtml=new StringBuilder("");
 		
 			if (!Settings.GetBool("export|exportTracks"))
 			{
 				//Start of the tag with the css name
-				ExportMedium.Append("<TR CLASS=\"");
+				albumHtml.Append("<TR CLASS=\"");
 				//Album class
 				//If not a known category
-				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&32L)))
+				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&MetaDataManager.ID_CAT)))
 				{
-					ExportMedium.Append("NOCAT");
+					albumHtml.Append("NOCAT");
 				}
 				else
 				{
-					ExportMedium.Append("CAT"+album.Category);
+					albumHtml.Append("CAT"+album.Category);
 				}
-				ExportMedium.Append("\">");
-				ExportMedium.Append(picTag);
+				albumHtml.Append("\">");
+				albumHtml.Append(picTag);
 			}
 			else//Common header
 			{
@@ -103,38 +99,38 @@ namespace Ethos.Exporters
 			
 
 				//Album class
-				ExportMedium.Append("<FONT CLASS=\"");
+				albumHtml.Append("<FONT CLASS=\"");
 				//If not a known category
-				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&32L)))
+				if ((-1==album.Category)||(0==(Settings.GetLong("export|meta|albumsAttributes")&MetaDataManager.ID_CAT)))
 				{
-					ExportMedium.Append("NOCAT");
+					albumHtml.Append("NOCAT");
 				}
 				else
 				{
-					ExportMedium.Append("CAT").Append(album.Category);
+					albumHtml.Append("CAT").Append(album.Category);
 				}
-				ExportMedium.Append("\">");
+				albumHtml.Append("\">");
 
 			}//Else ! if not exportTracks
 
 
 			//We write the body of the node
-			w.Write(ExportMedium);
-			ExportMedium.Remove(0,ExportMedium.Length);
+			w.Write(albumHtml);
+			albumHtml.Remove(0,albumHtml.Length);
 
-			ExportMedium.Append(Meta.BuildMetaDataString(2, lBALISE+"#6516516a¡ìe98"+rBALISE, album));
+			albumHtml.Append(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, lBALISE+"#6516516a¡ìe98"+rBALISE, album));
 			
 			
 
 			//For standard exports (and MultiHTMLCoverBook exports)
 			if (!Settings.GetBool("export|exportTracks"))
 			{
-				w.WriteLine(ExportMedium);
+				w.WriteLine(albumHtml);
 			}
 			else//For dNodeTree exports
 			{
-				ExportMedium.Append("</FONT>");
-				w.Write(ExportMedium.Replace("'", "\\'"));
+				albumHtml.Append("</FONT>");
+				w.Write(albumHtml.Replace("'", "\\'"));
 		
 				w.Write("'");
 				//If we have an archive, we mark in the table
@@ -148,7 +144,7 @@ namespace Ethos.Exporters
 				if (album.NbTracks>0)
 				{
 					w.Write(treeName+".add(1,0,'<DIV CLASS=\"TRACKLISTCONTAINER\">"+picTag+"<TABLE CELLSPACING=\"0\" CELLPADDING=\"0\" >");
-					w.Write(Meta.BuildHeader(2, "<TH>#6516516a¡ìe98</TH>","",2));
+					w.Write(Meta.BuildHeader(ExportManager.TYPE_HTMLMONO, "<TH>#6516516a¡ìe98</TH>","",MetaDataManager.EN_TRACK));
 		
 					int iTrack=0;
 					foreach ( Track theTrack in album)

@@ -22,7 +22,7 @@ namespace Ethos.Exporters
 		public HTMLMultiExporter(string iFileName)
 		{
 			mainFileName = iFileName;
-			commonCmds = new HTMLCommon(4);
+			commonCmds = new HTMLCommon(ExportManager.TYPE_HTMLMULTI);
 		}
 
 		public override string MainFile()
@@ -33,9 +33,7 @@ namespace Ethos.Exporters
 
 		private void exportTrack(StreamWriter w, Track track)
 		{
-			string currentLine = "";
-			currentLine = Ethos.Meta.BuildMetaDataString(4, "<TD>#6516516a¡ìe98</TD>", track);
-			w.Write(currentLine);
+			w.Write(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, "<TD>#6516516a¡ìe98</TD>", track));
 		}
 
 		/// <summary>
@@ -48,40 +46,35 @@ namespace Ethos.Exporters
 		{	//must generate the file name:
 			string prefixLabel;
 			string suffixLabel;
-			string currentLine;
 
-			FileStream mainStreaThumbnailm = null;
+			FileStream fs = null;
 			StreamWriter sw = null;
 
 			// Named after the album's ID, as its thumbnail: one page per album, whatever its name
 			string fileName = album.ID + ".html";
 
-			string mustShowTheCategories;
-			// Bit 32 of the album attributes setting turns category styling on; an album with
+			string catClass;
+			// The ID_CAT bit of the album attributes turns category styling on; an album with
 			// category -1 is always styled NOCAT.
-			if (-1 == album.Category || 0 == (Settings.GetLong("export|meta|albumsAttributes") & 32L))
-				mustShowTheCategories = "NOCAT";
+			if (-1 == album.Category || 0 == (Settings.GetLong("export|meta|albumsAttributes") & MetaDataManager.ID_CAT))
+				catClass = "NOCAT";
 			else
-				mustShowTheCategories = "CAT" + album.Category;
+				catClass = "CAT" + album.Category;
 
-			prefixLabel = "<TD VALIGN=\"middle\"><A CLASS=\"" + mustShowTheCategories + "\" HREF=\"" + fileName + "\">";
+			prefixLabel = "<TD VALIGN=\"middle\"><A CLASS=\"" + catClass + "\" HREF=\"" + fileName + "\">";
 			suffixLabel = "</A></TD>";
 			//Create the link in the main file
-			currentLine = "";
-			currentLine = "<TR CLASS=\"" + mustShowTheCategories + "\">";
-			w.Write(currentLine);
+			w.Write("<TR CLASS=\"" + catClass + "\">");
 
-			currentLine = "";
-			currentLine += Ethos.Meta.BuildMetaDataString(4, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album);
-			w.WriteLine(currentLine);
+			w.WriteLine(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album));
 			w.WriteLine ("</TR>");
 
 			//create subpage
 			try
 			{
 				//first create the file for that current album
-				mainStreaThumbnailm = new FileStream(Path.GetDirectoryName(mainFileName) + Path.DirectorySeparatorChar + fileName, FileMode.Create);
-				sw = new StreamWriter(mainStreaThumbnailm);
+				fs = new FileStream(Path.GetDirectoryName(mainFileName) + Path.DirectorySeparatorChar + fileName, FileMode.Create);
+				sw = new StreamWriter(fs);
 
 				commonCmds.WriteDocumentHead(sw, Path.GetDirectoryName(mainFileName), Settings.GetInt32("export|innerData") == 1);
 
@@ -111,13 +104,13 @@ namespace Ethos.Exporters
 					sw.Write("<IMG CLASS=\"COVER\" SRC=\"thumbs/" + album.ID + "." + ImageFormatHelper.GetExtensionFromID(Settings.GetInt32("export|htmlMulti|albumPicFormat")) + "\">");
 					sw.WriteLine("</TD></TR>");
 				}
-				sw.WriteLine(Ethos.Meta.BuildMetaDataString(4, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album));
+				sw.WriteLine(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album));
 				sw.WriteLine("</TABLE><br/><br/>");
 
 				sw.WriteLine("<TABLE CELLSPACING=\"0\" CELLPADDING=\"0\" CLASS=\"TRACKLISTCONTAINER\">");
 
 				// header
-				sw.Write(Ethos.Meta.BuildHeader(4, "<TH>#6516516a¡ìe98</TH>", "", 2));
+				sw.Write(Ethos.Meta.BuildHeader(ExportManager.TYPE_HTMLMULTI, "<TH>#6516516a¡ìe98</TH>", "", MetaDataManager.EN_TRACK));
 
 				int c = 0;
 				foreach (Track track in album)
@@ -163,9 +156,9 @@ namespace Ethos.Exporters
 			{
 				sw.Close();
 			}
-			if (mainStreaThumbnailm != null)
+			if (fs != null)
 			{
-				mainStreaThumbnailm.Close();
+				fs.Close();
 			}
 		}
 
@@ -177,14 +170,14 @@ namespace Ethos.Exporters
 		{
 			string exportWorkDir = Path.GetDirectoryName(mainFileName);
 
-			FileStream mainStreaThumbnailm = null;
+			FileStream fs = null;
 			StreamWriter sw = null;
 
 			bool exportTerminated = true;
 			try
 			{
-				mainStreaThumbnailm = new FileStream(mainFileName, FileMode.Create);
-				sw = new StreamWriter(mainStreaThumbnailm);
+				fs = new FileStream(mainFileName, FileMode.Create);
+				sw = new StreamWriter(fs);
 
 				// Pictures and backgrounds are published before the list is written, so subpages
 				// referring to thumbs/ find their images.
@@ -237,9 +230,9 @@ namespace Ethos.Exporters
 			{
 				sw.Close();
 			}
-			if (mainStreaThumbnailm != null)
+			if (fs != null)
 			{
-				mainStreaThumbnailm.Close();
+				fs.Close();
 			}
 			iProgressBar.Visible = false;
 

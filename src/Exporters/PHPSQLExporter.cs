@@ -65,7 +65,7 @@ namespace Ethos.Exporters
             DateTime date = DateTime.Today ;
             // The name is the sanitized catalog name, a space, the current date as month, day and
             // year separated by spaces, then ".sql".
-            return "" + Utils.SanitizeFileName( TheCatalog.Name ) + " " + date.ToString( "MM dd yyyy" ) + ".sql" ;
+            return Utils.SanitizeFileName( TheCatalog.Name ) + " " + date.ToString( "MM dd yyyy" ) + ".sql" ;
         }
 
         private string getSQLDefinition( long metaID )
@@ -75,14 +75,13 @@ namespace Ethos.Exporters
             int metaType = Meta.GetDataType( metaID ) ;
             switch( metaType )
             {
-                // This maps meta types to column types: 1 becomes an unsigned int defaulting to 0,
-                // 0 becomes a varchar sized by the trim length, and 2 becomes a signed int
+                // This maps meta types to column types: numeric gives an unsigned int defaulting to 0,
+                // string a varchar sized by the trim length, and category a signed int
                 // defaulting to -1. Any other type gets only its label.
-                case 1 : ret += "int(10) unsigned NOT NULL default '0'" ; break ;
-                case 0 : ret += "varchar(" + Meta.GetTrimLength( metaID ) + ") NOT NULL default ''" ; break ;
-                case 2 : ret += "int(10) NOT NULL default '-1'" ; break ;
+                case MetaInfo.DT_NUMERIC : ret += "int(10) unsigned NOT NULL default '0'" ; break ;
+                case MetaInfo.DT_STRING : ret += "varchar(" + Meta.GetTrimLength( metaID ) + ") NOT NULL default ''" ; break ;
+                case MetaInfo.DT_CATEGORY : ret += "int(10) NOT NULL default '-1'" ; break ;
             }
-            ret = (ret == null      ) ? "" : ret ;
             return ret ;
         }
 
@@ -93,11 +92,11 @@ namespace Ethos.Exporters
             return text.Replace( "\\", "\\\\" ).Replace( "'", "\\'" ) ;
         }
 
-        private void exportSQLALbums( StreamWriter w, ref ArrayList askedAlbums )
+        private void exportSQLAlbums( StreamWriter w, ref ArrayList askedAlbums )
         {
-            // Mode 0 drops the table and rebuilds it. In any other mode an existing table and its
+            // Replace mode drops and rebuilds the table. In any other mode an existing table and its
             // rows are kept, and the new rows are added to them.
-            if( Settings.GetInt32( "export|php|sqlMode" ) == 0 )
+            if( Settings.GetInt32( "export|php|sqlMode" ) == (int) PHPSQLMode.Replace )
                 w.WriteLine( "DROP TABLE IF EXISTS eth_albums;" ) ;
             w.WriteLine( "CREATE TABLE IF NOT EXISTS eth_albums (" ) ;
 
@@ -108,10 +107,10 @@ namespace Ethos.Exporters
             albumAttributes      |= Settings.GetLong( "export|meta|albumsSortBy1" ) ;
             if( -1 != Settings.GetLong( "export|meta|albumsSortBy2" ) )
                 albumAttributes |= Settings.GetLong( "export|meta|albumsSortBy2" ) ;
-            // When the search bar is on, bit 4 is forced into the column set. The search pages
+            // When the search bar is on, ID_ARTIST is forced into the column set. The search pages
             // query columns from the same set.
             if( Settings.GetBool( "export|php|doSearchBar" ) )
-                albumAttributes     |= 4L ;
+                albumAttributes     |= MetaDataManager.ID_ARTIST ;
 
             // The columns are declared in Meta enumeration order. The INSERT loop below walks the
             // same order with the same mask, and that keeps the positional VALUES aligned with the
@@ -148,7 +147,7 @@ namespace Ethos.Exporters
 
         private void exportSQLTracks( StreamWriter w, ref ArrayList askedAlbums, ref ArrayList askedTracks, bool considerTracks )
         {
-            if( Settings.GetInt32( "export|php|sqlMode" ) == 0 )
+            if( Settings.GetInt32( "export|php|sqlMode" ) == (int) PHPSQLMode.Replace )
                 w.WriteLine( "DROP TABLE IF EXISTS eth_tracks;" ) ;
             w.WriteLine( "CREATE TABLE IF NOT EXISTS eth_tracks (" ) ;
 
@@ -158,14 +157,14 @@ namespace Ethos.Exporters
             if( -1 != Settings.GetLong( "export|meta|tracksSortBy2" ) )
                 trackAttributes |= Settings.GetLong( "export|meta|tracksSortBy2" ) ;
             if( Settings.GetBool( "export|php|doSearchBar" ) )
-                trackAttributes |= 4L ;
+                trackAttributes |= MetaDataManager.ID_ARTIST ;
 
             // This is the same ordering rule as for albums: the declaration order here must match
             // the INSERT loop further down.
             foreach( long metaId in Meta )
                 if( (metaId & trackAttributes) > 0 )
                     w.WriteLine( getSQLDefinition( metaId ) + ", " ) ;
-            // ALBUM_ID is declared after every meta column, which matches line 169 appending the
+            // ALBUM_ID is declared after every meta column, as the INSERT loop below appends the
             // album ID last in each row.
             w.WriteLine( "ALBUM_ID int(10) unsigned NOT NULL default '0'," ) ;
             w.WriteLine( "PRIMARY KEY(" + Meta.GetLabel( MetaDataManager.ID_ID ) + ")" ) ;
@@ -199,7 +198,7 @@ namespace Ethos.Exporters
 
         private void exportSQLCats( StreamWriter w )
         {
-            if( Settings.GetInt32( "export|php|sqlMode" ) == 0 )
+            if( Settings.GetInt32( "export|php|sqlMode" ) == (int) PHPSQLMode.Replace )
                 w.WriteLine( "DROP TABLE	IF EXISTS eth_categories;") ;
             w.WriteLine( "CREATE TABLE IF NOT EXISTS eth_categories (" ) ;
 
@@ -240,7 +239,7 @@ namespace Ethos.Exporters
                 // Every statement that follows runs against the configured database name.
                 sw.WriteLine( "USE " + Settings.GetString( "export|php|dbName" ) + ";" ) ;
 
-                exportSQLALbums( sw, ref askedAlbums ) ;
+                exportSQLAlbums( sw, ref askedAlbums ) ;
                 sw.WriteLine( "" ) ;
 
                 exportSQLTracks( sw, ref askedAlbums, ref askedTracks, considerTracks ) ;
@@ -270,7 +269,7 @@ namespace Ethos.Exporters
         private void exportPHPCatalog( StreamWriter w, ref ArrayList askedAlbums )
         {
             string destDirectory= Path.GetDirectoryName( mainFileName ) ;
-            HTMLCommon base_   = new HTMLCommon( 8 ) ;
+            HTMLCommon base_   = new HTMLCommon( ExportManager.TYPE_PHP ) ;
 
             // Templates are read from the "php" folder beside the running executable.
             int pos			= Application.ExecutablePath.LastIndexOf( Path.DirectorySeparatorChar  ) ;
@@ -318,9 +317,9 @@ namespace Ethos.Exporters
             Album target_   = new Album() ;
             // The first string uses "$album->" references and the second bare labels. They fill
             // %ALBUM_ATTRIBUTES and %ALBUM_FIELDS respectively.
-            string albumCat = Meta.BuildMetaMetaDataString( 8,
+            string albumCat = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, true, "$album->" ) ;
-            string albumData    = Meta.BuildMetaMetaDataString( 8,
+            string albumData    = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, false, "" ) ;
             string timeMeta = "$album->" + Meta.GetLabel( MetaDataManager.ID_DURATION ) ;
             // The template is a PHP double-quoted string, so the time column is cut out of it and
@@ -351,7 +350,7 @@ namespace Ethos.Exporters
         private void exportPHPAlbum( StreamWriter w )
         {
             string destDirectory    = Path.GetDirectoryName( mainFileName ) ;
-            HTMLCommon base_        = new HTMLCommon( 8 ) ;
+            HTMLCommon base_        = new HTMLCommon( ExportManager.TYPE_PHP ) ;
 
             base_.WriteDocumentHead( w, destDirectory,
                 Settings.GetInt32("export|innerData") == 1 ) ;
@@ -366,13 +365,13 @@ namespace Ethos.Exporters
             Album headerAlbum  = new Album() ;
             // The triple backslashes yield \" in the generated text, so the quotes stay escaped
             // inside the PHP double-quoted string the template builds.
-            string albCat = Meta.BuildMetaMetaDataString( 8,
+            string albCat = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "<TR CLASS=\\\"ALBUMDATA\\\"><TD CLASS=\\\"ALBUMLABEL\\\">" + MetaDataManager.LABEL_WILDCARD +" :</TD><TD VALIGN=\\\"middle\\\">$album->" + MetaDataManager.LABEL_WILDCARD + "</TD></TR>", headerAlbum, false, "" ) ;
 
             Track target_       = new Track() ;
-            string trackCat     = Meta.BuildMetaMetaDataString( 8,
+            string trackCat     = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "<TD> " + MetaDataManager.LABEL_WILDCARD + " </TD>", target_, true, "$track->" ) ;
-            string trackData    = Meta.BuildMetaMetaDataString( 8,
+            string trackData    = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, false, "" ) ;
 
             // Album and track strings use different prefixes, so each needs its own formatTime
@@ -409,7 +408,7 @@ namespace Ethos.Exporters
         private void exportPHPSearchResults( StreamWriter w )
         {
             string destDirectory= Path.GetDirectoryName( mainFileName ) ;
-            HTMLCommon base_   = new HTMLCommon( 8 ) ;
+            HTMLCommon base_   = new HTMLCommon( ExportManager.TYPE_PHP ) ;
 
             base_.WriteDocumentHead( w, destDirectory,
                 Settings.GetInt32("export|innerData") == 1 ) ;
@@ -436,14 +435,14 @@ namespace Ethos.Exporters
             w.Write("<BR/><BR/>" ) ;
 
             Album target_       = new Album() ;
-            string albCat       = Meta.BuildMetaMetaDataString( 8,
+            string albCat       = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, true, "$entity->" ) ;
-            string albData      = Meta.BuildMetaMetaDataString( 8,
+            string albData      = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", target_, false, "" ) ;
             Track trgtTrck      = new Track() ;
-            string tracCat      = Meta.BuildMetaMetaDataString( 8,
+            string tracCat      = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "<TD> " + MetaDataManager.LABEL_WILDCARD + " </TD>", trgtTrck, true, "$entity->" ) ;
-            string tracData     = Meta.BuildMetaMetaDataString( 8,
+            string tracData     = Meta.BuildMetaMetaDataString( ExportManager.TYPE_PHP,
                 "$sepFirst " + MetaDataManager.LABEL_WILDCARD + " $sepLast ", trgtTrck, false, "" ) ;
 
             // Albums and tracks are both referenced as "$entity->" here, so one prefix serves both
