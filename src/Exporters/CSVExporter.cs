@@ -40,7 +40,7 @@ namespace Ethos.Exporters
             // therefore leaves a trailing separator, which the next line removes.
             string trackData = Meta.BuildMetaDataString(
                 ExportManager.TYPE_CSV,
-                Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
+                Settings.GetString("export|csv|fieldDelimiter") + MetaDataManager.WILDCARD + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                 track);
 
             trackData = trackData.Substring(0, trackData.Length - fieldSeparator.Length);
@@ -59,7 +59,7 @@ namespace Ethos.Exporters
 
             string albumData = Meta.BuildMetaDataString(
                 ExportManager.TYPE_CSV,
-                Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
+                Settings.GetString("export|csv|fieldDelimiter") + MetaDataManager.WILDCARD + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                 album);
 
             if (Settings.GetBool("export|exportTracks"))
@@ -104,7 +104,7 @@ namespace Ethos.Exporters
                     // Album only header
                     headerRec = Meta.BuildHeader(
                         ExportManager.TYPE_CSV,
-                        Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
+                        Settings.GetString("export|csv|fieldDelimiter") + MetaDataManager.WILDCARD + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                         "",
                         MetaDataManager.EN_ALBUM);
                 }
@@ -113,7 +113,7 @@ namespace Ethos.Exporters
                     // Album and track header
                     headerRec = Meta.BuildHeader(
                         ExportManager.TYPE_CSV,
-                        Settings.GetString("export|csv|fieldDelimiter") + "#6516516a¡ìe98" + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
+                        Settings.GetString("export|csv|fieldDelimiter") + MetaDataManager.WILDCARD + Settings.GetString("export|csv|fieldDelimiter") + fieldSeparator,
                         "",
                         MetaDataManager.EN_ALL);
                 }

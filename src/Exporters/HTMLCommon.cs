@@ -512,7 +512,7 @@ namespace Ethos.Exporters
 
 			if ( (!Settings.GetBool("export|exportTracks")) || (ExportManager.TYPE_HTMLMULTI==exportType))
 			{
-				w.Write(Meta.BuildHeader(exportType, "<TH CLASS=\"NOCAT\">#6516516a¡ìe98</TH>","",MetaDataManager.EN_ALBUM));
+				w.Write(Meta.BuildHeader(exportType, "<TH CLASS=\"NOCAT\">" + MetaDataManager.WILDCARD + "</TH>","",MetaDataManager.EN_ALBUM));
 			}
 
 			string lSorter="";

@@ -40,7 +40,7 @@ namespace Ethos.Exporters
 		
 		private void exportTrack(Track track, string treeName, int nodeID, StreamWriter w)
 		{
-			w.Write(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, "<TD>#6516516a¡ìe98</TD>", track).Replace("'", "\\'"));
+			w.Write(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, "<TD>" + MetaDataManager.WILDCARD + "</TD>", track).Replace("'", "\\'"));
 		}//ExportTrack
 
 		///<summary>Write the stuff in w for the album anAlbum</summary>
@@ -118,7 +118,7 @@ namespace Ethos.Exporters
 			w.Write(albumHtml);
 			albumHtml.Remove(0,albumHtml.Length);
 
-			albumHtml.Append(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, lBALISE+"#6516516a¡ìe98"+rBALISE, album));
+			albumHtml.Append(Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMONO, lBALISE+MetaDataManager.WILDCARD+rBALISE, album));
 			
 			
 
@@ -144,7 +144,7 @@ namespace Ethos.Exporters
 				if (album.NbTracks>0)
 				{
 					w.Write(treeName+".add(1,0,'<DIV CLASS=\"TRACKLISTCONTAINER\">"+picTag+"<TABLE CELLSPACING=\"0\" CELLPADDING=\"0\" >");
-					w.Write(Meta.BuildHeader(ExportManager.TYPE_HTMLMONO, "<TH>#6516516a¡ìe98</TH>","",MetaDataManager.EN_TRACK));
+					w.Write(Meta.BuildHeader(ExportManager.TYPE_HTMLMONO, "<TH>" + MetaDataManager.WILDCARD + "</TH>","",MetaDataManager.EN_TRACK));
 		
 					int iTrack=0;
 					foreach ( Track theTrack in album)

@@ -33,7 +33,7 @@ namespace Ethos.Exporters
 
 		private void exportTrack(StreamWriter w, Track track)
 		{
-			w.Write(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, "<TD>#6516516a¡ìe98</TD>", track));
+			w.Write(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, "<TD>" + MetaDataManager.WILDCARD + "</TD>", track));
 		}
 
 		/// <summary>
@@ -66,7 +66,7 @@ namespace Ethos.Exporters
 			//Create the link in the main file
 			w.Write("<TR CLASS=\"" + catClass + "\">");
 
-			w.WriteLine(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album));
+			w.WriteLine(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + MetaDataManager.WILDCARD + suffixLabel, album));
 			w.WriteLine ("</TR>");
 
 			//create subpage
@@ -90,7 +90,7 @@ namespace Ethos.Exporters
 				sw.WriteLine("<CENTER>");
 				sw.WriteLine("<BR/>");
 
-				prefixLabel = "<TR CLASS=\"ALBUMDATA\"><TD CLASS=\"ALBUMLABEL\">#1516h¡ìr49849 :</TD><TD VALIGN=\"middle\">";
+				prefixLabel = "<TR CLASS=\"ALBUMDATA\"><TD CLASS=\"ALBUMLABEL\">" + MetaDataManager.LABEL_WILDCARD + " :</TD><TD VALIGN=\"middle\">";
 				suffixLabel = "</TD></TR>";
 
 				sw.WriteLine("<TABLE CELLPADDING=0 CELLSPACING=0 CLASS=\"ALBUMDATA\">");
@@ -104,13 +104,13 @@ namespace Ethos.Exporters
 					sw.Write("<IMG CLASS=\"COVER\" SRC=\"thumbs/" + album.ID + "." + ImageFormatHelper.GetExtensionFromID(Settings.GetInt32("export|htmlMulti|albumPicFormat")) + "\">");
 					sw.WriteLine("</TD></TR>");
 				}
-				sw.WriteLine(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + "#6516516a¡ìe98" + suffixLabel, album));
+				sw.WriteLine(Ethos.Meta.BuildMetaDataString(ExportManager.TYPE_HTMLMULTI, prefixLabel + MetaDataManager.WILDCARD + suffixLabel, album));
 				sw.WriteLine("</TABLE><br/><br/>");
 
 				sw.WriteLine("<TABLE CELLSPACING=\"0\" CELLPADDING=\"0\" CLASS=\"TRACKLISTCONTAINER\">");
 
 				// header
-				sw.Write(Ethos.Meta.BuildHeader(ExportManager.TYPE_HTMLMULTI, "<TH>#6516516a¡ìe98</TH>", "", MetaDataManager.EN_TRACK));
+				sw.Write(Ethos.Meta.BuildHeader(ExportManager.TYPE_HTMLMULTI, "<TH>" + MetaDataManager.WILDCARD + "</TH>", "", MetaDataManager.EN_TRACK));
 
 				int c = 0;
 				foreach (Track track in album)

@@ -37,7 +37,7 @@ public class TextExporter : Exporter
 	
 	private void exportTrack(Track track, StreamWriter w)
 	{
-		w.WriteLine(Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " #6516516a¡ìe98", track));
+		w.WriteLine(Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " " + MetaDataManager.WILDCARD, track));
 	}
 	
 	
@@ -108,7 +108,7 @@ public class TextExporter : Exporter
 				banner = banner.Remove(0, j + 1);
 			}
 			w.WriteLine("");
-			w.WriteLine(Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "-", MetaDataManager.EN_TRACK));
+			w.WriteLine(Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, MetaDataManager.WILDCARD, "-", MetaDataManager.EN_TRACK));
 			// With considerTracks false every track of the album is written; otherwise only tracks
 			// also present in askedTracks.
 			foreach (Track t in album)
@@ -117,7 +117,7 @@ public class TextExporter : Exporter
 		}
 		else
 		{
-			w.WriteLine(Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " #6516516a¡ìe98", album));
+			w.WriteLine(Meta.BuildTrimmedMetaDataString(ExportManager.TYPE_TEXT, " " + MetaDataManager.WILDCARD, album));
 		}
 		w.WriteLine("");
 		w.WriteLine("");
@@ -156,7 +156,7 @@ public class TextExporter : Exporter
 			
 			if (!Settings.GetBool("export|exportTracks"))
 			{
-				w.WriteLine(Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, "#6516516a¡ìe98", "=", MetaDataManager.EN_ALBUM));
+				w.WriteLine(Meta.BuildPaddedHeader(ExportManager.TYPE_TEXT, MetaDataManager.WILDCARD, "=", MetaDataManager.EN_ALBUM));
 				w.WriteLine("");
 			}
 
