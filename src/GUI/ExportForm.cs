@@ -298,11 +298,11 @@ namespace Ethos.GUI
 			// The parent's index is kept because the three AddSubItem calls below attach to it, so
 			// it must be stored before they run.
 			layoutMenuIndex = leftMenu.AddItem( "Layout", EV_LAYOUT, false, 4 );
-			// Sub-items are added under layoutMenuIndex with -1 as their last argument, unlike the
-			// top-level items, which pass 0 to 4.
-			layoutGenMenuIndex = leftMenu.AddSubItem( layoutMenuIndex, "General", EV_LAYOUT_GENERAL, true, -1 );			
-			layoutImgMenuIndex = leftMenu.AddSubItem( layoutMenuIndex, "Images", EV_LAYOUT_IMAGES, true, -1 );
-			layoutFontMenuIndex = leftMenu.AddSubItem( layoutMenuIndex, "Fonts & Colors", EV_LAYOUT_FONTCOLOR, true, -1 );
+			// Sub-items are added under layoutMenuIndex with NO_ICON as their last argument, unlike
+			// the top-level items, which pass the icons 0 to 4.
+			layoutGenMenuIndex = leftMenu.AddSubItem( layoutMenuIndex, "General", EV_LAYOUT_GENERAL, true, ZTreeView.ZTreeView.NO_ICON );			
+			layoutImgMenuIndex = leftMenu.AddSubItem( layoutMenuIndex, "Images", EV_LAYOUT_IMAGES, true, ZTreeView.ZTreeView.NO_ICON );
+			layoutFontMenuIndex = leftMenu.AddSubItem( layoutMenuIndex, "Fonts & Colors", EV_LAYOUT_FONTCOLOR, true, ZTreeView.ZTreeView.NO_ICON );
 			
 			// add export picture format choices in the popup menu
 			for ( int i = 0; i < ImageFormatHelper.MaxFormats; i++ )
